@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public class BraribexAdData
+{
+    public static bool IsWait = false;
+}

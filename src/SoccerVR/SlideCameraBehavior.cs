@@ -1,0 +1,22 @@
+using UnityEngine;
+
+namespace SoccerVR
+{
+    /// <summary>
+    /// Start and Update are empty, so attaching this component changes nothing.
+    /// </summary>
+    public class SlideCameraBehavior : MonoBehaviour
+    {
+        // Use this for initialization
+        void Start()
+        {
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+
+        }
+    }
+}

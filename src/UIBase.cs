@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty MonoBehaviour base.
+/// </summary>
+public class UIBase : MonoBehaviour {
+}

@@ -1,0 +1,8 @@
+public class VideoType
+    {
+        public string Title;
+        public string Id;
+        public VideoFrom From;
+
+
+    }
