@@ -229,7 +229,7 @@ public class AppInit : MonoBehaviour
 
         PluginDataManager.GetInstance().mediaInfo.progress = float.Parse(movieInfo["progress"].ToString());
 
-        if (movieInfo.ContainsKey("renderType"))
+        if (JsonDataExt.ContainsKey(movieInfo, "renderType"))
         {
             PluginDataManager.GetInstance().mediaInfo.renderType = movieInfo["renderType"].ToString();
         }
@@ -238,7 +238,7 @@ public class AppInit : MonoBehaviour
         PluginDataManager.GetInstance().mediaInfo.sid = movieInfo["sid"].ToString();
         PluginDataManager.GetInstance().mediaInfo.title = movieInfo["title"].ToString();
 
-        if (movieInfo.ContainsKey("videoTag"))
+        if (JsonDataExt.ContainsKey(movieInfo, "videoTag"))
         {
             PluginDataManager.GetInstance().mediaInfo.videoTag = movieInfo["videoTag"].ToString();
         }
@@ -269,27 +269,27 @@ public class AppInit : MonoBehaviour
         }
 
         Debug.Log("payModel = ");
-        if (movieInfo.ContainsKey("payModel"))
+        if (JsonDataExt.ContainsKey(movieInfo, "payModel"))
         {
             PluginDataManager.GetInstance().mediaInfo.payModel = movieInfo["payModel"].ToJson();
             Debug.Log("dramaInfo = " + PluginDataManager.GetInstance().mediaInfo.payModel);
         }
 
-        if (movieInfo.ContainsKey("playCount"))
+        if (JsonDataExt.ContainsKey(movieInfo, "playCount"))
         {
             PluginDataManager.GetInstance().mediaInfo.playCount = int.Parse(movieInfo["playCount"].ToString());
         }
 
-        if (movieInfo.ContainsKey("isChargeable"))
+        if (JsonDataExt.ContainsKey(movieInfo, "isChargeable"))
         {
             PluginDataManager.GetInstance().mediaInfo.isChargeable = int.Parse(movieInfo["isChargeable"].ToString());
         }
-		if (movieInfo.ContainsKey("videoFormat"))
+		if (JsonDataExt.ContainsKey(movieInfo, "videoFormat"))
 		{
             PluginDataManager.GetInstance().mediaInfo.videoFormat = movieInfo["videoFormat"].ToString();
         }
 
-        if (movieInfo.ContainsKey("contentType"))
+        if (JsonDataExt.ContainsKey(movieInfo, "contentType"))
         {
             PluginDataManager.GetInstance().mediaInfo.contentType = movieInfo["contentType"].ToString();
         }

@@ -105,7 +105,7 @@ public class ApplicationSetting : Singleton<ApplicationSetting>
     {
         // BuildTime becomes an eight-digit month, day, hour and minute stamp.
         content.BuildTime = System.DateTime.Now.ToString(System.DateTime.Now.ToString("MMddHHmm"));
-        string fileContent = JsonMapper.ToJson(content, false);
+        string fileContent = JsonMapper.ToJson(content);
         // Application.dataPath points into the project's Assets folder when run in the editor.
         string buildSetting = Path.Combine(Application.dataPath, "StreamingAssets/Configs/app_setting.json");
         File.WriteAllText(buildSetting, fileContent);

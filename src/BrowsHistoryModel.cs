@@ -115,10 +115,10 @@ public class BrowsHistoryModel
         {
             WData wdata = new WData();
             int totalPage = 0;
-            if (jdata.ContainsKey("data"))
+            if (JsonDataExt.ContainsKey(jdata, "data"))
             {
                 JsonData data = jdata["data"];
-                if (data.ContainsKey("content"))
+                if (JsonDataExt.ContainsKey(data, "content"))
                 {
                     JsonData contentJson = data["content"];
                     for (int i = 0, cnt = contentJson.Count; i < cnt; i++)

@@ -157,7 +157,7 @@ public class CouponModel
                 string code = jd.GetValue("code", string.Empty);
                 // cb gets null for a non-200 code or a missing "data", so callers must handle
                 // null.
-                if (code == "200" && jd.ContainsKey("data"))
+                if (code == "200" && JsonDataExt.ContainsKey(jd, "data"))
                 {
                     var _data = new CouponDetailData();
                     JsonData data = jd["data"];

@@ -101,7 +101,7 @@ public class DownLoadManager : MonoBehaviour
             DownloadData d = _listData[i] as DownloadData;
             jdata.Add(d.GetJsonData());
         }
-        PlayerPrefs.SetString("downLoadList", JsonMapper.ToJson(jdata,false));
+        PlayerPrefs.SetString("downLoadList", JsonMapper.ToJson(jdata));
     }
     public void StartTask(DownLoadTask task, bool needPushCurrent = false)
     {

@@ -13,7 +13,7 @@ public class IsPaymentData : WData {
         // The key is "msg " with a trailing space, so it must match the server key exactly.
         Msg = jdata.GetValue("msg ", string.Empty);
         // Without a "data" object only Msg is set, and the other fields keep their defaults.
-        if(!jdata.ContainsKey("data")) {
+        if(!JsonDataExt.ContainsKey(jdata, "data")) {
             return;
         }
         JsonData data = jdata["data"];

@@ -115,7 +115,7 @@ public static class JsonDataExt
     /// </summary>
     public static int GetValue(this JsonData jsonData, string key, int defaultValue)
     {
-        if (jsonData.ContainsKey(key))
+        if (ContainsKey(jsonData, key))
         {
             return ToInt(jsonData[key]);
         }
@@ -130,7 +130,7 @@ public static class JsonDataExt
     {
         // Int nodes widen directly. Longs, doubles and strings are parsed from their text, so a
         // value like 12345678901 comes back whole.
-        if (jsonData.ContainsKey(key))
+        if (ContainsKey(jsonData, key))
         {
             if (IsInt(jsonData[key]))
             {
@@ -161,7 +161,7 @@ public static class JsonDataExt
     public static bool GetValue(this JsonData jsonData, string key, bool defaultValue)
     {
         // Only a real JSON boolean counts. A string "true" or the number 1 returns defaultValue.
-        if (jsonData.ContainsKey(key))
+        if (ContainsKey(jsonData, key))
         {
             if (jsonData[key].IsBoolean)
             {
@@ -176,7 +176,7 @@ public static class JsonDataExt
     /// </summary>
     public static float GetValue(this JsonData jsonData, string key, float defaultValue)
     {
-        if (jsonData.ContainsKey(key))
+        if (ContainsKey(jsonData, key))
         {
             return ToFloat(jsonData[key]);
         }
@@ -190,7 +190,7 @@ public static class JsonDataExt
     {
         // Non-string values come back as their text form, so the number 5 gives "5" rather than
         // defaultValue.
-        if (jsonData.ContainsKey(key))
+        if (ContainsKey(jsonData, key))
         {
             if (jsonData[key] != null)
             {

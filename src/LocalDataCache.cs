@@ -110,7 +110,7 @@ public class LocalDataCache
                 {
                     // Adds only new ids or ones marked deleted, so an existing entry is never
                     // overwritten.
-                    if (!m_cacheJsonArr.ContainsKey(wData.Id) || m_cacheJsonArr[wData.Id].GetJsonType() == JsonType.String)
+                    if (!JsonDataExt.ContainsKey(m_cacheJsonArr, wData.Id) || m_cacheJsonArr[wData.Id].GetJsonType() == JsonType.String)
                     {
                         m_cacheJsonArr[wData.Id] = itemCache;
                     }

@@ -71,7 +71,7 @@ public class OneLevelChannelModel
                 // empty list cached for later calls.
                 oneLevelChannels = new WData();
                 //如果获取的数据有问题，即data里children的key没有数据
-                if (!jData.ContainsKey("data") || !jData["data"].ContainsKey("children"))
+                if (!JsonDataExt.ContainsKey(jData, "data") || !JsonDataExt.ContainsKey(jData["data"], "children"))
                 {
                     cb(oneLevelChannels);
                     return;

@@ -1,0 +1,208 @@
+// The host's commands: the launcher app's messages, pointer events, typing, keys, the editor's `add`,
+// the player loop, and a view of the hierarchy.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using AndroidHost;
+using GamesMedia.Server;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace GamesMedia.Host
+{
+    public sealed class HostSession : IDisposable
+    {
+        public const string FirstScene = "Splash";
+
+        ServerHandle server;
+
+        public bool Finished { get { return EngineLoop.QuitRequested; } }
+
+        // The server stand-in started here, or null where GAME_SERVER names one already.
+        public ServerHandle Server { get { return server; } }
+
+        // Starts the server stand-in (unless GAME_SERVER is set), registers the launcher app, and loads
+        // the first scene, whose root carries AppInit as that scene does.
+        public static HostSession Start()
+        {
+            var session = new HostSession();
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) || ownServer)
+            {
+                session.server = ServerHost.Start();
+                Environment.SetEnvironmentVariable("GAME_SERVER", session.server.BaseUrl);
+                ownServer = true;
+            }
+            LauncherApp.Register();
+            EngineLoop.Reset();
+            SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name != FirstScene) return;
+                Type appInit = FindType("AppInit");
+                if (appInit != null) EngineLoop.FindPath(scene.name).AddComponent(appInit);
+            };
+            SceneManager.LoadScene(FirstScene);
+            EngineLoop.RunFrame();
+            return session;
+        }
+
+        static bool ownServer;
+
+        public void Execute(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return;
+            string rest = words.Length > 1 ? words[1] : "";
+            switch (words[0])
+            {
+                case "msg": Message(rest); break;
+                case "send": Send(rest); break;
+                case "wait": EngineLoop.RunSeconds(float.Parse(rest, CultureInfo.InvariantCulture)); return;
+                case "frames": EngineLoop.RunFrames(int.Parse(rest)); return;
+                case "click": Pointer(rest, true, true); break;
+                case "enter": Pointer(rest, true, false); break;
+                case "exit": Pointer(rest, false, false); break;
+                case "call": Call(rest); break;
+                case "type": Type(rest); break;
+                case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+                case "add": Add(rest); break;
+                case "tree": Console.Write(Tree(rest)); return;
+                case "quit": EngineLoop.Quit(); return;
+                default: throw new ArgumentException("unknown command " + words[0]);
+            }
+            EngineLoop.RunFrame();
+        }
+
+        static Type FindType(string name)
+        {
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().Reverse())
+            {
+                Type t = a.GetType(name) ?? a.GetTypes().FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        static GameObject Need(string path)
+        {
+            return EngineLoop.FindPath(path) ?? throw new ArgumentException("no object " + path);
+        }
+
+        // The launcher app's UnitySendMessage to PluginInterface's object, method MessageFromPlugin.
+        void Message(string text)
+        {
+            Type plugin = FindType("PluginInterface") ?? throw new InvalidOperationException("PluginInterface is not in the build");
+            Object target = Object.FindObjectOfType(plugin) ?? throw new InvalidOperationException("PluginInterface has no object yet");
+            ((Component)target).SendMessage("MessageFromPlugin", text);
+        }
+
+        void Send(string rest)
+        {
+            string[] p = rest.Split(new[] { ' ' }, 3);
+            GameObject go = Need(p[0]);
+            if (p.Length > 2) go.SendMessage(p[1], p[2]);
+            else go.SendMessage(p[1]);
+        }
+
+        static void Pointer(string path, bool enter, bool click)
+        {
+            GameObject go = Need(path);
+            var data = new PointerEventData(EventSystem.current) { pointerEnter = go };
+            if (!enter) { ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler); return; }
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
+            if (!click) return;
+            data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+        }
+
+        // What an Inspector-wired OnClick does: `call <path> <Component>.<Method> [args]`.
+        static void Call(string rest)
+        {
+            string[] p = rest.Split(new[] { ' ' }, 3);
+            GameObject go = Need(p[0]);
+            int dot = p[1].LastIndexOf('.');
+            Type type = FindType(p[1].Substring(0, dot)) ?? throw new ArgumentException("no component type " + p[1]);
+            Component c = go.GetComponent(type) ?? throw new ArgumentException(p[0] + " has no " + type.Name);
+            string[] args = p.Length > 2 ? p[2].Split(' ') : new string[0];
+            MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == p[1].Substring(dot + 1) && x.GetParameters().Length == args.Length)
+                ?? throw new ArgumentException("no method " + p[1] + " with " + args.Length + " arguments");
+            object[] values = m.GetParameters().Select((pi, i) => Convert(args[i], pi.ParameterType)).ToArray();
+            m.Invoke(m.IsStatic ? null : c, values);
+        }
+
+        static object Convert(string s, Type t)
+        {
+            if (t == typeof(string)) return s;
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (typeof(Object).IsAssignableFrom(t)) return t == typeof(GameObject) ? Need(s) : (object)Need(s).GetComponent(t);
+            return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        }
+
+        // Sets an InputField's text, raising its events as typing and leaving the field do.
+        static void Type(string rest)
+        {
+            string[] p = rest.Split(new[] { ' ' }, 2);
+            InputField field = Need(p[0]).GetComponent<InputField>() ?? throw new ArgumentException(p[0] + " has no InputField");
+            field.text = p.Length > 1 ? p[1] : "";
+            field.onEndEdit.Invoke(field.text);
+        }
+
+        // The editor's part: puts a script on an object, making the object where it is missing.
+        static void Add(string rest)
+        {
+            string[] p = rest.Split(' ');
+            Type type = FindType(p[1]) ?? throw new ArgumentException("no component type " + p[1]);
+            GameObject go = EngineLoop.FindPath(p[0]);
+            if (go == null)
+            {
+                int slash = p[0].LastIndexOf('/');
+                go = new GameObject(p[0].Substring(slash + 1));
+                if (slash > 0) go.transform.SetParent(Need(p[0].Substring(0, slash)).transform, false);
+            }
+            go.AddComponent(type);
+        }
+
+        public static string Tree(string path)
+        {
+            var sb = new StringBuilder();
+            if (string.IsNullOrWhiteSpace(path))
+                foreach (GameObject root in EngineLoop.RootObjects()) Write(sb, root.transform, 0);
+            else Write(sb, Need(path.Trim()).transform, 0);
+            return sb.ToString();
+        }
+
+        static void Write(StringBuilder sb, Transform t, int depth)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            sb.Append(' ', depth * 2).Append(t.gameObject.name);
+            var parts = t.GetComponents<Component>().Where(c => !(c is Transform)).Select(Describe).ToArray();
+            if (parts.Length > 0) sb.Append(": ").Append(string.Join(", ", parts));
+            sb.AppendLine();
+            foreach (Transform child in t) Write(sb, child, depth + 1);
+        }
+
+        static string Describe(Component c)
+        {
+            string name = c.GetType().Name;
+            switch (c)
+            {
+                case Text text: return name + " \"" + text.text + "\"";
+                case InputField field: return name + " \"" + field.text + "\"";
+                case Toggle toggle: return name + (toggle.isOn ? " on" : " off");
+                default: return name;
+            }
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Quit();
+            server?.Dispose();
+        }
+    }
+}

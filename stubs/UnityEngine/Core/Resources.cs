@@ -1,0 +1,136 @@
+// Stand-in for UnityEngine.Resources (engine stand-in, not Unity): plain prefab files and data files from Assets/Resources.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var o = (ScriptableObject)Activator.CreateInstance(type, true);
+            Messages.CallPlain(o, "Awake");
+            Messages.CallPlain(o, "OnEnable");
+            return o;
+        }
+
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    }
+
+    public class TextAsset : Object
+    {
+        internal byte[] data = new byte[0];
+
+        public TextAsset() { }
+
+        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
+
+        public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
+
+        public byte[] bytes { get { return data; } }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        internal Object result;
+
+        public Object asset { get { return result; } }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv", ".lua", ".html", ".htm", ".yaml" };
+
+        static string Root { get { return Path.Combine(Application.AssetsFolder, "Resources"); } }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = path + "|" + systemTypeInstance.FullName;
+            if (loaded.TryGetValue(key, out Object cached) && cached) return cached;
+            Object o = Read(path, systemTypeInstance);
+            if (o != null) loaded[key] = o;
+            return o;
+        }
+
+        static Object Read(string path, Type type)
+        {
+            string file = Path.Combine(Root, path);
+            if ((type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && File.Exists(file + ".prefab"))
+            {
+                GameObject prefab = PrefabFile.Load(file + ".prefab", Path.GetFileName(path));
+                return typeof(Component).IsAssignableFrom(type) ? (Object)prefab.GetComponent(type) : prefab;
+            }
+            if (type == typeof(Object) || type == typeof(TextAsset))
+            {
+                string found = textExtensions.Select(e => file + e).FirstOrDefault(File.Exists);
+                if (found != null) return new TextAsset { data = File.ReadAllBytes(found), name = Path.GetFileName(path) };
+                if (type == typeof(TextAsset)) return null;
+            }
+            if (type == typeof(Object) || type == typeof(GameObject)) return GameObject.CreateAsset(Path.GetFileName(path));
+            if (typeof(Component).IsAssignableFrom(type)) return GameObject.CreateAsset(Path.GetFileName(path)).GetComponent(type);
+            return Placeholders.Asset(type, Path.GetFileName(path));
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var r = new ResourceRequest { result = Load(path, type) };
+            r.Complete();
+            return r;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+
+        public static Object[] LoadAll(string path) { return new Object[0]; }
+
+        public static Object[] LoadAll(string path, Type type) { return new Object[0]; }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
+
+        internal static void Clear() { loaded.Clear(); }
+    }
+
+    // A prefab file: one line per object, "name: Component, Component", two spaces of indent per child level.
+    internal static class PrefabFile
+    {
+        internal static GameObject Load(string file, string rootName)
+        {
+            var stack = new List<GameObject>();
+            GameObject root = null;
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                if (raw.Trim().Length == 0 || raw.TrimStart().StartsWith("#")) continue;
+                int indent = (raw.Length - raw.TrimStart(' ').Length) / 2;
+                string line = raw.Trim();
+                int colon = line.IndexOf(':');
+                string name = colon < 0 ? line : line.Substring(0, colon).Trim();
+                GameObject go = GameObject.CreateAsset(name);
+                if (indent == 0 || root == null) root = go;
+                else go.transform.SetParent(stack[Math.Min(indent, stack.Count) - 1].transform, false);
+                if (stack.Count > indent) stack.RemoveRange(indent, stack.Count - indent);
+                stack.Add(go);
+                if (colon < 0) continue;
+                foreach (string comp in line.Substring(colon + 1).Split(','))
+                {
+                    string typeName = comp.Trim();
+                    if (typeName.Length == 0) continue;
+                    Type t = TypeFinder.Find(typeName) ?? throw new UnityException("Prefab " + file + ": no component type " + typeName);
+                    go.AddComponent(t);
+                }
+            }
+            return root ?? GameObject.CreateAsset(rootName);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+// Stand-in for UnityEngine.EventSystems.UIBehaviour (engine stand-in, not Unity): the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake()
+        {
+        }
+
+        protected virtual void OnEnable()
+        {
+        }
+
+        protected virtual void Start()
+        {
+        }
+
+        protected virtual void OnDisable()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+        }
+
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+
+        protected virtual void OnRectTransformDimensionsChange()
+        {
+        }
+
+        protected virtual void OnTransformParentChanged()
+        {
+        }
+
+        protected virtual void OnCanvasGroupChanged()
+        {
+        }
+
+        internal void CanvasGroupChanged()
+        {
+            OnCanvasGroupChanged();
+        }
+
+        public bool IsDestroyed()
+        {
+            return this == null;
+        }
+    }
+}
