@@ -6,6 +6,7 @@ using UnityEngine.EventSystems;
 using com.util;
 using Mivetix.Models;
 using Mivetix;
+using RallaLia.UI;
 /// <summary>
 /// List entry for one browse-history record; it reacts to pointer enter/exit, click while
 /// selecting, and the shared "HistorySelect" notification that switches every item between normal

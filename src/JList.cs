@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using UEvent = UnityEngine.Events.UnityEvent;
 using System;
+using RallaLia.UI;
 
 public class JList : MonoBehaviour, IUEventListener {
     private GameObjectPool _objectPool;

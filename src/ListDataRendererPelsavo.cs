@@ -3,6 +3,7 @@ using UnityEngine;
 using LitJson;
 using UnityEngine.UI;
 using System;
+using RallaLia.UI;
 
 /// <summary>
 /// 数据绑定组件

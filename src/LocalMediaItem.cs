@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using RallaLia.UI;
 
 public class LocalMediaItem : MonoBehaviour, ISelect, IData, IUEventListener, IListItemShow
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using RallaLia.UI;
 
 /// <summary>
 /// Pages WData for a renderer. Page numbers start at 1, and selection lives on each item's selected

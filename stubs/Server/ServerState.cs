@@ -187,6 +187,20 @@ namespace GamesMedia.Server
             }
         }
 
+        // The analytics records posted to /vrapplog (ActivityLogMgr), oldest first.
+        readonly List<JsonElement> analyticsLogs = new List<JsonElement>();
+
+        public void AddAnalyticsLog(JsonElement record)
+        {
+            lock (gate) analyticsLogs.Add(record.Clone());
+        }
+
+        // A copy of the records kept so far.
+        public List<JsonElement> AnalyticsLogs
+        {
+            get { lock (gate) return new List<JsonElement>(analyticsLogs); }
+        }
+
         static string NewToken()
         {
             return Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();

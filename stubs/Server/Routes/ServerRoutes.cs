@@ -10,6 +10,7 @@ namespace GamesMedia.Server.Routes
         public static void MapAll(WebApplication app, ServerState state)
         {
             BootRoutes.Map(app, state);
+            AnalyticsRoutes.Map(app, state);
         }
     }
 }

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class LogEventEventPackageClick : EventProperty
+{
+    /// <summary>
+    /// The tile's video that was clicked; the eventID argument goes unread.
+    /// </summary>
+    public override Dictionary<string, object> Build(string eventID, PagePerStruct pps)
+    {
+        Dictionary<string, object> property = new Dictionary<string, object>();
+        property["videoSid"] = pps.vedioSid;
+        property["videoName"] = pps.vedioName;
+        return property;
+    }
+}

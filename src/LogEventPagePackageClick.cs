@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class LogEventPagePackageClick : PageProperty
+{
+    /// <summary>
+    /// The package, topic or home-page row the tile sits in; the eventID argument goes unread.
+    /// </summary>
+    public override Dictionary<string, object> Build(string eventID, PagePerStruct pps)
+    {
+        Dictionary<string, object> property = new Dictionary<string, object>();
+        property["topicId"] = pps.topicPageId;
+        property["topicName"] = pps.topicName;
+        return property;
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+public class LogEventPagePaymentSuccess : PageProperty
+{
+    /// <summary>
+    /// The item that was paid for; the eventID argument goes unread.
+    /// </summary>
+    public override Dictionary<string, object> Build(string eventID, VoucherStruct voucher)
+    {
+        Dictionary<string, object> property = new Dictionary<string, object>();
+        property["voucherId"] = voucher.voucherId;
+        property["voucherName"] = voucher.voucherName;
+        return property;
+    }
+}
