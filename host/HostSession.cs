@@ -30,6 +30,7 @@ namespace GamesMedia.Host
         // the first scene, whose root carries AppInit as that scene does.
         public static HostSession Start()
         {
+            Assembly.Load("Assembly-CSharp");
             var session = new HostSession();
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) || ownServer)
             {
