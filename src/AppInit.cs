@@ -108,7 +108,7 @@ public class AppInit : MonoBehaviour
         if (token.Length > 0 && refreshToken.Length > 0)
         {
             HttpGetUserInfo httpGetUserInfo = HttpGetUserInfo.GetInstance();
-            HttpGetUserInfo.am request = new HttpGetUserInfo.am();
+            HttpGetUserInfo.SendData request = new HttpGetUserInfo.SendData();
             request.accesstoken = token; //添加到json类里
             httpGetUserInfo.mark = "getUserInfo";
             request.device_id = PluginInterface.getDeviceToken();

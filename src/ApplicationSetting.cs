@@ -35,6 +35,11 @@ public class ApplicationSetting : Singleton<ApplicationSetting>
         public int Revision = 0;
 
         public int Version = 0;
+
+        // Keys the voucher and payment requests sign with: pre-release and production.
+        public string VoucherPrivateKey = string.Empty;
+
+        public string VoucherProduceKey = string.Empty;
     }
 
     public string ManagerDeviceId = string.Empty;
@@ -138,6 +143,9 @@ public class ApplicationSetting : Singleton<ApplicationSetting>
         get { return content.Version; }
         set { content.Version = value; }
     }
+
+    public string VoucherPrivateKey { get { return content.VoucherPrivateKey; } }
+    public string VoucherProduceKey { get { return content.VoucherProduceKey; } }
 
     public string BuildTime { get { return content.BuildTime; } }
     public int Revision { get { return content.Revision; } }

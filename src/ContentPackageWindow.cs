@@ -37,16 +37,16 @@ public class ContentPackageWindow : ShopWindowData
         switch (ProgramType)
         {
             case RecordedProgram:
-                stype = RallaLiaUsePlay.ShopWindowType.Film;
+                stype = ShopWindowType.Film;
                 break;
             case LiveProgram:
-                stype = RallaLiaUsePlay.ShopWindowType.LiveRadio;
+                stype = ShopWindowType.LiveRadio;
                 break;
             case MoreTvProgram:
-                stype = RallaLiaUsePlay.ShopWindowType.Teleplay;
+                stype = ShopWindowType.Teleplay;
                 break;
             case RecommendProgram:
-                stype = RallaLiaUsePlay.ShopWindowType.Recommendpage;
+                stype = ShopWindowType.Recommendpage;
                 break;
         }
     }

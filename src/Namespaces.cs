@@ -18,3 +18,7 @@ namespace VR_SerialPort { }
 namespace com.util { }
 namespace cn.mivetix.moudle.youme.audio { }
 namespace rallalia.module.view { }
+
+// Outside libraries that files name only in using directives (Protocol Buffers, a danmaku library), no type taken.
+namespace Google.ProtocolBuffers.DescriptorProtos { }
+namespace DanmakuCore.DFM { }

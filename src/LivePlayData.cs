@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using LitJson;
+
+/// <summary>
+/// 直播详情 (liveProgram/findByCode).
+/// </summary>
+public class LivePlayData : WData
+{
+    /// <summary>
+    /// 0 未开始, 1 直播中, 2 已结束 (global::LiveStatus).
+    /// </summary>
+    public int LiveStatus;
+
+    private string code;
+    private string displayName;
+    private string smallPic;
+    private string description;
+    private bool chargeable;
+    private string playUrl;
+    private List<VideoDetail.Media> medias = new List<VideoDetail.Media>();
+
+    /// <summary>
+    /// 解析数据包: {code, displayName, smallPic, description, liveStatus, isChargeable (0/1),
+    /// mediaDtos [{renderType, resolution, playUrl, source}]}.
+    /// </summary>
+    public override void ParseJson(JsonData jdata)
+    {
+        code = jdata.GetValue("code", string.Empty);
+        displayName = jdata.GetValue("displayName", string.Empty);
+        smallPic = jdata.GetValue("smallPic", string.Empty);
+        description = jdata.GetValue("description", string.Empty);
+        LiveStatus = jdata.GetValue("liveStatus", 0);
+        chargeable = jdata.GetValue("isChargeable", 0) == 1;
+
+        // A "vr" or "moguv" source is the one played, the last such winning.
+        medias.Clear();
+        playUrl = null;
+        JsonData dtos = JsonDataExt.ContainsKey(jdata, "mediaDtos") ? jdata["mediaDtos"] : null;
+        for (int i = 0; dtos != null && i < dtos.Count; i++)
+        {
+            VideoDetail.Media media = new VideoDetail.Media();
+            media.Format = dtos[i].GetValue("renderType", string.Empty).ToUpper();
+            media.BitRate = dtos[i].GetValue("resolution", string.Empty).ToUpper();
+            media.Url = dtos[i].GetValue("playUrl", string.Empty);
+            medias.Add(media);
+            string source = dtos[i].GetValue("source", string.Empty);
+            if (source == "vr" || source == "moguv")
+            {
+                playUrl = media.Url;
+            }
+        }
+    }
+
+    public VideoDetail GetDetail()
+    {
+        VideoDetail detail = new VideoDetail();
+        detail.Id = code;
+        detail.Title = displayName;
+        detail.ImgUrl = smallPic;
+        detail.Intro = description;
+        detail.VideoFrom = VideoFrom.Live;
+        detail.LivingStatus = (global::LiveStatus)LiveStatus;
+        detail.Chargeable = chargeable;
+        detail.Url = playUrl;
+        detail.Medias = new List<VideoDetail.Media>(medias);
+        detail.playMediaIndex = medias.Count - 1;
+        return detail;
+    }
+}
