@@ -151,6 +151,16 @@ public class ActivityLogMgr : SynSingleton<ActivityLogMgr>
         Send(log);
     }
 
+    /// <summary>
+    /// The player's events (CinemaPlayer): startplay, pause, continue, startbuffer, endbuffer, endplay.
+    /// </summary>
+    public void MovieLog(string eventId)
+    {
+        ActivityLog log = new MovieActivityLog();
+        log.Build(eventId);
+        Send(log);
+    }
+
     static ActivityLog NewLog(LogEntity logInfo)
     {
         ActivityLog log = new ActivityLog();

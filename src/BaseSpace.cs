@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using RallaLia;
+using ResourceManage = RallaLia.ResourceManage;
 
 /// <summary>
 /// Attached to a themed viewing room; it loads the room's materials by spaceMode and moves the room

@@ -100,7 +100,7 @@ public class ChangePasswordView : CurrentView
 		}
 		SetStateShow("修改密码", Color.white);
 
-		HttpResetPassword_Reset.ak _info = new HttpResetPassword_Reset.ak();
+		HttpResetPassword_Reset.SendData _info = new HttpResetPassword_Reset.SendData();
 
 
 		// Without the code received on entry the request would fail server side, so nothing is
@@ -187,7 +187,7 @@ public class ChangePasswordView : CurrentView
         PayMediaWarningManager.Instance.CheckPaycallBack(showType.Nor_ThreeTipDisappearWindow, "修改成功", 2);
 
 		Debug.Log("HttpUserLogin SendRequest");
-		HttpUserLogin.aq _info = new HttpUserLogin.aq();
+		HttpUserLogin.LoginSendData _info = new HttpUserLogin.LoginSendData();
 
 		_info.username = phoneNum;
 		_info.password = passwordDown.text;

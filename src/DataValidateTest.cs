@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 
 /// <summary>
 /// Integration test: pulls the preload paths, then checks that every path listed in the config

@@ -4,7 +4,7 @@ using System.Collections;
 using UnityEngine;
 
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 using System.Collections.Generic;
 
 /// <summary>

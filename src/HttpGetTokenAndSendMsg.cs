@@ -70,7 +70,7 @@ public class HttpGetTokenAndSendMsg : HttpBase
         HttpSendMsg httpSendMsg = HttpSendMsg.GetInstance();
         // The device id is read fresh from the plugin, not taken from m_stSendData. ncode is
         // always "86".
-        httpSendMsg.m_stSendData = new HttpSendMsg.SendData()
+        httpSendMsg.m_stSendData = new HttpSendMsg.SendMsgSendData()
         {
             device_id = PluginInterface.getDeviceToken(),
             mobile = mobilePhone,

@@ -112,7 +112,7 @@ public class HttpGetUserInfo : HttpBase
             string token = playerPref.GetString("accesstoken");
             string refreshtoken = playerPref.GetString("refreshtoken");
             HttpRefreshToken httpRefreshToken = HttpRefreshToken.GetInstance();
-            httpRefreshToken.  m_stSendData = new HttpRefreshToken.SendData()
+            httpRefreshToken.  m_stSendData = new HttpRefreshToken.RefreshTokenSendData()
             {
                 accesstoken = token,
                 device_id = PluginDataManager.GetInstance().userInfo.device_id,

@@ -1,6 +1,6 @@
 using UnityEngine;
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 
 /// <summary>
 /// One colour-block layout: creates the render target, builds the sampling quad and returns the

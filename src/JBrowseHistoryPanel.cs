@@ -184,7 +184,7 @@ public class JBrowseHistoryPanel: UITransitionView, ISlideHandler
             ids.Add(data.Id.ToString());
         }
 
-        PayMediaWarningManager.Instance.ConfirmAndCancleShow(PayMediaWarningManager.showType.NullTopLayer, "确定要移除选中视频吗？", () =>
+        PayMediaWarningManager.Instance.ConfirmAndCancleShow(showType.NullTopLayer, "确定要移除选中视频吗？", () =>
         {
             BrowsHistoryModel.Instance.DeleteCacheByIds(ids, (bool isSuccess, string data) =>
             {

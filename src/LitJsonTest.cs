@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 using System;
 
 /// <summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
+using RallaLia.UI;
 
 /// <summary>
 /// 用于收藏数据

@@ -427,7 +427,7 @@ public class LocalMediaPage : MonoBehaviour
         {
             return;
         }
-        PayMediaWarningManager.Instance.ConfirmAndCancleShow(PayMediaWarningManager.showType.deleteWarning, "确定要移除选中视频吗？", () =>
+        PayMediaWarningManager.Instance.ConfirmAndCancleShow(showType.deleteWarning, "确定要移除选中视频吗？", () =>
         {
             SDKUtil.Instance.DeleteVideo(deleteList, (data =>
             {

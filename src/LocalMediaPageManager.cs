@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using RallaLia.UI;
+using RallaLia;
 
 /// <summary>
 /// 用作本地资源管理器

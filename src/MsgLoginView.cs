@@ -26,7 +26,7 @@ public class MsgLoginView : ViewUIInteract
     {
         Debug.Log("MsgLogin");
         HttpMsgLogin httpMsgLogin = HttpMsgLogin.GetInstance();
-        HttpMsgLogin.an peerItem = new HttpMsgLogin.an();
+        HttpMsgLogin.SendData peerItem = new HttpMsgLogin.SendData();
         peerItem.device_id = PluginInterface.getDeviceToken();
         peerItem.from = "rallaLia";
         // On this screen the username field holds the phone number and the password field holds
@@ -45,7 +45,7 @@ public class MsgLoginView : ViewUIInteract
     public void SendMsg1()
     {
             HttpGetTokenAndSendMsg httpGetTokenAndSendMsg = HttpGetTokenAndSendMsg.GetInstance();
-            HttpGetTokenAndSendMsg.al peerItem1 = new HttpGetTokenAndSendMsg.al();
+            HttpGetTokenAndSendMsg.SendData peerItem1 = new HttpGetTokenAndSendMsg.SendData();
             peerItem1.device_id = PluginInterface.getDeviceToken();
             httpGetTokenAndSendMsg.m_stSendData = peerItem1;
             // The phone number is set on the request object directly, not inside the payload that

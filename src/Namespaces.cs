@@ -22,3 +22,4 @@ namespace rallalia.module.view { }
 // Outside libraries that files name only in using directives (Protocol Buffers, a danmaku library), no type taken.
 namespace Google.ProtocolBuffers.DescriptorProtos { }
 namespace DanmakuCore.DFM { }
+namespace SoccerVR.MiniJSON { }

@@ -24,7 +24,9 @@ public class ColorDefine
 public enum TextState
 {
     up,
-    down
+    down,
+    IlegalPhoneNumber,
+    IlegalSafeCode
 
 
 }

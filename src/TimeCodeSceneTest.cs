@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using SoccerVR.LitJson;
+using LitJson;
 using SoccerVR;
 using System;
 using System.Collections.Generic;

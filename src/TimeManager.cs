@@ -22,6 +22,12 @@ class TimeStruct
 public class TimeManager : SynSingleton<TimeManager>
 {
     /// <summary>
+    /// Notification key: the player's views go back to their start state (CinemaProgressEx
+    /// re-reads the source mode and trial time).
+    /// </summary>
+    public const int RESETUIVIEW = 2400;
+
+    /// <summary>
     /// 一次点击的Invoke
     /// </summary>
     private List<TimeStruct> TimeOneInvokes = new List<TimeStruct>();

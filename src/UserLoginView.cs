@@ -132,7 +132,7 @@ public class UserLoginView : UITransitionView_enableRightpart
         if (InputTextControl_userName._instance.PhoneNumberCheck())
         {
             Debug.Log("HttpUserLogin SendRequest");
-            HttpUserLogin.aq stSendData = new HttpUserLogin.aq();
+            HttpUserLogin.LoginSendData stSendData = new HttpUserLogin.LoginSendData();
             stSendData.username = username.text;
             stSendData.password = password.text;
             stSendData.device_id = PluginInterface.getDeviceToken();

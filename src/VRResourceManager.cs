@@ -3,14 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using RallaLia.AssetBundles;
 using RallaLia.ResourceManage;
 using Object = UnityEngine.Object;
 
 /// <summary>
 /// Loads every resource the app names: views, prefabs, textures, materials, shaders and text from
 /// Resources (kept by path until unloaded), audio through AudioResourceManager, and text files from
-/// StreamingAssets or the device's data folder. Asset bundles (the Bundle_* types) are not loaded
-/// here.
+/// StreamingAssets or the device's data folder. A bundle resource (the Bundle_* types) is the asset
+/// named Name in the bundle named Path: the bundle is downloaded from the scene-bundle URL prefix
+/// into AssetBundleManager's cache the first time, and loaded from there.
 /// </summary>
 public class VRResourceManager : Singleton<VRResourceManager>, IResourceManager
 {
@@ -67,6 +69,8 @@ public class VRResourceManager : Singleton<VRResourceManager>, IResourceManager
     /// Yields a finished LoadResult last, so the enumerator's Current is that result once it ends.
     /// Text files give their text as a string, with error set and a null result when the file
     /// cannot be read; progress gets the read's progress and bytes each frame until it is done.
+    /// A bundle's download reports the same way, and once more with 1 when it is complete; a failed
+    /// download sets error and leaves result null.
     /// </summary>
     public IEnumerator LoadAsync(BaseResource resource, Func<float, ulong, float> progress = null)
     {
@@ -95,8 +99,35 @@ public class VRResourceManager : Singleton<VRResourceManager>, IResourceManager
         }
         else if (normal != null && IsBundle(normal))
         {
-            result.error = "asset bundles are not loaded by this build: " + bundleUrl + resource.Path;
-            Debug.LogError("[VRResourceManager] " + result.error);
+            if (!AssetBundleManager.IsCached(resource.Path))
+            {
+                WWW www = new WWW(bundleUrl + resource.Path);
+                while (!www.isDone)
+                {
+                    if (progress != null)
+                    {
+                        progress(www.progress, (ulong)www.bytesDownloaded);
+                    }
+                    yield return null;
+                }
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    AssetBundleManager.SaveToCache(resource.Path, www.bytes);
+                    if (progress != null)
+                    {
+                        progress(1f, (ulong)www.bytesDownloaded);
+                    }
+                }
+                else
+                {
+                    result.error = www.error;
+                    Debug.LogError("[VRResourceManager] " + bundleUrl + resource.Path + ": " + www.error);
+                }
+            }
+            if (string.IsNullOrEmpty(result.error))
+            {
+                result.result = AssetBundleManager.LoadAssetBundle(resource.Path).LoadAsset(resource.Name, AssetType(normal));
+            }
         }
         else
         {
@@ -107,11 +138,20 @@ public class VRResourceManager : Singleton<VRResourceManager>, IResourceManager
         yield return result;
     }
 
+    /// <summary>
+    /// A bundle resource unloads its whole bundle.
+    /// </summary>
     public bool UnLoad(BaseResource resource)
     {
         if (resource is AudioResource)
         {
             return audioManager.UnLoad(resource);
+        }
+        NormalResource normal = resource as NormalResource;
+        if (normal != null && IsBundle(normal))
+        {
+            AssetBundleManager.UnloadAssetBundle(resource.Path);
+            return true;
         }
         return UnLoadPath(resource.Path);
     }
@@ -156,12 +196,14 @@ public class VRResourceManager : Singleton<VRResourceManager>, IResourceManager
         switch (resource.Type)
         {
             case NormalResource.NormalResType.NormalResType_Texture:
+            case NormalResource.NormalResType.NormalResType_Bundle_Texture:
                 return typeof(Texture2D);
             case NormalResource.NormalResType.NormalResType_Shader:
                 return typeof(Shader);
             case NormalResource.NormalResType.NormalResType_Text:
                 return typeof(TextAsset);
             case NormalResource.NormalResType.NormalResType_Material:
+            case NormalResource.NormalResType.NormalResType_Bundle_Material:
                 return typeof(Material);
             default:
                 return typeof(GameObject);

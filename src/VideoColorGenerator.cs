@@ -149,7 +149,7 @@ public class VideoColorGenerator : MonoBehaviour
     private void SetRefereeInfo(string path)
     {
         string jsonStr = SoccerVR.VRData.Instance.GetResultWithPath(path) as string;
-        RefereeInfo info = SoccerVR.LitJson.JsonMapper.ToObject<RefereeInfo>(jsonStr);
+        RefereeInfo info = LitJson.JsonMapper.ToObject<RefereeInfo>(jsonStr);
 
         RefereeInfo.RefereeEventType Type = RefereeInfo.RefereeEventType.Undefind;
         var Action = info.Action;
@@ -182,7 +182,7 @@ public class VideoColorGenerator : MonoBehaviour
     private void SetScoreInfo(string path)
     {
         string jsonStr = SoccerVR.VRData.Instance.GetResultWithPath(path) as string;
-        ScoreInfo info = SoccerVR.LitJson.JsonMapper.ToObject<ScoreInfo>(jsonStr);
+        ScoreInfo info = LitJson.JsonMapper.ToObject<ScoreInfo>(jsonStr);
         // Score must hold at least two entries: index 0 is the host side and index 1 is the
         // visitor side.
         HostScore = info.Score[0];
@@ -234,7 +234,7 @@ public class VideoColorGenerator : MonoBehaviour
                 }
             }
 
-            var TimeJson = SoccerVR.LitJson.JsonMapper.ToObject(JsonStr);
+            var TimeJson = LitJson.JsonMapper.ToObject(JsonStr);
 
             DateTime TargetTime = new DateTime(ParseIntSafely(TimeJson["Year"]), ParseIntSafely(TimeJson["Month"]),
                 ParseIntSafely(TimeJson["Day"]), ParseIntSafely(TimeJson["Hour"]), ParseIntSafely(TimeJson["Minute"]), ParseIntSafely(TimeJson["Second"]), ParseIntSafely(TimeJson["Millsecond"]));
@@ -250,7 +250,7 @@ public class VideoColorGenerator : MonoBehaviour
     /// <summary>
     /// Returns 0 on a failed parse, because TryParse overwrites the -1 starting value.
     /// </summary>
-    int ParseIntSafely(SoccerVR.LitJson.JsonData s)
+    int ParseIntSafely(LitJson.JsonData s)
     {
         int c = -1;
         int.TryParse(s.ToString(), out c);
@@ -361,7 +361,7 @@ public class VideoColorGenerator : MonoBehaviour
             PlayerExchange = 7,  // 球员换人
         }
         
-        public SoccerVR.LitJson.JsonData Action;
+        public LitJson.JsonData Action;
 
         public class ExchangeInfo
         {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SoccerVR.LitJson;
+using LitJson;
 using UnityEngine;
 
 namespace SoccerVR

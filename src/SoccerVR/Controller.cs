@@ -1,4 +1,4 @@
-using SoccerVR.LitJson;
+using LitJson;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-using SoccerVR.LitJson;
+using LitJson;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,7 +23,7 @@ namespace SoccerVR
             {
                 throw new System.NullReferenceException(string.Format("Controller ConfigFile:{0} IS EMPTY!", configFileName));
             }
-            var json = SoccerVR.LitJson.JsonMapper.ToObject(text);
+            var json = JsonMapper.ToObject(text);
             return json;
         }
 

@@ -1,4 +1,4 @@
-using SoccerVR.LitJson;
+using LitJson;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

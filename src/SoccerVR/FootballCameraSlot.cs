@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SoccerVR.LitJson;
+using LitJson;
 using UnityEngine;
 
 

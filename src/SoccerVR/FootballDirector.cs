@@ -1,5 +1,5 @@
 using System;
-using SoccerVR.LitJson;
+using LitJson;
 using UnityEngine;
 
 namespace SoccerVR

@@ -1,4 +1,4 @@
-using SoccerVR.LitJson;
+using LitJson;
 using UnityEngine;
 using System.Collections.Generic;
 using VideoPlayer;

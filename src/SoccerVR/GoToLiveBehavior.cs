@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using SoccerVR.LitJson;
+using LitJson;
 using Object = UnityEngine.Object;
 
 namespace SoccerVR

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using SoccerVR.LitJson;
+using LitJson;
 using System.Collections.Generic;
 namespace SoccerVR
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using SoccerVR;
 
 using UnityEngine;
-using SoccerVR.LitJson;
+using LitJson;
 using SoccerVR.MiniJSON;
 
 namespace SoccerVR

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 
 using UnityEngine;
 

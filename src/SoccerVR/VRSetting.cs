@@ -1,5 +1,5 @@
 using UnityEngine;
-using SoccerVR.LitJson;
+using LitJson;
 using System.ComponentModel;
 
 namespace SoccerVR

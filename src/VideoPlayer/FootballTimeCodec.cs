@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 
 namespace VideoPlayer
 {

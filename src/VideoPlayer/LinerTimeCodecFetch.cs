@@ -1,6 +1,6 @@
 using UnityEngine;
 using SoccerVR;
-using SoccerVR.LitJson;
+using LitJson;
 
 namespace VideoPlayer
 {

@@ -31,6 +31,7 @@ namespace AndroidHost
             RegisterMedia();
             RegisterApps();
             RegisterMessages();
+            RegisterSoccerVRPlugin();
         }
 
         // Fresh state: default settings, nothing sent, nothing queued.

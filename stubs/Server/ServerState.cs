@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.WebSockets;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -199,6 +200,48 @@ namespace GamesMedia.Server
         public List<JsonElement> AnalyticsLogs
         {
             get { lock (gate) return new List<JsonElement>(analyticsLogs); }
+        }
+
+        // The comment rooms (Zennerix room/comein): one per video, numbered from 1001, each with the
+        // message sockets listening in it.
+        readonly Dictionary<string, string> roomByVideo = new Dictionary<string, string>();
+        readonly Dictionary<string, List<WebSocket>> roomListeners = new Dictionary<string, List<WebSocket>>();
+
+        // The room id of a video, made on its first call.
+        public string EnterRoom(string type, string sid)
+        {
+            lock (gate)
+            {
+                string key = type + "/" + sid, roomId;
+                if (!roomByVideo.TryGetValue(key, out roomId))
+                {
+                    roomId = (1001 + roomByVideo.Count).ToString();
+                    roomByVideo[key] = roomId;
+                    roomListeners[roomId] = new List<WebSocket>();
+                }
+                return roomId;
+            }
+        }
+
+        public bool RoomExists(string roomId)
+        {
+            lock (gate) return roomId != null && roomListeners.ContainsKey(roomId);
+        }
+
+        public void AddRoomListener(string roomId, WebSocket socket)
+        {
+            lock (gate) roomListeners[roomId].Add(socket);
+        }
+
+        public void RemoveRoomListener(string roomId, WebSocket socket)
+        {
+            lock (gate) roomListeners[roomId].Remove(socket);
+        }
+
+        // A copy of the sockets listening in a room.
+        public List<WebSocket> RoomListeners(string roomId)
+        {
+            lock (gate) return new List<WebSocket>(roomListeners[roomId]);
         }
 
         static string NewToken()

@@ -11,6 +11,9 @@ namespace GamesMedia.Server.Routes
         {
             BootRoutes.Map(app, state);
             AnalyticsRoutes.Map(app, state);
+            PaymentRoutes.Map(app, state);
+            RoomRoutes.Map(app, state);
+            MediaRoutes.Map(app, state);
         }
     }
 }

@@ -1,11 +1,15 @@
 // Stand-in for UnityEngine.AssetBundle and Hash128 (engine stand-in, not Unity): a bundle hands out blank assets of the asked type.
 using System;
+using System.IO;
 
 namespace UnityEngine
 {
     public class AssetBundle : Object
     {
         internal AssetBundle() { }
+
+        // A bundle file on disk (its content is not read); null when there is no such file.
+        public static AssetBundle LoadFromFile(string path) { return File.Exists(path) ? new AssetBundle { name = Path.GetFileName(path) } : null; }
 
         public Object LoadAsset(string name, Type type) { return Placeholders.Asset(type, name); }
 
