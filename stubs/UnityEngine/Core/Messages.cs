@@ -1,6 +1,7 @@
 // Engine stand-in internals: script messages found by name through reflection, and types found by name.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
@@ -73,17 +74,28 @@ namespace UnityEngine
 
         internal static Type Find(string name)
         {
-            return cache.GetOrAdd(name, n =>
+            Type found = cache.GetOrAdd(name, n => Search(n, AppDomain.CurrentDomain.GetAssemblies()));
+            if (found != null) return found;
+            // Not loaded yet: the assemblies that the loaded ones reference.
+            var more = new List<Assembly>();
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (AssemblyName r in a.GetReferencedAssemblies())
+                    try { more.Add(Assembly.Load(r)); } catch (Exception) { }
+            found = Search(name, more.Distinct());
+            if (found != null) cache[name] = found;
+            return found;
+        }
+
+        static Type Search(string n, IEnumerable<Assembly> assemblies)
+        {
+            foreach (Assembly a in assemblies)
             {
-                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] types;
-                    try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                    Type t = types.FirstOrDefault(x => x.FullName == n) ?? types.FirstOrDefault(x => x.Name == n && typeof(Component).IsAssignableFrom(x));
-                    if (t != null) return t;
-                }
-                return null;
-            });
+                Type[] types;
+                try { types = a.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                Type t = types.FirstOrDefault(x => x.FullName == n) ?? types.FirstOrDefault(x => x.Name == n && typeof(Component).IsAssignableFrom(x));
+                if (t != null) return t;
+            }
+            return null;
         }
     }
 }

@@ -50,6 +50,9 @@ namespace UnityEngine
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
                     if (typeof(Component).IsAssignableFrom(ft) && (ft.IsAbstract || ft == typeof(Component))) continue;
+                    // A reference to a script above, as a prefab wires a child to its owner.
+                    Component owner = typeof(Component).IsAssignableFrom(ft) ? Above(c, ft) : null;
+                    if (owner != null) { f.SetValue(c, owner); continue; }
                     Transform child = go.transform.FindExisting(f.Name) ?? Child(go.transform, f.Name);
                     depth[child.gameObject] = d + 1;
                     blank = ft == typeof(GameObject) ? child.gameObject : (object)child.gameObject.PlaceholderComponent(ft);
@@ -57,6 +60,16 @@ namespace UnityEngine
                 else blank = Asset(ft, f.Name);
                 if (blank != null) f.SetValue(c, blank);
             }
+        }
+
+        static Component Above(Component self, System.Type type)
+        {
+            for (Transform p = self.transform; p != null; p = p.parent)
+            {
+                Component found = p.gameObject.GetComponentNoCreate(type);
+                if (found != null && found != (object)self) return found;
+            }
+            return null;
         }
 
         // A blank asset of the asked type, or null where the type cannot be made.
