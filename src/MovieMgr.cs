@@ -184,15 +184,16 @@ public class MovieMgr : SynSingleton<MovieMgr>
     }
 
     /// <summary>
-    /// Plays a finished download: videoType is its quality, renderType its format tag.
+    /// Plays a finished download, the one file in the default quality: videoType is the kind of
+    /// video (as the app's), renderType its format tag.
     /// </summary>
     public void PlayDownLoadVideo(BaseContext context, VideoDetail detail, string videoType, string renderType, string playUrl)
     {
         PlaySetting ps = NewPlay(detail);
         detail.VideoFrom = VideoFrom.DownLoad;
         detail.LocalPath = playUrl;
-        AddMedia(videoType, playUrl, renderType);
-        ps.CurrentQuality = videoType;
+        CurrentUserData.CurrentVideoType = videoType;
+        AddMedia(ps.CurrentQuality, playUrl, renderType);
         SetFormat(detail);
         ps.CurrentSourceMode = SourceMode.SM_OFFLINE;
         ps.Context = context;
