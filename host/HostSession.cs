@@ -40,18 +40,34 @@ namespace GamesMedia.Host
             }
             LauncherApp.Register();
             EngineLoop.Reset();
+            if (started) ResetStatics();
+            started = true;
             SceneManager.sceneLoaded += (scene, mode) =>
             {
                 if (scene.name != FirstScene) return;
                 Type appInit = FindType("AppInit");
                 if (appInit != null) EngineLoop.FindPath(scene.name).AddComponent(appInit);
             };
+            // The football viewer's splash scene (ContextDefine.scene_soccerVR_Splash) carries VRSplash on its root.
+            SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "SoccerVRSplash") EngineLoop.FindPath(scene.name).AddComponent(FindType("VRSplash")); };
             SceneManager.LoadScene(FirstScene);
             EngineLoop.RunFrame();
             return session;
         }
 
-        static bool ownServer;
+        static bool ownServer, started;
+
+        // A later session in the same process starts as a new app would: no observer of the last
+        // session's objects is left on the app-wide notification center, the contexts carry no bundle
+        // of the last session, and the football viewer's singletons no longer count the app as quitting.
+        static void ResetStatics()
+        {
+            NotificationCenter.GetInstance().notificationDelegateDict.Clear();
+            typeof(RallaLia.UI.ContextDefine).TypeInitializer.Invoke(null, null);
+            foreach (Type t in typeof(NotificationCenter).Assembly.GetTypes())
+                if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(SoccerVR.VRSingleton<>))
+                    t.BaseType.GetProperty("IsAppQuitting").GetSetMethod(true).Invoke(null, new object[] { false });
+        }
 
         public void Execute(string line)
         {
@@ -121,7 +137,7 @@ namespace GamesMedia.Host
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
         }
 
-        // What an Inspector-wired OnClick does: `call <path> <Component>.<Method> [args]`.
+        // What an Inspector-wired OnClick does: `call <path> <Component>.<Method> [args]`; a value it returns is printed.
         static void Call(string rest)
         {
             string[] p = rest.Split(new[] { ' ' }, 3);
@@ -134,7 +150,8 @@ namespace GamesMedia.Host
                 .FirstOrDefault(x => x.Name == p[1].Substring(dot + 1) && x.GetParameters().Length == args.Length)
                 ?? throw new ArgumentException("no method " + p[1] + " with " + args.Length + " arguments");
             object[] values = m.GetParameters().Select((pi, i) => Convert(args[i], pi.ParameterType)).ToArray();
-            m.Invoke(m.IsStatic ? null : c, values);
+            object result = m.Invoke(m.IsStatic ? null : c, values);
+            if (m.ReturnType != typeof(void)) Console.WriteLine(p[1] + " -> " + result);
         }
 
         static object Convert(string s, Type t)
@@ -162,9 +179,11 @@ namespace GamesMedia.Host
             GameObject go = EngineLoop.FindPath(p[0]);
             if (go == null)
             {
+                // Under a placeholder (a scene's root) Find makes a blank child, as a prefab's object would be.
                 int slash = p[0].LastIndexOf('/');
-                go = new GameObject(p[0].Substring(slash + 1));
-                if (slash > 0) go.transform.SetParent(Need(p[0].Substring(0, slash)).transform, false);
+                Transform parent = slash > 0 ? Need(p[0].Substring(0, slash)).transform : null;
+                go = parent?.Find(p[0].Substring(slash + 1))?.gameObject ?? new GameObject(p[0].Substring(slash + 1));
+                if (parent != null) go.transform.SetParent(parent, false);
             }
             go.AddComponent(type);
         }

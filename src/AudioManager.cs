@@ -165,7 +165,9 @@ public class AudioManager : Singleton<AudioManager>
 
     protected AudioSource CreateAudioObject(string name = "AudioObject")
     {
-        return null;
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(transform, false);
+        return go.AddComponent<AudioSource>();
     }
 
     protected AudioSource GetOrCreateFreeAudioObject()

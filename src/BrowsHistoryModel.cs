@@ -175,7 +175,7 @@ public class BrowsHistoryModel
             {
                 isSuccess(true, string.Empty);
             }
-        }, muid: muid_);
+        }, deviceId: muid_);
     }
 
     /// <summary>

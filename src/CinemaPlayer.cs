@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using RallaLia;
 using RallaLia.UI;
 
 /// <summary>
@@ -46,6 +47,25 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
         AndroidPlugin.OnVideoError = OnVideoError;
         space = new GameObject("space");
         space.transform.SetParent(transform, false);
+        // 影院界面 (in the player the movie scene holds it): bottom bar, menus, progress, trial tip, guiRootManager.
+        GameObject ui = (GameObject)Singleton<VRResourceManager>.Instance.Load(ResourceDefine.UI_VIEW_MovieCinema);
+        // What the prefab's Inspector sets: the bar's pitch, the progress background, the menu buttons, the brightness bar's type and the mute button's sprites.
+        ui.GetComponentInChildren<CinemaBottomBarEx>(true).lowerAnagle = 30;
+        CinemaProgressEx progress = ui.GetComponentInChildren<CinemaProgressEx>(true);
+        progress.bgTransform = progress.transform.Find("bgTransform");
+        CinemaWindowEx menu = ui.GetComponentInChildren<CinemaWindowEx>(true);
+        menu.btns = menu.mainWindow.GetComponentsInChildren<UnityEngine.UI.Button>(true);
+        foreach (CustomStepSlider bar in ui.GetComponentsInChildren<CustomStepSlider>(true))
+        {
+            Transform mute = bar.transform.Find("BtnNoSound");
+            Sprite on = Sprite.Create(null, new Rect(), Vector2.zero), off = Sprite.Create(null, new Rect(), Vector2.zero);
+            on.name = "sound";
+            off.name = "nosound";
+            mute.GetComponent<UnityEngine.UI.Image>().sprite = on;
+            mute.GetComponent<NewButton>().spriteState = new UnityEngine.UI.SpriteState { highlightedSprite = off };
+            bar.sliderType = bar.name == "Brightness" ? CustomStepSlider.StepSliderType.TYPE_BRIGHTNESS : bar.sliderType;
+        }
+        Instantiate(ui, transform, false);
 
         NotificationCenter nc = NotificationCenter.GetInstance();
         nc.AddObsever(NotificationKeys.PlayMovieSceneSelected, OnSpaceSelected);
@@ -242,7 +262,7 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
         {
             Singleton<guiRootManager>.Instance.SetWindowVisiable("InteractWindow", position >= mgr.mActiveTime * 10 && !mgr.IsSelectInteract);
         }
-        if (playing && Time.time - reportTime_ >= 1f)
+        if (playing && Time.time - reportTime_ >= 0.5f)
         {
             ReportProgress();
         }

@@ -115,7 +115,7 @@ public class HttpGetUserInfo : HttpBase
             httpRefreshToken.  m_stSendData = new HttpRefreshToken.RefreshTokenSendData()
             {
                 accesstoken = token,
-                device_id = PluginDataManager.GetInstance().userInfo.device_id,
+                device_id = PluginInterface.getDeviceToken(),
                 refreshtoken = refreshtoken
             };
             httpRefreshToken.SendRequest();
@@ -140,7 +140,7 @@ public class HttpGetUserInfo : HttpBase
             // The refreshed token is read back from prefs, so HttpRefreshToken must have saved it
             // under "LoginToken" before posting.
             m_stSendData.accesstoken = token;
-            m_stSendData.device_id = PluginDataManager.GetInstance().userInfo.device_id;
+            m_stSendData.device_id = PluginInterface.getDeviceToken();
             // GetInstance() returns this same object, so the retry reuses the fields just set.
             GetInstance().mark = "getUserInfo";   //如果token过期刷新成功后再次请求； 
             GetInstance().SendRequest();

@@ -5,19 +5,15 @@ using LitJson;
 using System;
 
 /// <summary>
-/// Integration test for LitJson serialization of null members; Start passes after logging both
-/// outputs.
+/// Integration test for LitJson serialization of null members; Start passes after logging the
+/// output.
 /// </summary>
 public class LitJsonTest : MonoBehaviour
 {
 
     void Start()
     {
-        // The same object is serialized twice, once with null members skipped and once kept, so
-        // both logs can be compared.
-        JsonWriter.SkipNullMember = true;
-        TestNullObject();//测试空的对象或集合
-        JsonWriter.SkipNullMember = false;
+        // LitJson 0.19 always writes null members, so there is one output to log.
         TestNullObject();//测试空的对象或集合
         IntegrationTest.Pass();
     }
@@ -146,12 +142,12 @@ public class LitJsonTest : MonoBehaviour
         {
             JsonData jsonD = JsonMapper.ToObject<JsonData>(ClassText);
 
-            if ("string" != jsonD["StringField"].GetString())
+            if ("string" != ((IJsonWrapper)jsonD["StringField"]).GetString())
             {
 
                 throw new JsonException("JsonMapper.ToObject<JsonData> explicit string convert error." + jsonD.ToJson());
             }
-            if (1 != jsonD["IntField"].GetInt())
+            if (1 != ((IJsonWrapper)jsonD["IntField"]).GetInt())
             {
                 throw new JsonException("JsonMapper.ToObject<JsonData> explicit int convert error." + jsonD.ToJson());
             }
@@ -181,18 +177,18 @@ public class LitJsonTest : MonoBehaviour
 
             JsonData jsonD = null;
             jsonD = JsonDataContainer.ConvertToJsonData("\"string\"");
-            if ("\"string\"" != jsonD.GetString())
+            if ("\"string\"" != ((IJsonWrapper)jsonD).GetString())
             {
 
                 throw new JsonException("JsonMapper.ToObject<JsonData> explicit string convert error." + jsonD.ToJson());
             }
             jsonD = JsonDataContainer.ConvertToJsonData("1");
-            if (1 != jsonD.GetInt())
+            if (1 != ((IJsonWrapper)jsonD).GetInt())
             {
                 throw new JsonException("JsonMapper.ToObject<JsonData> explicit int convert error." + jsonD.ToJson());
             }
             jsonD = JsonDataContainer.ConvertToJsonData("1.0");
-            if (1.0f != jsonD.GetFloat())
+            if (1.0f != (float)jsonD)
             {
                 throw new JsonException("JsonMapper.ToObject<JsonData> explicit float convert error." + jsonD.ToJson());
             }

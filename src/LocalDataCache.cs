@@ -91,6 +91,10 @@ public class LocalDataCache
 
     private void OperationCache(List<WData> data, int operation)
     {
+        if (m_cacheJsonArr == null)
+        {
+            GetTotalCache();
+        }
         if (data != null)
         {
             for (int i = 0; i < data.Count; i++)

@@ -154,7 +154,11 @@ public class MovieItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandler
     /// </summary>
     private void OnDisable()
     {
-        OnPointerExit(null);
+        // A tile that never had data has no overlay, so no hover state to clear.
+        if (itemMark != null)
+        {
+            OnPointerExit(null);
+        }
     }
 
 }

@@ -13,8 +13,6 @@ namespace Mivetix.DataLocalize { }
 namespace Mivetix.Models { }
 namespace Mivetix.VRStoreSDK { }
 namespace VR_MANAGER_H5 { }
-namespace CommonSoft { }
-namespace VR_SerialPort { }
 namespace com.util { }
 namespace cn.mivetix.moudle.youme.audio { }
 namespace rallalia.module.view { }

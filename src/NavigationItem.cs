@@ -37,6 +37,8 @@ public class NavigationItem : BaseDataItem, IPointerEnterHandler, IPointerExitHa
     void Awake()
     {
         primeFontSize = channelName.fontSize;
+        // The bar turns its first toggle on in code, which must reach OnValueChange.
+        GetComponent<Toggle>().onValueChanged.AddListener(OnValueChange);
     }
 
     public void OnValueChange(bool isOn)

@@ -6,14 +6,14 @@ public class PackageClickLog : LogEntity
         eventProperty = new LogEventEventPackageClick();
     }
     /// <summary>
-    /// A click stays on its page: the next page is the current one, and eventID is ignored.
+    /// The page ids are the caller's (the next page is where the click leads); eventID is ignored.
     /// </summary>
     public override void Build(string eventID, PagePerStruct pStruct)
     {
         base.Build(eventID, pStruct);
         this.currentPageId = pStruct.currentPageId;
         this.eventId = "onClick_view";
-        this.nextPageId = pStruct.currentPageId;
+        this.nextPageId = pStruct.nextPageId;
         
     }
 }

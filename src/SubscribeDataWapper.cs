@@ -21,6 +21,24 @@ public class SubscribeData : WData {
     public long createTime;         //创建时间
     public long updateTime;         //更新时间 对应订阅时间
     public int isFavorite;          //是否已关注   0表示未关注 1表示已关注
+
+    /// <summary>
+    /// 解析数据包: a publisher as cprel/myfollow and the recommended publishers list it.
+    /// </summary>
+    public override void ParseJson(JsonData jdata)
+    {
+        id = jdata.GetValue("id", 0);
+        code = jdata.GetValue("code", string.Empty);
+        name = jdata.GetValue("name", string.Empty);
+        available = jdata.GetValue("available", 0);
+        headPic = jdata.GetValue("headPic", string.Empty);
+        backgroundPic = jdata.GetValue("backgroundPic", string.Empty);
+        info = jdata.GetValue("info", string.Empty);
+        fansCount = jdata.GetValue("fansCount", 0);
+        fansCountFake = jdata.GetValue("fansCountFake", 0);
+        updateTime = jdata.GetValue("updateTime", 0L);
+        isFavorite = jdata.GetValue("isFavorite", 0);
+    }
 }
 
 

@@ -35,6 +35,8 @@ public class TopTagItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandle
 	void Awake()
 	{
 		primeFontSize = channelName.FontSize;
+		// The bar turns its first toggle on in code, which must reach OnValueChange.
+		GetComponent<Toggle>().onValueChanged.AddListener(OnValueChange);
 	}
 
 	public void OnValueChange(bool isOn)

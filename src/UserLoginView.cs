@@ -213,12 +213,9 @@ public class UserLoginView : UITransitionView_enableRightpart
         // Only the calendar day is compared, not a 24-hour window.
         if (now.Year == recordDay.Year && now.Month == recordDay.Month && now.Day == recordDay.Day)
         {
-            // The stored count picks the branch, but the value written back is loginFailIndex,
-            // this object's own counter.
             if (loginFailCountNumber < inputInfoWrongLimit - 1)
             {
-                loginFailIndex++;
-                loginFailCount.SetInt(username.text, loginFailIndex);
+                loginFailCount.SetInt(username.text, loginFailCountNumber + 1);
                 loginFailCount.Save();
                 // Read back with DateTime.Parse, so the format must stay parseable under the
                 // device culture.

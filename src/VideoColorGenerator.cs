@@ -52,9 +52,10 @@ public class VideoColorGenerator : MonoBehaviour
     {
         var encDef = new MatrixSet8X8();
         encDef.GridSpliter = MatrixSet8X8.SplitLineType.Verticle;
-        // Keys step by 4 and each adjacent pair shares one value; value 2 is never produced.
+        // Keys step by 4 (but Red at 1, as code 0 is black, no event) and each adjacent pair shares
+        // one value; value 2 is never produced.
         var numberConvert = new Dictionary<int, int>();
-        numberConvert[0] = 0;
+        numberConvert[1] = 0;
         numberConvert[4] = 0;
 
         numberConvert[8] = 1;

@@ -38,6 +38,7 @@ namespace RallaLia {
 
         public void Update()
         {
+            SynSingleton<TimeManager>.Instance.Update();
             if (Input.GetKeyDown(KeyCode.B))
             {
                 Singleton<PayMediaWarningManager>.Instance.ConfirmWindow(showType.Nor_ConfirmWindow, "账号在其他地方登录", delegate ()

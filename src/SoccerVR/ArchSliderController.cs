@@ -62,14 +62,14 @@ namespace SoccerVR
                 ScoreWindowCG = ScoreWindow.GetComponent<CanvasGroup>();
             }
             
-            if (HostEventWindow)
+            if (EventWindows)
             {
                 // These child names must exist under EventWindows, or Find returns null.
                 HostEventWindow = EventWindows.transform.FindChild("HostArchEventLine").GetComponent<ArchEventLineWindow>();
                 HostEventWindow.Init(EventHandler, ArchEventLineWindow.ArchLineTypeEnum.Host);
             }
             
-            if (VistorEventWindow)
+            if (EventWindows)
             {
                 VistorEventWindow = EventWindows.transform.FindChild("VistorArchEventLine").GetComponent<ArchEventLineWindow>();
                 VistorEventWindow.Init(EventHandler, ArchEventLineWindow.ArchLineTypeEnum.Vistor);

@@ -80,7 +80,7 @@ namespace VideoPlayer
             }
         }
 
-		public void OnPostRender(){
+		void Update(){
 			OnFetchPixel (_camera);
 		}
 
@@ -158,8 +158,19 @@ namespace VideoPlayer
             }
         }
 
+		/// <summary>
+		/// Reads each sampling position as the camera shows it: the capture rect of the source
+		/// stretched over the whole target. Only a Texture2D source can be read.
+		/// </summary>
 		void OnFetchPixel (Camera cam)
 		{
+			Texture2D src = SourceTexture as Texture2D;
+			if (ForbinFetch || !src) return;
+			Vector2 uv = TargetMaterial.GetTextureOffset ("_MainTex"), scale = TargetMaterial.GetTextureScale ("_MainTex");
+			foreach (Vector2 p in Positions)
+				RenderTarget.SetPixel (Mathf.CeilToInt (p.x), Mathf.CeilToInt (p.y), src.GetPixel ((int)((uv.x + scale.x * p.x / RenderTarget.width) * src.width), (int)((uv.y + scale.y * p.y / RenderTarget.height) * src.height)));
+			FetchColorData ();
+			timeCodeResult = tempResult;
         }
         /// <summary>
         /// Event data is queued only when EventString changes, so an event repeated across frames
@@ -176,7 +187,7 @@ namespace VideoPlayer
                 NewDecoder = gameObject.AddComponent<ColorDecoder>();
 
             NewDecoder.UpdateColorList(Buffers);
-            tempResult = (long)NewDecoder.DecodedData.TimeData.TotalMilliseconds;
+            tempResult = (long)(new TimeSpan(StartupDay, 0, 0, 0) + NewDecoder.DecodedData.TimeData + CaptionTimeOffset).TotalMilliseconds;
 
             if (EventString != NewDecoder.DecodedData.EventString)
             {

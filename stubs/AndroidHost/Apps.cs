@@ -34,7 +34,7 @@ namespace AndroidHost
                 .Sends("StartDownload", "pauseDownload", "uninstallApk", "installApk");
             // Conversions pass the URL through.
             Add(Tools + "Convertor3DTool")
-                .Do("InitConfigure", a => { })
+                .Sends("InitConfigure")
                 .Answer("GetAbsolutionPath", a => Str(a, 2));
             Add(Tools + "CatMovieConvertor")
                 .Sends("ConvertMovie", "ConverMovieWithEncryptedURL")

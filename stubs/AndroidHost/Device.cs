@@ -60,7 +60,7 @@ namespace AndroidHost
         static void RegisterDevice()
         {
             Add(Tools + "SettingTool")
-                .Do("InitConfigure", a => { })
+                .Sends("InitConfigure")
                 .Answer("ExecuteSystemCommand", a => Execute(Str(a, 0)))
                 .Answer("getAppNetTraffic", a => 0L)
                 .Answer("getTimeMillis", a => NowMillis.ToString(CultureInfo.InvariantCulture))

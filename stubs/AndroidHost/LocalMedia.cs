@@ -44,7 +44,7 @@ namespace AndroidHost
         static void RegisterMedia()
         {
             Add(Tools + "LocalMediaTool")
-                .Do("InitConfigure", a => { })
+                .Sends("InitConfigure")
                 .Answer("GetLocalMediaItemNum", a => (scanned = ScanMedia()).Count)
                 .Answer("GetLocalMediaItemInfo", a => MediaItem(Int(a, 0)).ToString())
                 .Answer("GetLocalMediaThumbnailAsyc", a => RequestThumbnails());

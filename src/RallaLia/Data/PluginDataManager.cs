@@ -123,7 +123,7 @@ namespace RallaLia.Data
             // This listener is added each time the dialog is shown and removes itself after the
             // first answer.
             NotificationCenter.GetInstance().AddObsever(NotificationDefine.ON_PLUGIN_LOGIN_DIALOG_EVENT, OnCheckLoginEvent);
-            Warn.UISubmitWarnning.GetInstence().Show(string.Format(this.alertStr, (string)x), NotificationDefine.ON_PLUGIN_LOGIN_DIALOG_EVENT, 2.5f, 0.004f, false, "确 定", "取 消");
+            Warn.UISubmitWarnning.GetInstence().Show(string.Format(this.alertStr, ((string[])x)[1]), NotificationDefine.ON_PLUGIN_LOGIN_DIALOG_EVENT, 2.5f, 0.004f, false, "确 定", "取 消");
         }
 
         private void OnCheckLoginEvent(object x)

@@ -227,6 +227,7 @@ namespace RallaLia.Http
         /// <param name="jsonString"></param>
         public virtual void OnRequestSuccess(string jsonString)
         {
+            HttpWaitting.Hide();
         }
         /// <summary>
         /// 处理异常消息

@@ -14,6 +14,9 @@ namespace GamesMedia.Server.Routes
             PaymentRoutes.Map(app, state);
             RoomRoutes.Map(app, state);
             MediaRoutes.Map(app, state);
+            AccountRoutes.Map(app, state);
+            CatalogRoutes.Map(app, state);
+            SoccerVRRoutes.Map(app, state);
         }
     }
 }

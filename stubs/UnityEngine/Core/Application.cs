@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Application (engine stand-in, not Unity): an Android player whose data lie in GAME_DATA.
 using System;
 using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -45,7 +46,8 @@ namespace UnityEngine
             }
         }
 
-        // The project's Assets folder: GAME_ASSETS, else the nearest Assets/ above the program.
+        // The project's Assets folder: GAME_ASSETS, else the nearest Assets/ above the program, else the
+        // Assets/ of the sources this stand-in was built from.
         public static string AssetsFolder
         {
             get
@@ -55,6 +57,8 @@ namespace UnityEngine
                 for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
                     if (Directory.Exists(Path.Combine(d.FullName, "Assets")) && File.Exists(Path.Combine(d.FullName, "GamesMedia.sln")))
                         return Path.Combine(d.FullName, "Assets");
+                foreach (AssemblyMetadataAttribute a in typeof(Application).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>())
+                    if (a.Key == "AssetsDir") return Path.GetFullPath(a.Value);
                 return Path.Combine(Directory.GetCurrentDirectory(), "Assets");
             }
         }

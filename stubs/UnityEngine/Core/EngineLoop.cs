@@ -43,6 +43,8 @@ namespace UnityEngine
             Scheduler.RunCoroutines();
             FrameUpdate?.Invoke();
             Lifecycle.Broadcast("LateUpdate");
+            GUILayout.Labels.Clear();
+            Lifecycle.Broadcast("OnGUI");
             Scheduler.RunEndOfFrame();
             DestroyQueued();
         }
@@ -121,7 +123,9 @@ namespace UnityEngine
         // Drops every object and timer: a fresh engine for the next test.
         public static void Reset()
         {
-            foreach (GameObject go in GameObject.sceneObjects.ToArray()) if (!go.destroyed) go.DestroyNow();
+            // Objects that OnDestroy handlers make meanwhile (a singleton looked up again) go as well.
+            for (int pass = 0; pass < 4 && GameObject.sceneObjects.Count > 0; pass++)
+                foreach (GameObject go in GameObject.sceneObjects.ToArray()) if (!go.destroyed) go.DestroyNow();
             GameObject.sceneObjects.Clear();
             Lifecycle.behaviours.Clear();
             Scheduler.Clear();

@@ -271,9 +271,9 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (destroyed) return;
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             bool wasActive = activeInHierarchy;
             foreach (Component c in components.ToArray().Reverse()) Lifecycle.Destroying(c, wasActive);
+            foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
             transform.SetParent(null);
             destroyed = true;
             foreach (Component c in components) c.destroyed = true;

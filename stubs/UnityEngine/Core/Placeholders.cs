@@ -49,17 +49,31 @@ namespace UnityEngine
                 object blank = null;
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
-                    if (typeof(Component).IsAssignableFrom(ft) && (ft.IsAbstract || ft == typeof(Component))) continue;
-                    // A reference to a script above, as a prefab wires a child to its owner.
+                    if (ft == typeof(Component)) continue;
+                    // A reference to a script above, as a prefab wires a child to its owner (also of an abstract type).
                     Component owner = typeof(Component).IsAssignableFrom(ft) ? Above(c, ft) : null;
                     if (owner != null) { f.SetValue(c, owner); continue; }
-                    Transform child = go.transform.FindExisting(f.Name) ?? Child(go.transform, f.Name);
+                    if (typeof(Component).IsAssignableFrom(ft) && ft.IsAbstract) continue;
+                    Transform child = Below(go.transform, f.Name) ?? Child(go.transform, f.Name);
                     depth[child.gameObject] = d + 1;
                     blank = ft == typeof(GameObject) ? child.gameObject : (object)child.gameObject.PlaceholderComponent(ft);
                 }
                 else blank = Asset(ft, f.Name);
                 if (blank != null) f.SetValue(c, blank);
             }
+        }
+
+        // An object of that name anywhere below, nearest first, as a prefab may nest it.
+        static Transform Below(Transform t, string name)
+        {
+            var queue = new Queue<Transform>(t.children);
+            while (queue.Count > 0)
+            {
+                Transform c = queue.Dequeue();
+                if (!c.destroyed && c.gameObject.name == name) return c;
+                foreach (Transform g in c.children) queue.Enqueue(g);
+            }
+            return null;
         }
 
         static Component Above(Component self, System.Type type)

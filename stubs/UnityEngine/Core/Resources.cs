@@ -108,6 +108,7 @@ namespace UnityEngine
         internal static GameObject Load(string file, string rootName)
         {
             var stack = new List<GameObject>();
+            var scripts = new List<KeyValuePair<GameObject, Type>>();
             GameObject root = null;
             foreach (string raw in File.ReadAllLines(file))
             {
@@ -127,9 +128,12 @@ namespace UnityEngine
                     string typeName = comp.Trim();
                     if (typeName.Length == 0) continue;
                     Type t = TypeFinder.Find(typeName) ?? throw new UnityException("Prefab " + file + ": no component type " + typeName);
-                    go.AddComponent(t);
+                    scripts.Add(new KeyValuePair<GameObject, Type>(go, t));
                 }
             }
+            // Components go on once the whole hierarchy stands, so their reference fields find the children the file names
+            // (a script a field already put there is not added twice).
+            foreach (KeyValuePair<GameObject, Type> s in scripts) if (s.Key.GetComponentNoCreate(s.Value) == null) s.Key.AddComponent(s.Value);
             return root ?? GameObject.CreateAsset(rootName);
         }
     }

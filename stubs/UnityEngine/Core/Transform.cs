@@ -29,6 +29,11 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == (object)parentValue) return;
+            if (p != null && p.IsChildOf(this))
+            {
+                Debug.LogError("Cannot set the parent of " + name + " to one of its own children.");
+                return;
+            }
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             parentValue?.children.Remove(this);

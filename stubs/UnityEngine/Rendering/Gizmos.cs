@@ -1,4 +1,7 @@
-// Stand-in for UnityEngine.Gizmos and the immediate-mode GUI (engine stand-in, not Unity): styles as data, nothing drawn, no button is ever pressed.
+// Stand-in for UnityEngine.Gizmos and the immediate-mode GUI (engine stand-in, not Unity): styles as data, nothing drawn, no button is ever pressed;
+// the labels of the frame's OnGUI pass are kept.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public static class Gizmos
@@ -29,9 +32,12 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static void Label(string text, params GUILayoutOption[] options) { }
+        // The texts labelled in this frame's OnGUI pass, in order.
+        public static readonly List<string> Labels = new List<string>();
 
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
+        public static void Label(string text, params GUILayoutOption[] options) { Labels.Add(text); }
+
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Labels.Add(text); }
 
         public static bool Button(string text, params GUILayoutOption[] options) { return false; }
 
