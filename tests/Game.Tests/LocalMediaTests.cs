@@ -66,5 +66,32 @@ namespace Game.Tests
                 Assert.False(File.Exists(DownLoadManager.Instance.StorePath + "/film.mp4"));
             }
         }
+
+        [Fact]
+        public void TheLocalMediaPageSwitchesBetweenItsTwoTabs()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                session.Execute("wait 2");
+                session.Execute("msg StartScene^startScene");
+                session.Execute("wait 8");
+                var shown = new System.Collections.Generic.List<object>();
+                NotificationCenter.GetInstance().AddObsever(NotificationDefine.ACTIVE_LOCALMEDIA_TOOGLE, o => shown.Add(o));
+                session.Execute("call HomePageRightView HomePageRightView.OnLocalMedia");
+                session.Execute("wait 1");
+                LocalMediaManager page = EngineLoop.FindPath("LocalManager").GetComponent<LocalMediaManager>();
+                Assert.True(page.CacheMediaPage.activeSelf && !page.LocalMediaPage.activeSelf);
+                Assert.Equal(new object[] { true }, shown);
+                page.Local.isOn = true;
+                session.Execute("frames 2");
+                Assert.True(page.LocalMediaPage.activeSelf && !page.CacheMediaPage.activeSelf && page.Cache.isOn == false);
+                Assert.False(LocalDataCache.GetInstance.cacheButtonSelect);
+                Assert.Equal(20, page.LocalText.fontSize);
+                Assert.Equal(18, page.CacheText.fontSize);
+                page.Cache.isOn = true;
+                session.Execute("frames 2");
+                Assert.True(page.CacheMediaPage.activeSelf && !page.LocalMediaPage.activeSelf);
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using GamesMedia.Host;
 using RallaLia.UI;
 using SoccerVR;
@@ -99,6 +100,59 @@ namespace Game.Tests
                 Assert.Equal(3, arch.Find("EventWindows/HostArchEventLine/UpdateAnchor").childCount);
                 Assert.Equal(2, arch.Find("EventWindows/VistorArchEventLine/UpdateAnchor").childCount);
                 Assert.Null(DialogText());
+            }
+        }
+
+        static SceneFootball OpenMatch(HostSession session, string behave, int match, int slot)
+        {
+            EngineLoop.RunSeconds(2);
+            session.Execute("msg StartScene^startSoccerVR^MatchInfo^{\"behave\":\"" + behave + "\",\"matchId\":" + match + ",\"defaultSlot\":" + slot + "}");
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneFootball && ((SceneFootball)SceneManager.CurScene).CameraSlot != null
+                && ((SceneFootball)SceneManager.CurScene).CameraSlot.GetCurCameraSlot() != null, 20));
+            return (SceneFootball)SceneManager.CurScene;
+        }
+
+        [Fact]
+        public void SlotSwitchesMoveTheWindowsAndLiveDirectorPushesGoBackToPublic()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "live", 1, 1);
+                Transform nav = scene.transform.Find("UIRoot/Navigation");
+                // The director's push at 29:55 is already out: only Public is kept until Initial comes back.
+                Assert.True(EngineLoop.RunUntil(() => scene.CameraSlot.CurVisualBackground == VisualBackgroundType.Public
+                    && scene.CameraSlot.ExistSlots(VisualBackgroundType.SlideCamera), 20));
+                Assert.Equal(new Vector3(0, -2, 6), nav.localPosition);
+                Event_OnSwitchArgs seen = null;
+                scene.Events.AddListener(SceneFootball.Event_OnSlotSwitch, m => seen = (Event_OnSwitchArgs)m);
+                scene.CameraSlot.SwithSlot(VisualBackgroundType.SlideCamera);
+                Assert.Equal(VisualBackgroundType.Public, seen.lst.VisualBackgroundType);
+                Assert.Equal(VisualBackgroundType.SlideCamera, seen.cur.VisualBackgroundType);
+                Assert.Equal(scene.Config.GetWindowConfig("SlideCamera_NavigationWindow").LocalPos, nav.localPosition);
+                // The next director push comes at 30:15 of the match.
+                session.Server.State.Clock = () => DateTime.UtcNow.AddSeconds(20);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (scene.CameraSlot.CurVisualBackground != VisualBackgroundType.Public && watch.Elapsed.TotalSeconds < 5) EngineLoop.RunFrame();
+                Assert.Equal(VisualBackgroundType.Public, scene.CameraSlot.CurVisualBackground);
+                Assert.Equal(new Vector3(0, -2, 6), nav.localPosition);
+                VRData.Instance.StopPush();
+            }
+        }
+
+        [Fact]
+        public void EachSlotPlaysItsOwnStreamWithAPipScreenOnTheMovingCameras()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                FootballPlayer player = scene.Get<FootballPlayer>();
+                var address = typeof(FootballPlayer).GetField("currentVideoAddress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                Assert.EndsWith("/football/2/Spidercam_replay.mp4", (string)address.GetValue(player));
+                Assert.Same(scene.CameraSlotEnv.VIP_FeiMao, player.VideoInterface.VitrualScreen.transform.parent.gameObject);
+                scene.CameraSlot.SwithSlot(VisualBackgroundType.SlideCamera);
+                EngineLoop.RunFrame();
+                Assert.EndsWith("/football/2/SlideCamera_replay.mp4", (string)address.GetValue(player));
+                Assert.Same(scene.CameraSlotEnv.VIP_DianTu, player.VideoInterface.VitrualScreen.transform.parent.gameObject);
             }
         }
     }
