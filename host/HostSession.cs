@@ -58,12 +58,11 @@ namespace GamesMedia.Host
         static bool ownServer, started;
 
         // A later session in the same process starts as a new app would: no observer of the last
-        // session's objects is left on the app-wide notification center, the contexts carry no bundle
-        // of the last session, and the football viewer's singletons no longer count the app as quitting.
+        // session's objects is left on the app-wide notification center, and the football viewer's
+        // singletons no longer count the app as quitting.
         static void ResetStatics()
         {
             NotificationCenter.GetInstance().notificationDelegateDict.Clear();
-            typeof(RallaLia.UI.ContextDefine).TypeInitializer.Invoke(null, null);
             foreach (Type t in typeof(NotificationCenter).Assembly.GetTypes())
                 if (t.BaseType != null && t.BaseType.IsGenericType && t.BaseType.GetGenericTypeDefinition() == typeof(SoccerVR.VRSingleton<>))
                     t.BaseType.GetProperty("IsAppQuitting").GetSetMethod(true).Invoke(null, new object[] { false });

@@ -19,6 +19,8 @@ namespace Game.Tests
         {
             using (HostSession.Start())
             {
+                // No match handed over: the splash goes on to the Welcome scene.
+                RallaLia.UI.ContextDefine.scene_soccerVR_Splash.ClearBundles();
                 new GameObject("SoccerVRSplash").AddComponent<VRSplash>();
                 Assert.True(EngineLoop.RunUntil(() => SoccerVR.SceneManager.CurScene is SceneWelcome, 10f));
                 Assert.Equal(new object[] { "table" }, LuaManager.Env.DoString("return type(CS.UnityEngine.WaitForSeconds)"));
