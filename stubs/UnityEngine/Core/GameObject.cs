@@ -84,7 +84,9 @@ namespace UnityEngine
 
         public void SetActiveRecursively(bool state) { SetActive(state); }
 
-        public Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType) { return AddComponent(componentType, null); }
+
+        internal Component AddComponent(Type componentType, Action<Component> deserialize)
         {
             if (componentType == typeof(Transform) || componentType == typeof(RectTransform)) return transform;
             var c = (Component)Activator.CreateInstance(componentType, true);
@@ -94,6 +96,7 @@ namespace UnityEngine
                 foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (needed != null && !needed.IsAbstract && GetComponentNoCreate(needed) == null) AddComponent(needed);
             if (placeholder) Placeholders.FillFields(c);
+            deserialize?.Invoke(c);
             Lifecycle.Added(c);
             return c;
         }

@@ -2,7 +2,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -102,13 +105,15 @@ namespace UnityEngine
         internal static void Clear() { loaded.Clear(); }
     }
 
-    // A prefab file: one line per object, "name: Component, Component", two spaces of indent per child level.
+    // A prefab file: one line per object, "name: Component, Component(field=value; field=value)", two spaces of indent a
+    // child level; "name (inactive)" is saved inactive.
     internal static class PrefabFile
     {
         internal static GameObject Load(string file, string rootName)
         {
             var stack = new List<GameObject>();
             var scripts = new List<KeyValuePair<GameObject, Type>>();
+            var fieldValues = new List<string>();
             GameObject root = null;
             foreach (string raw in File.ReadAllLines(file))
             {
@@ -117,24 +122,45 @@ namespace UnityEngine
                 string line = raw.Trim();
                 int colon = line.IndexOf(':');
                 string name = colon < 0 ? line : line.Substring(0, colon).Trim();
-                GameObject go = GameObject.CreateAsset(name);
+                bool inactive = name.EndsWith(" (inactive)");
+                GameObject go = GameObject.CreateAsset(inactive ? name.Substring(0, name.Length - 11) : name);
+                if (inactive) go.SetActive(false);
                 if (indent == 0 || root == null) root = go;
                 else go.transform.SetParent(stack[Math.Min(indent, stack.Count) - 1].transform, false);
                 if (stack.Count > indent) stack.RemoveRange(indent, stack.Count - indent);
                 stack.Add(go);
                 if (colon < 0) continue;
-                foreach (string comp in line.Substring(colon + 1).Split(','))
+                foreach (string comp in Regex.Split(line.Substring(colon + 1), @",(?![^(]*\))"))
                 {
-                    string typeName = comp.Trim();
+                    string typeName = comp.Trim(), values = null;
                     if (typeName.Length == 0) continue;
+                    int open = typeName.IndexOf('(');
+                    if (open > 0) { values = typeName.Substring(open + 1).TrimEnd(')'); typeName = typeName.Substring(0, open).Trim(); }
                     Type t = TypeFinder.Find(typeName) ?? throw new UnityException("Prefab " + file + ": no component type " + typeName);
                     scripts.Add(new KeyValuePair<GameObject, Type>(go, t));
+                    fieldValues.Add(values);
                 }
             }
             // Components go on once the whole hierarchy stands, so their reference fields find the children the file names
-            // (a script a field already put there is not added twice).
-            foreach (KeyValuePair<GameObject, Type> s in scripts) if (s.Key.GetComponentNoCreate(s.Value) == null) s.Key.AddComponent(s.Value);
+            // (a script a field already put there is not added twice); the values the file gives are set before Awake.
+            for (int i = 0; i < scripts.Count; i++)
+                if (scripts[i].Key.GetComponentNoCreate(scripts[i].Value) == null) scripts[i].Key.AddComponent(scripts[i].Value, fieldValues[i] == null ? null : c => SetValues(c, fieldValues[i]));
             return root ?? GameObject.CreateAsset(rootName);
+        }
+
+        // "field=value; field=value": a number, bool, enum name or text, as the Inspector serialises them.
+        static void SetValues(Component c, string values)
+        {
+            foreach (string pair in values.Split(';'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq < 0) continue;
+                string key = pair.Substring(0, eq).Trim(), text = pair.Substring(eq + 1).Trim();
+                FieldInfo f = Placeholders.SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == key)
+                    ?? throw new UnityException("Prefab: " + c.GetType().Name + " has no field " + key);
+                Type ft = f.FieldType;
+                f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, CultureInfo.InvariantCulture));
+            }
         }
     }
 }

@@ -134,7 +134,8 @@ namespace UnityEngine.UI
 
         protected override void Awake()
         {
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+            // A blank one stands as the UI menu makes it: its Image is the target graphic.
+            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>() ?? (gameObject.placeholder ? GetComponent<Image>() : null);
         }
 
         protected override void OnCanvasGroupChanged()

@@ -64,6 +64,12 @@ namespace UnityEngine.UI
         {
         }
 
+        protected override void Awake()
+        {
+            base.Awake();
+            if (graphic == null && gameObject.placeholder) graphic = transform.Find("Checkmark").GetComponent<Image>();
+        }
+
         protected override void OnEnable()
         {
             base.OnEnable();
