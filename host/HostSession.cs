@@ -84,8 +84,10 @@ namespace GamesMedia.Host
                 case "exit": Pointer(rest, false, false); break;
                 case "call": Call(rest); break;
                 case "type": Type(rest); break;
+                case "net": Application.internetReachability = (NetworkReachability)Enum.Parse(typeof(NetworkReachability), rest, true); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
                 case "add": Add(rest); break;
+                case "post": Post(rest); break;
                 case "tree": Console.Write(Tree(rest)); return;
                 case "quit": EngineLoop.Quit(); return;
                 default: throw new ArgumentException("unknown command " + words[0]);
@@ -148,14 +150,30 @@ namespace GamesMedia.Host
             MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(x => x.Name == p[1].Substring(dot + 1) && x.GetParameters().Length == args.Length)
                 ?? throw new ArgumentException("no method " + p[1] + " with " + args.Length + " arguments");
-            object[] values = m.GetParameters().Select((pi, i) => Convert(args[i], pi.ParameterType)).ToArray();
+            object[] values = m.GetParameters().Select((pi, i) => typeof(BaseEventData).IsAssignableFrom(pi.ParameterType) && args[i] == "pointer"
+                ? Pointed(go) : Convert(args[i], pi.ParameterType)).ToArray();
             object result = m.Invoke(m.IsStatic ? null : c, values);
             if (m.ReturnType != typeof(void)) Console.WriteLine(p[1] + " -> " + result);
+        }
+
+        // An EventTrigger's event data: the pointer on that object.
+        static PointerEventData Pointed(GameObject go)
+        {
+            return new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = go, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
         }
 
         static object Convert(string s, Type t)
         {
             if (t == typeof(string)) return s;
+            int colon = s.IndexOf(':');
+            if (colon > 0 && !t.IsPrimitive && !t.IsEnum && !typeof(Object).IsAssignableFrom(t))
+            {
+                // "<path>:<Component>.<Member>": the value another script holds.
+                string[] cm = s.Substring(colon + 1).Split('.');
+                Component c = Need(s.Substring(0, colon)).GetComponent(FindType(cm[0]));
+                MemberInfo member = c.GetType().GetMember(cm[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)[0];
+                return member is PropertyInfo pi ? pi.GetValue(c) : ((FieldInfo)member).GetValue(c);
+            }
             if (t.IsEnum) return Enum.Parse(t, s, true);
             if (typeof(Object).IsAssignableFrom(t)) return t == typeof(GameObject) ? Need(s) : (object)Need(s).GetComponent(t);
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
@@ -170,21 +188,45 @@ namespace GamesMedia.Host
             field.onEndEdit.Invoke(field.text);
         }
 
+        // What a script that is not in the project would post: `post <key> [object path | text]`, the key an int or
+        // Type.Name of a constant or enum value (NotificationId.LightOn).
+        static void Post(string rest)
+        {
+            string[] p = rest.Split(new[] { ' ' }, 2);
+            int key;
+            if (!int.TryParse(p[0], out key))
+            {
+                int dot = p[0].LastIndexOf('.');
+                Type t = FindType(p[0].Substring(0, dot)) ?? throw new ArgumentException("no type " + p[0]);
+                key = System.Convert.ToInt32(t.IsEnum ? Enum.Parse(t, p[0].Substring(dot + 1)) : t.GetField(p[0].Substring(dot + 1)).GetValue(null));
+            }
+            object arg = p.Length < 2 ? null : (object)EngineLoop.FindPath(p[1]) ?? p[1];
+            Type center = FindType("NotificationCenter") ?? throw new InvalidOperationException("NotificationCenter is not in the build");
+            center.GetMethod("PostNotification", new[] { typeof(int), typeof(object) }).Invoke(center.GetMethod("GetInstance").Invoke(null, null), new[] { key, arg });
+        }
+
         // The editor's part: puts a script on an object, making the object where it is missing.
         static void Add(string rest)
         {
-            string[] p = rest.Split(' ');
+            // "<object> <Component>(field=value; ...)": the Inspector's values, as a prefab line gives them.
+            string[] p = rest.Split(new[] { ' ' }, 2);
+            int open = p[1].IndexOf('(');
+            string values = open > 0 ? p[1].Substring(open + 1).TrimEnd(')') : null;
+            if (open > 0) p[1] = p[1].Substring(0, open);
             Type type = FindType(p[1]) ?? throw new ArgumentException("no component type " + p[1]);
-            GameObject go = EngineLoop.FindPath(p[0]);
-            if (go == null)
-            {
-                // Under a placeholder (a scene's root) Find makes a blank child, as a prefab's object would be.
-                int slash = p[0].LastIndexOf('/');
-                Transform parent = slash > 0 ? Need(p[0].Substring(0, slash)).transform : null;
-                go = parent?.Find(p[0].Substring(slash + 1))?.gameObject ?? new GameObject(p[0].Substring(slash + 1));
-                if (parent != null) go.transform.SetParent(parent, false);
-            }
-            go.AddComponent(type);
+            EngineLoop.AddComponent(Made(p[0]), type, values);
+        }
+
+        // Under a placeholder (a scene's root) Find makes a blank child, as a prefab's object would be; so for a missing parent.
+        static GameObject Made(string path)
+        {
+            GameObject go = EngineLoop.FindPath(path);
+            if (go != null) return go;
+            int slash = path.LastIndexOf('/');
+            Transform parent = slash > 0 ? Made(path.Substring(0, slash)).transform : null;
+            go = parent?.Find(path.Substring(slash + 1))?.gameObject ?? new GameObject(path.Substring(slash + 1));
+            if (parent != null) go.transform.SetParent(parent, false);
+            return go;
         }
 
         public static string Tree(string path)

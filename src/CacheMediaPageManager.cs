@@ -142,8 +142,7 @@ public class CacheMediaPageManager:UITransitionView
             }
             else
             { totalNum = PerPageNum;}
-            // Page n covers indexes (n-1)*9 onward. After a delete shrinks the list, a PageIndex
-            // past the new PageSize can read out of range.
+            // Page n covers indexes (n-1)*9 onward.
             for (int i = (index - 1) * PerPageNum; i < (index - 1) * PerPageNum + totalNum; i++)
             {
                 Cachedatalist.Add(ReciveCacheList[i]);
@@ -252,6 +251,8 @@ public class CacheMediaPageManager:UITransitionView
         SelectNum = 0;
         isSelectAll = false;
         GetTotalData();
+        // A delete that empties the last page shows the page before it.
+        PageIndex = Mathf.Clamp(PageIndex, 1, Mathf.Max(PageSize, 1));
         RequestData(PageIndex);
         DeleteList.Clear();
         SetStoreSpace();

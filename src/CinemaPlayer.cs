@@ -49,12 +49,13 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
         space.transform.SetParent(transform, false);
         // 影院界面 (in the player the movie scene holds it): bottom bar, menus, progress, trial tip, guiRootManager.
         GameObject ui = (GameObject)Singleton<VRResourceManager>.Instance.Load(ResourceDefine.UI_VIEW_MovieCinema);
-        // What the prefab's Inspector sets: the bar's pitch, the progress background, the menu buttons, the brightness bar's type and the mute button's sprites.
+        // What the prefab's Inspector sets: the bar's pitch, the progress background, the menu buttons, the theatre tiles, the brightness bar's type and the mute button's sprites.
         ui.GetComponentInChildren<CinemaBottomBarEx>(true).lowerAnagle = 30;
         CinemaProgressEx progress = ui.GetComponentInChildren<CinemaProgressEx>(true);
         progress.bgTransform = progress.transform.Find("bgTransform");
         CinemaWindowEx menu = ui.GetComponentInChildren<CinemaWindowEx>(true);
         menu.btns = menu.mainWindow.GetComponentsInChildren<UnityEngine.UI.Button>(true);
+        ui.GetComponentInChildren<CinemaSceneManager>(true).ContentGame = ui.GetComponentsInChildren<MovieSceneButtonEvent>(true);
         foreach (CustomStepSlider bar in ui.GetComponentsInChildren<CustomStepSlider>(true))
         {
             Transform mute = bar.transform.Find("BtnNoSound");

@@ -7,6 +7,7 @@ using UnityEngine.UI;
     {
         RawImage logo;
         Vector3 pos;
+        float baseZ;
         string picURL;
         float zDist;
 
@@ -14,6 +15,7 @@ using UnityEngine.UI;
         {
             // Keeps the base local position; z is rescaled on every SetLogo.
             pos = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+            baseZ = pos.z;
             logo = GetComponent<RawImage>();            
             NotificationCenter.GetInstance().AddObsever(NotificationDefine.HTTP_UPDATE_VIDEO_INFO, OnSuccessed);
             NotificationCenter.GetInstance().AddObsever(NotificationDefine.HTTP_UPDATE_LIVE_INFO, OnSuccessed);
@@ -49,15 +51,15 @@ using UnityEngine.UI;
         {
 
             logo.texture = texture;
-            // This scales the current z rather than the original z, so repeated loads compound,
-            // for example 2 then 2 gives 4 times.
-            pos.z = zDist * transform.localPosition.z;
+            pos.z = zDist * baseZ;
             transform.localPosition = pos;
         }
 
 
         void OnDestroy()
         {
+            TimeManager.Instance.DetachOneFun(StartGetPanoImage);
+            TimeManager.Instance.DetachOneFun(StartGetLiveImage);
             NotificationCenter.GetInstance().RemoveObsever(NotificationDefine.HTTP_UPDATE_VIDEO_INFO, OnSuccessed);
             NotificationCenter.GetInstance().RemoveObsever(NotificationDefine.HTTP_UPDATE_LIVE_INFO, OnSuccessed);
         }
@@ -119,8 +121,7 @@ using UnityEngine.UI;
         /// </summary>
         void StartGetPanoImage()
         {
-            // Reschedules itself each call, so polling repeats at that interval for as long as the
-            // timer keeps running.
+            // Reschedules itself each call, so polling repeats at that interval until OnDestroy.
             HttpLoopVideoInfo.GetInstance().m_stSendData.code = MovieMgr.Instance.CurrentUserData.CurrentVideoDetail.Id;
             HttpLoopVideoInfo.GetInstance().SendRequest(false);
             TimeManager.Instance.SetTime(100, StartGetPanoImage);

@@ -37,12 +37,12 @@ public class HistoryItem : MonoBehaviour,ISelect,IData,IUEventListener,IListItem
     public Transform leftTagsRoot;
 
     /// <summary>
-    /// Returns true when the event is consumed. Any event other than "enter" or "exit" is treated
+    /// Returns true when the event is consumed. Any event other than "Enter" or "Exit" is treated
     /// as a click on the entry.
     /// </summary>
     public bool EventHandler(string eventType, UEventData eventData, GameObject eventGameObject)
     {
-        if (eventType == "enter")
+        if (eventType == "Enter")
         {
             Name.OnScroll();
             if (SelectedBg != null)
@@ -62,7 +62,7 @@ public class HistoryItem : MonoBehaviour,ISelect,IData,IUEventListener,IListItem
                 
             return true;
         }
-        if (eventType == "exit")
+        if (eventType == "Exit")
         {
             OnDisable();
             return true;

@@ -22,11 +22,11 @@ public class LocalMediaItem : MonoBehaviour, ISelect, IData, IUEventListener, IL
 
     public bool EventHandler(string eventType, UEventData eventData, GameObject eventGameObject)
     {
-        if (eventType == "enter")
+        if (eventType == "Enter")
         {
             Name.OnScroll();
             // The play button shows only outside selecting mode; the listener added here is
-            // removed again on "exit" so it does not pile up.
+            // removed again on "Exit" so it does not pile up.
             if (!LocalMediaPage.selectStatu) 
             {
                 PlayBtn.gameObject.SetActive(true);
@@ -38,7 +38,7 @@ public class LocalMediaItem : MonoBehaviour, ISelect, IData, IUEventListener, IL
             }
             return true;
         }
-        else if (eventType == "exit")
+        else if (eventType == "Exit")
         {
             Name.OnStopScroll();
             PlayBtn.gameObject.SetActive(false);

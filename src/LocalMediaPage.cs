@@ -118,9 +118,9 @@ public class LocalMediaPage : MonoBehaviour
     public Text Title;
 
     /// <summary>
-    /// 当前状态
+    /// 当前状态. None until the first load, so that load sets up the Normal layout and its listeners.
     /// </summary>
-    private CurrentStatu m_statu;
+    private CurrentStatu? m_statu;
 
 	/// <summary>
 	/// Clamps the cached page to the list's page count, since that count shrinks after deletes. It

@@ -117,6 +117,14 @@ public class PayMediaWarningManager : Singleton<PayMediaWarningManager> {
     pay13.m_type = showType.Nor_ConfirmWindow;
     this.m_PayData.Add(pay13);
 
+    PayData pay14 = new PayData();
+    pay14.m_type = showType.deleteWarning;
+    this.m_PayData.Add(pay14);
+
+    PayData pay15 = new PayData();
+    pay15.m_type = showType.NullTopLayer;
+    this.m_PayData.Add(pay15);
+
   }
   /// <summary>
   /// Returns the first entry whose type matches mCurrentType, or null when no entry has that type.

@@ -69,6 +69,8 @@ public class PayMeidaWarningView : MonoBehaviour
 		m_TypeGame.Add(showType.Nor_ConfirmAndCancleWindow, ConfirmAndCancleWindow);
 		m_TypeGame.Add(showType.Nor_ThreeTipDisappearWindow, ThreeTipDisappearWindow);
 		m_TypeGame.Add(showType.Nor_ConfirmWindow, CommonTipWindow);
+		m_TypeGame.Add(showType.deleteWarning, ConfirmAndCancleWindow);
+		m_TypeGame.Add(showType.NullTopLayer, ConfirmAndCancleWindow);
     }
     #endregion
     void Awake() {

@@ -72,6 +72,12 @@ namespace SoccerVR
             return default(T);
         }
 
+        // A scene's script that wakes is the current scene, also in a scene opened by itself.
+        private void Awake()
+        {
+            SceneManager.current = this;
+        }
+
         public abstract IEnumerator Wait();
 
         protected abstract void OnPreload();

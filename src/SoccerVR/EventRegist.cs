@@ -35,7 +35,7 @@ namespace SoccerVR
             StartCoroutine(RegisterEvent());
             prefabInfoQueue = new Queue<object>();
             state = AnimationState.invisible;
-            animator = eventPrefab.GetComponentInChildren<Animator>();
+            animator = GetComponentInChildren<Animator>();
         }
 
         private IEnumerator RegisterEvent()

@@ -239,7 +239,7 @@ namespace SoccerVR
         {
             if (o != null)
             {
-                switch (o)
+                switch (VRData.Instance.GetResultWithPath(o) as string)
                 {
                     case "BeforeTheGame":
                     case "FirstHalf":
@@ -411,15 +411,15 @@ namespace SoccerVR
         {
             VideoListItem nonVritem = GetNonVRVideoItem(stream);
 
-            if (nonVritem == null)
-            {
-                return;
-            }
             // Any previous virtual screen is released first, so at most one exists at a time.
             if (videoInterface.VitrualScreen)
             {
                 videoInterface.VitrualScreen.ReleaseSource();
                 videoInterface.VitrualScreen = null;
+            }
+            if (nonVritem == null)
+            {
+                return;
             }
 
             // Only the arm, slide and spider cameras get a virtual screen. The other slots leave

@@ -10,7 +10,7 @@ namespace SoccerVR
     /// </summary>
     public class SceneManager : VRSingleton<SceneManager>
     {
-        private static BaseScene current;
+        internal static BaseScene current;
 
         public static IScene CurScene
         {

@@ -21,6 +21,15 @@ namespace SoccerVR
             return (long)(DateTime.UtcNow - Unix).TotalMilliseconds;
         }
 
+        // A match that ends takes its codec's producer away (null); the local clock is the match clock again.
+        private void Update()
+        {
+            if (TimeProducer == null)
+            {
+                TimeProducer = GetNowLocalUnixTime;
+            }
+        }
+
         /// <summary>
         /// Unix milliseconds as local time.
         /// </summary>

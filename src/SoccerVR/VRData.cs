@@ -158,7 +158,7 @@ namespace SoccerVR
             JsonData pushes = JsonMapper.ToObject(request.text);
             for (int i = 0; i < pushes.Count; ++i)
             {
-                SetResultWithPaht(pushes[i]["Path"].ToString(), pushes[i]["Data"].ToJson());
+                SetResultWithPaht(pushes[i]["Path"].ToString(), ValueText(pushes[i]["Data"]));
             }
         }
 
@@ -191,7 +191,13 @@ namespace SoccerVR
         private void OnPush(string message)
         {
             JsonData push = JsonMapper.ToObject(message);
-            EnqueueToContainer(new Data() { timestamp = -1, path = push["Path"].ToString(), value = push["Data"].ToJson() });
+            EnqueueToContainer(new Data() { timestamp = -1, path = push["Path"].ToString(), value = ValueText(push["Data"]) });
+        }
+
+        // A pushed text is stored as the text itself, not as its JSON literal.
+        private static string ValueText(JsonData data)
+        {
+            return data.IsString ? (string)data : data.ToJson();
         }
     }
 }

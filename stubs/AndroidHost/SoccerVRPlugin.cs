@@ -50,7 +50,7 @@ namespace AndroidHost
         }
 
         // Asks GAME_SERVER's /Push<parameter> (every push of the match so far, a JSON array of {Path, Data}) each PushPollInterval and
-        // sends each push not sent yet as "VRData_ReceivePush^<push>", on the main thread.
+        // sends each push that came after the connection opened as "VRData_ReceivePush^<push>", on the main thread.
         static void StartPersistentConnection(string parameter)
         {
             StopPersistentConnection();
@@ -66,7 +66,8 @@ namespace AndroidHost
             string url = server.TrimEnd('/') + "/Push" + parameter;
             Task.Run(async () =>
             {
-                int sent = 0;
+                // The pushes out before the connection opened are the review's part, not the connection's.
+                int sent = -1;
                 using (var http = new HttpClient())
                 {
                     while (!cancel.IsCancellationRequested)
@@ -79,6 +80,7 @@ namespace AndroidHost
                                 JsonElement[] pushes = new JsonElement[doc.RootElement.GetArrayLength()];
                                 int n = 0;
                                 foreach (JsonElement e in doc.RootElement.EnumerateArray()) pushes[n++] = e;
+                                if (sent < 0) sent = pushes.Length;
                                 for (; sent < pushes.Length; sent++)
                                 {
                                     string message = "VRData_ReceivePush^" + pushes[sent].GetRawText();

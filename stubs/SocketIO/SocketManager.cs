@@ -10,11 +10,9 @@ using System.Threading.Tasks;
 using LitJson;
 using UnityEngine;
 
-/// <summary>
-/// The message service pushes one text frame per event: {"event": name, "admin": bool, "data": {...}}.
-/// As with the engine's web requests, with GAME_SERVER set the socket goes to that server
-/// (ws://GAME_SERVER/socket.io/) with the service's "host:port" in the header X-Original-Host.
-/// </summary>
+// The message service pushes one text frame per event: {"event": name, "admin": bool, "data": {...}}.
+// As with the engine's web requests, with GAME_SERVER set the socket goes to that server
+// (ws://GAME_SERVER/socket.io/) with the service's "host:port" in the header X-Original-Host.
 public class SocketManager
 {
     private static SocketManager instance;
@@ -24,6 +22,8 @@ public class SocketManager
     // Pushes taken off the socket, waiting for the next frame.
     private readonly Queue<Action> received = new Queue<Action>();
     private CancellationTokenSource cancel;
+    // Set once the socket being opened is connected or has failed; the loop waits for it, as for a web request.
+    private ManualResetEventSlim connecting;
 
     public static SocketManager Instance
     {
@@ -37,9 +37,7 @@ public class SocketManager
         }
     }
 
-    /// <summary>
-    /// The listener gets whether an admin sent the push, and its data.
-    /// </summary>
+    // The listener gets whether an admin sent the push, and its data.
     public void OnPush(string eventName, Action<bool, JsonData> listener)
     {
         listeners[eventName] = listener;
@@ -50,9 +48,7 @@ public class SocketManager
         listeners["user-banned"] = (isAdmin, data) => listener(data);
     }
 
-    /// <summary>
-    /// The service's notice that a room was closed; the data carries its "roomid".
-    /// </summary>
+    // The service's notice that a room was closed; the data carries its "roomid".
     public void OnDisNotice(Action<JsonData> listener)
     {
         listeners["dis-notice"] = (isAdmin, data) => listener(data);
@@ -63,10 +59,8 @@ public class SocketManager
         listeners.Remove("danmaku");
     }
 
-    /// <summary>
-    /// Closes the current socket, then connects to "host:port" in the background. A failed connection
-    /// is logged as a warning; nothing retries it.
-    /// </summary>
+    // Closes the current socket, then connects to "host:port" in the background. A failed connection
+    // is logged as a warning; nothing retries it.
     public void ConnectSocketIO(string address)
     {
         DisconnectSocketIO(false);
@@ -74,12 +68,12 @@ public class SocketManager
         EngineLoop.BeforeFrame += Deliver;
         CancellationTokenSource token = new CancellationTokenSource();
         cancel = token;
-        Task.Run(() => Run(address, token.Token));
+        ManualResetEventSlim opened = new ManualResetEventSlim();
+        connecting = opened;
+        Task.Run(() => Run(address, token.Token, opened));
     }
 
-    /// <summary>
-    /// Closes the socket and drops the pushes not yet delivered; with removeListeners, every listener too.
-    /// </summary>
+    // Closes the socket and drops the pushes not yet delivered; with removeListeners, every listener too.
     public void DisconnectSocketIO(bool removeListeners)
     {
         lock (received)
@@ -97,7 +91,7 @@ public class SocketManager
         }
     }
 
-    private async Task Run(string address, CancellationToken token)
+    private async Task Run(string address, CancellationToken token, ManualResetEventSlim opened)
     {
         using (ClientWebSocket socket = new ClientWebSocket())
         {
@@ -111,6 +105,7 @@ public class SocketManager
                     socket.Options.SetRequestHeader("X-Original-Host", address);
                 }
                 await socket.ConnectAsync(new Uri(url), token);
+                opened.Set();
 
                 byte[] buffer = new byte[4096];
                 MemoryStream frame = new MemoryStream();
@@ -134,6 +129,7 @@ public class SocketManager
             }
             catch (Exception e)
             {
+                opened.Set();
                 Post(token, () => Debug.LogWarning("[SocketManager] " + address + ": " + e.Message));
             }
         }
@@ -154,6 +150,11 @@ public class SocketManager
     // On the main thread, before each frame.
     private void Deliver()
     {
+        if (connecting != null)
+        {
+            connecting.Wait(TimeSpan.FromSeconds(10));
+            connecting = null;
+        }
         Action[] now;
         lock (received)
         {

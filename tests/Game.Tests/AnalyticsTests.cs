@@ -13,7 +13,7 @@ namespace Game.Tests
     {
         // A click on the home page's search button; in a second run the launcher app starts a video
         // (VRApplication's key A message) and the player logs it, then the senders as the catalog,
-        // redeem, drama and payment screens call them.
+        // redeem, drama and payment screens call them; in a third the player logs a clip's playback.
         [Fact]
         public void RecordsReachTheServerWithTheirPageAndEventFields()
         {
@@ -42,6 +42,22 @@ namespace Game.Tests
                 Assert.True(EngineLoop.RunUntil(() => s.Server.State.AnalyticsLogs.Count >= 8, 5f));
                 records.AddRange(s.Server.State.AnalyticsLogs);
             }
+            // The launcher app plays a clip and pauses, goes on and seeks near its end (the decoder
+            // buffers there); the clip ends.
+            APPMessageOperate.mInstance = null;
+            using (HostSession s = HostSession.Start())
+            {
+                s.Execute("wait 1");
+                s.Execute("msg StartScene^startPlayer^MediaInfo^{\"movieFormat\":\"2D\",\"movieMode\":\"NORMAL\",\"movieQuality\":\"SD\",\"movieSource\":\"MOGU\",\"progress\":0,\"sid\":\"v9\",\"title\":\"Clip\",\"videoType\":\"movie\",\"path\":[{\"bittype\":\"SD\",\"url\":\"http://cdn.example.com/media/vod/clip_30s.mp4\",\"renderType\":\"2D\"}]}");
+                s.Execute("wait 2");
+                s.Execute("msg APP_PAUSE^x");
+                s.Execute("msg APP_STARTPLAY^x");
+                s.Execute("msg APP_CHANGEPROGRESS^28000");
+                s.Execute("wait 3");
+                Assert.True(EngineLoop.RunUntil(() => s.Server.State.AnalyticsLogs.Any(r => r.GetProperty("logInfo").GetProperty("eventId").GetString() == "endplay"
+                    && r.GetProperty("logInfo").GetProperty("pageProperties").GetProperty("videoSid").GetString() == "v9"), 5f));
+                records.AddRange(s.Server.State.AnalyticsLogs);
+            }
             string Field(string eventId, string part, string key)
             {
                 JsonElement log = records.Select(r => r.GetProperty("logInfo")).First(r => r.GetProperty("eventId").GetString() == eventId);
@@ -61,6 +77,12 @@ namespace Game.Tests
             Assert.Equal("n2", Field("interact_select", "pageProperties", "currentDramaId"));
             Assert.Equal("payDetails", Field("pay_open", null, "currentPageId"));
             Assert.Equal("2", Field("pay_open", "eventProperties", "voucherType"));
+            Assert.Equal("v9", Field("pause", "pageProperties", "videoSid"));
+            Assert.Equal("continue", Field("continue", "eventProperties", "actionType"));
+            Assert.Equal("28000", Field("startbuffer", "eventProperties", "position"));
+            Assert.Equal("v9", Field("endbuffer", "pageProperties", "videoSid"));
+            Assert.Contains(records.Select(r => r.GetProperty("logInfo")), r => r.GetProperty("eventId").GetString() == "endplay"
+                && r.GetProperty("pageProperties").GetProperty("videoSid").GetString() == "v9" && r.GetProperty("eventProperties").GetProperty("exitType").GetString() == "selfend");
         }
 
         // VRApplication.InitLog's file log keeps errors (not plain logs) in Log/log_<time>.txt, and

@@ -17,6 +17,142 @@ namespace Game.Tests
             return done();
         }
 
+        // Device videos in the data folder's media/, in the decoder stand-in's format (a minute each).
+        static void MediaFiles(params string[] titles)
+        {
+            if (Directory.Exists(AndroidHost.LauncherApp.MediaFolder)) Directory.Delete(AndroidHost.LauncherApp.MediaFolder, true);
+            Directory.CreateDirectory(AndroidHost.LauncherApp.MediaFolder);
+            byte[] file = System.Text.Encoding.ASCII.GetBytes("VRMEDIA duration=60000 rate=100\n".PadRight(256 + 6000));
+            foreach (string t in titles) File.WriteAllBytes(Path.Combine(AndroidHost.LauncherApp.MediaFolder, t + ".mp4"), file);
+        }
+
+        static HostSession Home()
+        {
+            HostSession session = HostSession.Start();
+            session.Execute("wait 2");
+            session.Execute("msg StartScene^startScene");
+            session.Execute("wait 8");
+            return session;
+        }
+
+        [Fact]
+        public void ImportedVideosAreImportedDeletedAfterTheConfirmAndPlayed()
+        {
+            MediaFiles("beach_3DLR", "city");
+            const string L = "VRPlayer/ViewRoot/LocalManager/LocalMediaPage", I = L + "/VideoInfo/List/Renderer/LocalMediaItem(Clone)";
+            using (HostSession session = Home())
+            {
+                LocalDataCache.GetInstance.DeleteCache(LocalDataCache.GetInstance.GetTotalCache().ListData);
+                LocalDataCache.GetInstance.cacheButtonSelect = false;
+                session.Execute("call HomePageRightView HomePageRightView.OnLocalMedia");
+                session.Execute("wait 1");
+                LocalMediaPage page = EngineLoop.FindPath(L).GetComponent<LocalMediaPage>();
+                Assert.True(page.NoVideInput.activeSelf && !page.VideoInfo.activeSelf);
+
+                session.Execute("click " + L + "/NoVideInput/NoVideoImportBtn");
+                session.Execute("click " + I);
+                Assert.Equal("全选 (1/2)", page.ImportSelectInfo.text);
+                session.Execute("click " + L + "/ImportStatus/ImporAll");
+                session.Execute("click " + L + "/ImportStatus/InputVideo");
+                session.Execute("frames 2");
+                Assert.Equal(2, LocalDataCache.GetInstance.GetTotalCache().Count);
+                Assert.True(page.NormalStatus.activeSelf && !page.ImportStatus.activeSelf);
+
+                session.Execute("click " + L + "/NormalStatus/NormalEditorBtn");
+                session.Execute("click " + I);
+                session.Execute("click " + L + "/EditorStatus/EditorDeleteBtn");
+                Assert.Equal("确定要移除选中视频吗？", EngineLoop.FindPath("PayMediaWarningView/ConfirmAndCancleWindow/Main").GetComponent<ConfirmAndCancelTipWindow>().WidnowText.text);
+                Assert.Equal(2, LocalDataCache.GetInstance.GetTotalCache().Count);
+                session.Execute("call PayMediaWarningView PayMeidaWarningView.ClickConfirmBtn");
+                session.Execute("frames 2");
+                RallaLia.UI.LocalMediaWData left = (RallaLia.UI.LocalMediaWData)LocalDataCache.GetInstance.GetTotalCache()[0];
+                Assert.Equal(new[] { "city" }, new[] { left.Title });
+
+                session.Execute("enter " + I);
+                session.Execute("click " + I + "/NomalStatu/PlayBtn");
+                session.Execute("wait 1");
+                PlaySetting played = MovieMgr.Instance.CurrentPlaySetting;
+                Assert.Equal("file://" + left.LocalPath, played.URLList["ST"]);
+                Assert.Equal(new object[] { SourceMode.SM_OFFLINE, FormatMode.FM_2D, "city" }, new object[] { played.CurrentSourceMode, played.CurrentFormatMode, MovieMgr.Instance.CurrentUserData.CurrentVideoDetail.Title });
+                LocalDataCache.GetInstance.DeleteCache(LocalDataCache.GetInstance.GetTotalCache().ListData);
+            }
+        }
+
+        [Fact]
+        public void AllDeviceVideosShowInPagesOfNineAndPlayInTheFormatOfTheirTitle()
+        {
+            MediaFiles("a01", "a02", "a03", "a04", "a05", "a06", "a07", "a08", "a09", "beach_3DUD", "city_3DLR_F");
+            using (HostSession session = Home())
+            {
+                session.Execute("add VRPlayer/LocalMediaPage LocalMediaPageManager");
+                session.Execute("wait 1");
+                LocalMediaPageManager page = EngineLoop.FindPath("VRPlayer/LocalMediaPage").GetComponent<LocalMediaPageManager>();
+                Assert.Equal("a09", page.Items[8].GetComponent<LocalMediaItemManager>().MediaAppName.RealText);
+                Assert.NotNull(page.Items[8].GetComponent<LocalMediaItemManager>().MediaAppImge.texture);
+
+                session.Execute("call VRPlayer/LocalMediaPage LocalMediaPageManager.SetPageData 2");
+                session.Execute("wait 1");
+                Assert.True(page.ItemViewContent_2.gameObject.activeSelf && !page.ItemViewContent_1.gameObject.activeSelf);
+                Assert.Equal(new[] { true, true, false }, new[] { page.Items2[0].activeSelf, page.Items2[1].activeSelf, page.Items2[2].activeSelf });
+                Assert.Equal("beach_3DUD", page.Items2[0].GetComponent<LocalMediaItemManager>().item.Title);
+
+                page.Items2[0].GetComponent<LocalMediaItemManager>().OnItemClicked();
+                session.Execute("wait 1");
+                Assert.Equal(FormatMode.FM_3DUD, MovieMgr.Instance.CurrentPlaySetting.CurrentFormatMode);
+                Assert.Same(RallaLia.UI.ContextDefine.page_MovieSceneSelection, RallaLia.UI.ContextManager.Instance.ActiveContext);
+            }
+        }
+
+        [Fact]
+        public void TheDownloadsPageShowsNineAPageContinuesRetriesDeletesAfterTheDialogAndPlays()
+        {
+            using (HostSession session = Home())
+            {
+                DownLoadManager manager = DownLoadManager.Instance;
+                manager.DeleteListItem(manager.GetDownloadingList().ListData.ConvertAll(d => (DownloadData)d));
+                string media = Environment.GetEnvironmentVariable("GAME_SERVER") + "/media/vod/";
+                for (int i = 1; i <= 9; i++) manager.DownLoad(media + "clip_30s.mp4", "p0" + i + ".mp4", "", "2D", "360_2D", "film000" + i);
+                DownloadData gone = manager.DownLoad(media + "gone.mp4", "gone.mp4", "", "2D", "360_2D", "film0010");
+                session.Execute("msg INTERNET_STATUS_CHANGED^changed^mobile");
+                LocalDataCache.GetInstance.cacheButtonSelect = true;
+                session.Execute("call HomePageRightView HomePageRightView.OnLocalMedia");
+                session.Execute("frames 2");
+                const string P = "VRPlayer/ViewRoot/LocalManager/CacheMediaPage";
+                CacheMediaPageManager page = EngineLoop.FindPath(P).GetComponent<CacheMediaPageManager>();
+                CacheMediaItemManager first = EngineLoop.FindPath(P + "/CacheContent/CacheMediaItem").GetComponent<CacheMediaItemManager>();
+                Assert.Equal(9, page.Cachedatalist.Count);
+                Assert.StartsWith("剩余存储空间：", page.LeftStorage_text.text);
+
+                session.Execute("click " + P + "/CacheContent/CacheMediaItem/OtherBtnObj/continueBtn");
+                Assert.True(Until(() => first.data.DType == DownloadStatu.Complete));
+                session.Execute("wait 0.5");
+                Assert.Equal(1f, first.contibtnPer_img.fillAmount);
+
+                page.SetPageInfo(2);
+                session.Execute("frames 2");
+                Assert.Same(gone, first.data);
+                AndroidHost.LauncherApp.Sent.Clear();
+                first.OnDownloadError();
+                Assert.True(Until(() => AndroidHost.LauncherApp.Sent.Exists(l => l.Contains("缓存错误，无法继续下载"))));
+                Assert.True(first.ErrorBtn.gameObject.activeSelf);
+
+                page.OnEditBtnFun();
+                session.Execute("frames 2");
+                first.OnSelectBtnFun();
+                page.OnDeleteBtnFun();
+                Assert.Equal(10, manager.GetDownloadingList().Count);
+                session.Execute("call PayMediaWarningView PayMeidaWarningView.ClickConfirmBtn");
+                Assert.Equal(9, manager.GetDownloadingList().Count);
+                Assert.Equal("p01.mp4", first.data.Name);
+                page.OnCanclebtnFun();
+
+                session.Execute("frames 2");
+                first.OnItemClick();
+                session.Execute("wait 1");
+                Assert.Equal(manager.StorePath + "/p01.mp4", MovieMgr.Instance.CurrentUserData.CurrentVideoDetail.LocalPath);
+            }
+        }
+
         [Fact]
         public void DownloadsRunOneAtATimeIntoTheStoreAndTheListSurvivesARestart()
         {

@@ -48,6 +48,16 @@ namespace Game.Tests
                 Assert.True(MovieMgr.Instance.CurrentUserData.MovieEnd);
                 Assert.Empty(EngineLoop.Exceptions);
             }
+            // Each room carries its space mode, so its 3D and sphere screens bind too.
+            foreach (var room in new[] { ("360_3D_LR", "Pano", typeof(Pano3DScreenLR)), ("180_3D_UD", "SemiPano", typeof(CinemaSemisphereScreenUD)), ("PLANE_3D_UD", "IMAX", typeof(Cinema3DScreenUD)) })
+            {
+                using (HostSession session = Start(Play("", "SD=vod/clip_30s.mp4=" + room.Item1)))
+                {
+                    session.Execute("wait 2");
+                    Assert.NotNull(EngineLoop.FindPath("CinemaPlayer/space/" + room.Item2 + "(Clone)"));
+                    Assert.IsType(room.Item3, MovieScreenMgr.GetCurrentActiveScreen());
+                }
+            }
         }
 
         [Fact]
@@ -252,6 +262,12 @@ namespace Game.Tests
                 session.Execute("wait 1");
                 Assert.Equal(ErrorInfo.EI_URLEMPTY, SynSingleton<MovieException>.Instance.GetErrorCode());
                 Assert.True(Heard("onError url empty"));
+                // The handlers are in error mode: the reticle controller, and the bar opens no menu.
+                Assert.True(MovieMgr.Instance.CurrentUserData.recticle.exceptionMode);
+                RallaLia.VrInterface.GetHead().transform.rotation = Quaternion.Euler(40, 0, 0);
+                session.Execute("frames 8");
+                session.Execute("call BottomBar CinemaBottomBarEx.OpenMainWindow");
+                Assert.True(Shown(Bar + "/Panel") && !Shown(Bar + "/Panel/cinemaWindowScript"));
             }
             using (HostSession session = Start(Play("", "SD=vod/missing.mp4=2D")))
             {

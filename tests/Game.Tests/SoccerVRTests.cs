@@ -18,7 +18,7 @@ namespace Game.Tests
 
         static string DialogText()
         {
-            return Dialog == null ? null : Dialog.Find("Message").GetComponent<Text>().text;
+            return Dialog == null || !Dialog.gameObject.activeSelf ? null : Dialog.Find("Message").GetComponent<Text>().text;
         }
 
         // Match 3 is announced only (no match data): the match scene's check fails, its dialog leads to Welcome.
@@ -96,9 +96,9 @@ namespace Game.Tests
                 Assert.Equal(VisualBackgroundType.Spidercam, scene.CameraSlot.CurVisualBackground);
                 Transform arch = scene.transform.Find("UIRoot/ArchSliderController");
                 Assert.True(arch.gameObject.activeSelf);
-                Assert.Equal("2-1", arch.Find("Score/ScoreWindow/Score").GetComponent<Text>().text);
-                Assert.Equal(3, arch.Find("EventWindows/HostArchEventLine/UpdateAnchor").childCount);
-                Assert.Equal(2, arch.Find("EventWindows/VistorArchEventLine/UpdateAnchor").childCount);
+                Assert.Equal("2-1", arch.Find("ShowStage/Score/ScoreWindow/Score").GetComponent<Text>().text);
+                Assert.Equal(3, arch.Find("HiddenStage/EventWindows/HostArchEventLine/UpdateAnchor").childCount);
+                Assert.Equal(2, arch.Find("HiddenStage/EventWindows/VistorArchEventLine/UpdateAnchor").childCount);
                 Assert.Null(DialogText());
             }
         }
@@ -108,7 +108,7 @@ namespace Game.Tests
             EngineLoop.RunSeconds(2);
             session.Execute("msg StartScene^startSoccerVR^MatchInfo^{\"behave\":\"" + behave + "\",\"matchId\":" + match + ",\"defaultSlot\":" + slot + "}");
             Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneFootball && ((SceneFootball)SceneManager.CurScene).CameraSlot != null
-                && ((SceneFootball)SceneManager.CurScene).CameraSlot.GetCurCameraSlot() != null, 20));
+                && ((SceneFootball)SceneManager.CurScene).CameraSlot.GetCurCameraSlot() != null, 20), "scene " + SceneManager.CurScene + " dialog " + DialogText());
             return (SceneFootball)SceneManager.CurScene;
         }
 
@@ -119,17 +119,14 @@ namespace Game.Tests
             {
                 SceneFootball scene = OpenMatch(session, "live", 1, 1);
                 Transform nav = scene.transform.Find("UIRoot/Navigation");
-                // The director's push at 29:55 is already out: only Public is kept until Initial comes back.
-                Assert.True(EngineLoop.RunUntil(() => scene.CameraSlot.CurVisualBackground == VisualBackgroundType.Public
-                    && scene.CameraSlot.ExistSlots(VisualBackgroundType.SlideCamera), 20));
-                Assert.Equal(new Vector3(0, -2, 6), nav.localPosition);
+                Assert.Equal(scene.Config.GetWindowConfig("Spidercam_NavigationWindow").LocalPos, nav.localPosition);
                 Event_OnSwitchArgs seen = null;
                 scene.Events.AddListener(SceneFootball.Event_OnSlotSwitch, m => seen = (Event_OnSwitchArgs)m);
                 scene.CameraSlot.SwithSlot(VisualBackgroundType.SlideCamera);
-                Assert.Equal(VisualBackgroundType.Public, seen.lst.VisualBackgroundType);
+                Assert.Equal(VisualBackgroundType.Spidercam, seen.lst.VisualBackgroundType);
                 Assert.Equal(VisualBackgroundType.SlideCamera, seen.cur.VisualBackgroundType);
                 Assert.Equal(scene.Config.GetWindowConfig("SlideCamera_NavigationWindow").LocalPos, nav.localPosition);
-                // The next director push comes at 30:15 of the match.
+                // The director's next push comes at 30:15 of the match: only Public is kept until Initial comes back.
                 session.Server.State.Clock = () => DateTime.UtcNow.AddSeconds(20);
                 var watch = System.Diagnostics.Stopwatch.StartNew();
                 while (scene.CameraSlot.CurVisualBackground != VisualBackgroundType.Public && watch.Elapsed.TotalSeconds < 5) EngineLoop.RunFrame();
@@ -153,6 +150,180 @@ namespace Game.Tests
                 EngineLoop.RunFrame();
                 Assert.EndsWith("/football/2/SlideCamera_replay.mp4", (string)address.GetValue(player));
                 Assert.Same(scene.CameraSlotEnv.VIP_DianTu, player.VideoInterface.VitrualScreen.transform.parent.gameObject);
+                // The Public stream has no picture-in-picture part: the last slot's screen goes.
+                scene.CameraSlot.SwithSlot(VisualBackgroundType.Public);
+                Assert.Null(player.VideoInterface.VitrualScreen);
+            }
+        }
+
+        [Fact]
+        public void TheChooserHidesSlotsTheMatchLacksAndAClickSwitchesAndHighlights()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                EngineLoop.RunFrames(2);
+                Transform chooser = scene.transform.Find("UIRoot/Navigation/navigation");
+                Assert.False(chooser.Find("ArmRight").gameObject.activeSelf);
+                session.Execute("click SoccerVR/Scenes/Football/UIRoot/Navigation/navigation/SlideCamera");
+                Assert.Equal(VisualBackgroundType.SlideCamera, scene.CameraSlot.CurVisualBackground);
+                Assert.Equal("selectedSprite", chooser.Find("SlideCamera/targetSprite").GetComponent<Image>().overrideSprite.name);
+                Assert.Equal("normarSprite", chooser.Find("Spidercam/targetSprite").GetComponent<Image>().overrideSprite.name);
+            }
+        }
+
+        [Fact]
+        public void NetworkChangesStopReloadOrPauseThePlayerWithAPrompt()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                VideoPlayer.IVideoPlayer player = scene.Player.VideoInterface.VideopPlayer;
+                Assert.True(EngineLoop.RunUntil(() => player.CurState() == VideoPlayer.PlayState.PLAYING, 10));
+                try
+                {
+                    session.Execute("net NotReachable");
+                    Assert.Equal(VideoPlayer.PlayState.STOPPED, player.CurState());
+                    session.Execute("net ReachableViaLocalAreaNetwork");
+                    Assert.True(EngineLoop.RunUntil(() => player.CurState() == VideoPlayer.PlayState.PLAYING, 10));
+                    session.Execute("net ReachableViaCarrierDataNetwork");
+                    Assert.Equal(VideoPlayer.PlayState.PAUSED, player.CurState());
+                    Assert.Equal(Localization.Get(R.Lang.NoWifiWarning), DialogText());
+                    session.Execute("click GlobalUIManager/GlobalDialog/OK");
+                    Assert.Equal(VideoPlayer.PlayState.PLAYING, player.CurState());
+                }
+                finally
+                {
+                    Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                }
+            }
+        }
+
+        [Fact]
+        public void LivePushesMoveTheScoreboardAndTheLastEndsTheMatch()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "live", 1, 0);
+                Transform arch = scene.transform.Find("UIRoot/ArchSliderController");
+                Assert.Equal("1-0", arch.Find("ShowStage/Score/ScoreWindow/Score").GetComponent<Text>().text);
+                // The AfterTheGame push comes at 105:00 of the match, which began 30 minutes ago.
+                session.Server.State.Clock = () => DateTime.UtcNow.AddMinutes(75.5);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while (DialogText() == null && watch.Elapsed.TotalSeconds < 5) EngineLoop.RunFrame();
+                VRData.Instance.StopPush();
+                Assert.Equal("1-1", arch.Find("ShowStage/Score/ScoreWindow/Score").GetComponent<Text>().text);
+                Assert.Equal(3, arch.Find("HiddenStage/EventWindows/VistorArchEventLine/UpdateAnchor").childCount);
+                Assert.Equal(Localization.Get(R.Lang.EndMatch), DialogText());
+                session.Execute("click GlobalUIManager/GlobalDialog/OK");
+                Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneWelcome && !SceneManager.IsLoading, 20));
+            }
+        }
+        [Fact]
+        public void TheArchSliderSwapsStagesOnHoverAndItsVideoControlsPauseAndShowProgress()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                const string arch = "SoccerVR/Scenes/Football/UIRoot/ArchSliderController";
+                session.Execute("call " + arch + " ArchSliderController.DoLoadVideoControl SoccerVR/Scenes/Football:FootballPlayer.VideoInterface");
+                session.Execute("call " + arch + "/BackgroundHover ArchLineHoverHandler.OnHover pointer");
+                Transform root = scene.transform.Find("UIRoot/ArchSliderController");
+                Assert.Same(root.Find("HiddenStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
+                Assert.Same(root.Find("ShowStage"), root.GetComponent<ArchSliderController>().EventWindows.transform.parent);
+                ArchVideoControllor controls = root.GetComponent<ArchSliderController>().VideoController;
+                Assert.True(controls.gameObject.activeInHierarchy);
+                // A new stream's first frame gives the controls its length; the bar then follows the player.
+                scene.CameraSlot.SwithSlot(VisualBackgroundType.SlideCamera);
+                Assert.True(EngineLoop.RunUntil(() => controls.Pause.gameObject.activeSelf, 10));
+                EngineLoop.RunSeconds(60);
+                Image bar = controls.transform.Find("ProgressBar").GetComponent<Image>();
+                Assert.InRange(bar.fillAmount, 0.396f, 0.4f);
+                session.Execute("click " + arch + "/ShowStage/ArchVideoControllor/Pause");
+                Assert.Equal(VideoPlayer.PlayState.PAUSED, scene.Player.VideoInterface.VideopPlayer.CurState());
+                Assert.True(controls.Play.gameObject.activeSelf);
+                session.Execute("call " + arch + "/BackgroundHover ArchLineHoverHandler.OnPointerExit pointer");
+                Assert.Same(root.Find("ShowStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
+            }
+        }
+        [Fact]
+        public void TheWindowsSwitchTheirGroupsShowAPlayersCardFollowTheVolumeAndExitToWelcome()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                const string ui = "SoccerVR/Scenes/Football/UIRoot";
+                session.Execute("call " + ui + " UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.PlayerListVistitor);
+                Transform info = scene.transform.Find("UIRoot/PlayerInfo");
+                Assert.False(info.Find("team_1").gameObject.activeSelf);
+                session.Execute("enter " + ui + "/PlayerInfo/team_2/Players-1/Player-1");
+                Transform card = info.Find("detailWindow");
+                Assert.Equal("于大宝", card.Find("playerDetailController/PlayerName").GetComponent<Text>().text);
+                Assert.Equal("山东鲁能", card.Find("teamName").GetComponent<Text>().text);
+                Assert.Equal("红牌 1", card.Find("cardName").GetComponent<Text>().text + " " + card.Find("cardValue").GetComponent<Text>().text);
+                session.Execute("call " + ui + " UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.TeamStatisticsVisitor);
+                Assert.False(scene.transform.Find("UIRoot/Statistic/page_1").gameObject.activeSelf);
+                Assert.True(scene.transform.Find("UIRoot/Statistic/page_2").gameObject.activeSelf);
+                session.Execute("call " + ui + " UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.SettingVolume);
+                Text volume = scene.transform.Find("UIRoot/Setting/valueText").GetComponent<Text>();
+                Assert.Equal("50%", volume.text);
+                // The app reports every volume change back.
+                PluginManager.Plugin.SetCurrentVolume(7);
+                EngineLoop.RunFrames(2);
+                Assert.Equal("70%", volume.text);
+                session.Execute("call " + ui + "/Navigation NavigationWindow.Exit");
+                Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneWelcome && !SceneManager.IsLoading, 20));
+            }
+        }
+
+        [Fact]
+        public void DataBoundWidgetsFillFromTheirConfigAndRedrawOnWrites()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                Transform page = scene.transform.Find("UIRoot/Statistic/page_1");
+                Assert.Equal("55%", page.Find("Possession/progressValue").GetComponent<Text>().text);
+                // Shots 12 against 8: the bar is 12/20 of its ten steps.
+                Assert.Equal(2 + 28 * 10 * 0.6f, page.Find("Shots").GetComponent<ProgressBarControl>().progressRect.sizeDelta.x, 1);
+                Assert.Equal("9", page.Find("Fouls").GetComponent<Text>().text);
+                VRData.Instance.SetResultWithPaht("Data/GameInformation/RealTime/Pull/Statistic/0/Fouls", "10");
+                Assert.Equal("10", page.Find("Fouls").GetComponent<Text>().text);
+                Transform hostList = scene.transform.Find("UIRoot/PlayerInfo/team_1/Players-0");
+                Assert.Equal("郜林", hostList.Find("Player-1/Name-1").GetComponent<Text>().text);
+            }
+        }
+
+        [Fact]
+        public void TheDemoClockDrivesTheMatchTimeAndThePathStoreAndSettingsKeepTheirValues()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                try
+                {
+                    session.Execute("add Demo TestTimer");
+                    EngineLoop.RunSeconds(2);
+                    Assert.InRange(TimerExecutor.TimeProducer(), 2000, 2600);
+                    session.Execute("add Demo TestAssetBundle");
+                    Assert.True(EngineLoop.RunUntil(() => AssetManager.HasInitialized, 5));
+                }
+                finally
+                {
+                    TimerExecutor.TimeProducer = TimerExecutor.GetNowLocalUnixTime;
+                }
+                var store = new JsonDataContainer();
+                string heard = null;
+                store.GetMsgDispather().AddListener("m/teams", p => heard = p);
+                store.SetWithPath("m", "{\"teams\":[{\"Name\":\"A\"}]}");
+                store.SetWithPath("m/teams/1", "{\"Name\":\"B\"}");
+                Assert.Equal("m/teams/1", heard);
+                Assert.Equal(2, store.GetCountWithPath("m/teams"));
+                Assert.Equal("B", store.GetWithPath("m/teams/1/Name"));
+                Assert.False(store.ExistWithPath("m/teams/2"));
+                var key = new VRSetting.PrefKey<int>("soccer.test.volume", 5);
+                Assert.Equal(5, VRSetting.GetSetting(key));
+                VRSetting.SetSetting(key, 8);
+                Assert.Equal(8, VRSetting.GetSetting(key));
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using GamesMedia.Host;
 using SoccerVR;
@@ -134,24 +135,37 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void FourVideoPlayerTestScenesPassWhenAddedFromTheHost()
+        // The test scenes as the host runs them (their Inspector values given with add); the time-code scenes ask for a
+        // match the server does not have, so they go first, before the others pull match 2.
+        static readonly string[] SceneCommands =
         {
-            using (HostSession session = HostSession.Start())
-            {
-                var results = new List<string>();
-                Application.LogCallback log = (line, stack, type) => { if (line.StartsWith("IntegrationTest")) results.Add(line); };
-                Application.logMessageReceived += log;
-                foreach (string t in new[] { "testLoad", "testPlay", "testPauseAndResume", "testPlayState" })
-                    session.Execute("add " + t + " VideoPlayerTests_" + t);
-                session.Execute("wait 12");
-                Application.logMessageReceived -= log;
-                Assert.Equal(new[] { "IntegrationTest Pass", "IntegrationTest Pass", "IntegrationTest Pass", "IntegrationTest Pass" }, results);
-            }
-        }
+            "add testLoad VideoPlayerTests_testLoad",
+            "add testPlay VideoPlayerTests_testPlay",
+            "add testPauseAndResume VideoPlayerTests_testPauseAndResume",
+            "add testPlayState VideoPlayerTests_testPlayState",
+            "add Splash/LitJsonTest LitJsonTest",
+            "add Splash/TimeCodeSceneTest/InputF InputField(m_Text=streamasset://footballwithTimeDecoder.flv)",
+            "add Splash/TimeCodeSceneTest TimeCodeSceneTest",
+            "add Splash/TimeCodeTest_LocalVideoPlayer TimeCodeTest_LocalVideoPlayer(VideoFileName=footballwithTimeDecoder.flv)",
+            "add Splash/TimeCodeTest_Liner TimeCodeTest_Liner",
+            "add Splash/TimeCodeTest_Grid TimeCodeTest_Grid",
+            "wait 10",
+            "add Splash/DataValidateTest DataValidateTest(ConfigDataValidate=; ConfigDataListValidate=)",
+            "add Splash/DirectorTest DirectorTest(LiveBeheavor=live://live?MatchID=2)",
+            "add Splash/PersistentTest PersistentTest",
+            "add Splash/PresistConnectionTest PresistConnectionTest",
+            "add Splash/EventRigstTest EventRigstTest",
+            "add Splash/NewPipMeshTest/DropDownScreen MeshRenderer(mats=Frame|Screen)",
+            "add Splash/NewPipMeshTest NewPipMeshTest",
+            "add Splash/NewPipWindowsTest NewPipWindowsTest",
+            "add Splash/DataPollingTest DataPollingTest",
+            "add Splash/ArchSliderTest/ArchSlider ArchSliderController(VideoController=null; ScoreWindow=null; EventWindows=null)",
+            "add Splash/ArchSliderTest ArchSliderTest",
+            "wait 8",
+        };
 
         [Fact]
-        public void ReportAndFlowScenesRunWithoutAnException()
+        public void TestScenesAddedFromTheHostPassReportAndRunTheirFlowWithoutAnException()
         {
             using (HostSession session = HostSession.Start())
             {
@@ -159,15 +173,26 @@ namespace Game.Tests
                 Application.LogCallback log = (line, stack, type) => { if (line.StartsWith("IntegrationTest")) results.Add(line); };
                 Application.logMessageReceived += log;
                 EngineLoop.Exceptions.Clear();
-                foreach (string t in new[] { "LitJsonTest", "PersistentTest", "PresistConnectionTest", "TimeCodeSceneTest", "TimeCodeTest_LocalVideoPlayer", "DataPollingTest", "TimeCodeTest_Liner", "TimeCodeTest_Grid", "DataValidateTest" })
-                    session.Execute("add Splash/" + t + " " + t);
-                // Its Inspector lists: no config files to check, so it reports on the pulled match data alone.
-                var validate = EngineLoop.FindPath("Splash/DataValidateTest").GetComponent<DataValidateTest>();
-                validate.ConfigDataValidate = validate.ConfigDataListValidate = new string[0];
-                session.Execute("wait 8");
-                Application.logMessageReceived -= log;
-                Assert.Empty(EngineLoop.Exceptions);
-                Assert.Equal(new[] { "IntegrationTest Pass", "IntegrationTest Pass" }, results);
+                try
+                {
+                    foreach (string line in SceneCommands) session.Execute(line);
+                    Assert.Empty(EngineLoop.Exceptions);
+                    // The four player scenes, LitJsonTest and DataValidateTest.
+                    Assert.Equal(Enumerable.Repeat("IntegrationTest Pass", 6), results);
+                    Assert.NotNull(EngineLoop.FindPath("Splash/DirectorTest").GetComponent<FootballCameraSlot>());
+                    Assert.NotNull(EngineLoop.FindPath("Splash/EventRigstTest/EventRigst").GetComponent<EventRegist>());
+                    // The PIP screens wait, hidden, for a first frame: the scenes load the stream but do not play it.
+                    Assert.False(EngineLoop.FindPath("Splash/NewPipWindowsTest/DropDownScreen/PipWindow").activeSelf);
+                    Assert.NotNull(EngineLoop.FindPath("Splash/NewPipMeshTest/DropDownScreen").GetComponent<VideoRendererVirtualScreen>());
+                    // ArchSliderTest's clock runs ten times as fast: 100 ms more of real time are a second more.
+                    System.Threading.Thread.Sleep(100);
+                    Assert.InRange(TimerExecutor.TimeProducer() - TimerExecutor.GetNowLocalUnixTime(), 900, 100000);
+                }
+                finally
+                {
+                    Application.logMessageReceived -= log;
+                    TimerExecutor.TimeProducer = TimerExecutor.GetNowLocalUnixTime;
+                }
             }
         }
     }

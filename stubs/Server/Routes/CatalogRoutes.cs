@@ -2,6 +2,7 @@
 // packages, search), publishers and who follows them, and each user's viewing history.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using System.Text.Json;
@@ -142,7 +143,7 @@ namespace GamesMedia.Server.Routes
             {
                 ContentRecord c = cat.Content(request.Query["code"]);
                 if (c == null || c.Kind != "dynamic") return Media(null, "404", "互动剧不存在");
-                var nodes = c.Nodes.Select(n => new
+                var nodes = c.Nodes.Select((n, i) => new
                 {
                     n.Code,
                     n.Title,
@@ -152,11 +153,12 @@ namespace GamesMedia.Server.Routes
                     defaultItem = n.Children.FirstOrDefault(),
                     defaultVisible = "1",
                     smallPic = Reply.Absolute(request, "/img/" + n.Code + ".jpg"),
-                    xyz = new { x = "0", y = "0", z = "1" },
-                    mediaDtos = Medias(request, c)
+                    // Hotspots side by side across the front of the panorama.
+                    xyz = new { x = (0.3 + 0.2 * (i % 3)).ToString(CultureInfo.InvariantCulture), y = "0.5", z = "1" },
+                    mediaDtos = Medias(request, n.Media == null ? c : new ContentRecord { Media = n.Media, RenderType = c.RenderType })
                 }).ToList();
                 var detail = new Dictionary<string, object>((IDictionary<string, object>)Program(request, c, Uid(request), follows));
-                detail["interactMode"] = 0;
+                detail["interactMode"] = c.InteractMode;
                 detail["startNode"] = nodes[0];
                 detail["nodes"] = nodes;
                 detail["centerPic"] = Reply.Absolute(request, "/img/" + c.Code + "_center.png");
@@ -581,6 +583,7 @@ namespace GamesMedia.Server.Routes
         public string Behave { get; set; } = "";
         public int MatchId { get; set; }
         public int Slot { get; set; }
+        public int InteractMode { get; set; }
         public List<NodeRecord> Nodes { get; set; } = new List<NodeRecord>();
         internal Catalog Catalog;
     }
@@ -591,6 +594,7 @@ namespace GamesMedia.Server.Routes
         public string Title { get; set; } = "";
         public string Tip { get; set; }
         public string TipTime { get; set; }
+        public string Media { get; set; }
         public List<string> Children { get; set; } = new List<string>();
     }
 

@@ -13,10 +13,12 @@ namespace GamesMedia.Server.Routes
             AnalyticsRoutes.Map(app, state);
             PaymentRoutes.Map(app, state);
             RoomRoutes.Map(app, state);
+            ExtrasRoutes.Map(app, state);
             MediaRoutes.Map(app, state);
             AccountRoutes.Map(app, state);
             CatalogRoutes.Map(app, state);
             SoccerVRRoutes.Map(app, state);
+            VideoPlayerRoutes.Map(app, state);
         }
     }
 }

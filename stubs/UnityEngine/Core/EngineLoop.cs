@@ -102,16 +102,36 @@ namespace UnityEngine
         // An existing object by path from a root ("Root/Child/Leaf"), else the first active one of that name.
         public static GameObject FindPath(string path)
         {
-            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            string trimmed = path.Trim('/');
+            if (trimmed.Contains('#')) return FindIndexed(trimmed);
+            // A root's name may hold slashes itself (a scene named by its path).
             foreach (GameObject root in GameObject.Roots())
             {
-                if (root.name != parts[0]) continue;
-                if (parts.Length == 1) return root;
-                Transform t = root.transform.FindExisting(parts[1]);
+                if (root.name == trimmed) return root;
+                if (!trimmed.StartsWith(root.name + "/")) continue;
+                Transform t = root.transform.FindExisting(trimmed.Substring(root.name.Length + 1));
                 if (t != null) return t.gameObject;
             }
             return GameObject.sceneObjects.FirstOrDefault(g => !g.destroyed && g.name == path && g.activeInHierarchy);
         }
+
+        // "Root/name#i/...": the i-th (from 0) object of that name there, where a list repeats one row.
+        static GameObject FindIndexed(string path)
+        {
+            Transform t = null;
+            foreach (string part in path.Split('/'))
+            {
+                int hash = part.LastIndexOf('#');
+                string name = hash < 0 ? part : part.Substring(0, hash);
+                IEnumerable<Transform> among = t == null ? GameObject.Roots().Select(g => g.transform) : t.children;
+                t = among.Where(c => !c.destroyed && c.gameObject.name == name).ElementAtOrDefault(hash < 0 ? 0 : int.Parse(part.Substring(hash + 1)));
+                if (t == null) return null;
+            }
+            return t.gameObject;
+        }
+
+        // The editor's part: a script put on an object with its Inspector values, as a prefab line gives them.
+        public static Component AddComponent(GameObject go, Type type, string values) { return PrefabFile.Add(go, type, values); }
 
         public static void Quit()
         {

@@ -95,8 +95,12 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (needed != null && !needed.IsAbstract && GetComponentNoCreate(needed) == null) AddComponent(needed);
-            if (placeholder) Placeholders.FillFields(c);
+            // The Inspector's values first: a reference they give gets no blank (an asset they load keeps its own).
+            List<string> none = Placeholders.None;
             deserialize?.Invoke(c);
+            Placeholders.None = none;
+            if (placeholder) Placeholders.FillFields(c);
+            if (placeholder && c is UI.Selectable blank) blank.MakeBlank();
             Lifecycle.Added(c);
             return c;
         }
@@ -188,7 +192,8 @@ namespace UnityEngine
                 Component c = t.gameObject.GetComponentNoCreate(type);
                 if (c != null) return c;
             }
-            return PlaceholderComponent(type);
+            // A blank engine component (a Canvas, a Mask) stands in for the scene's missing art; a script above is not made up.
+            return type.Assembly == typeof(GameObject).Assembly ? PlaceholderComponent(type) : null;
         }
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
@@ -277,8 +282,9 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             foreach (Component c in components.ToArray().Reverse()) Lifecycle.Destroying(c, wasActive);
             foreach (Transform child in transform.children.ToArray()) child.gameObject.DestroyNow();
-            transform.SetParent(null);
+            // Destroyed first, so a child left active under an inactive parent does not wake as a root.
             destroyed = true;
+            transform.SetParent(null);
             foreach (Component c in components) c.destroyed = true;
             sceneObjects.Remove(this);
         }

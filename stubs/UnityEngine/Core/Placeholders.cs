@@ -34,27 +34,35 @@ namespace UnityEngine
                     if (IsSerialized(f)) yield return f;
         }
 
+        // Reference fields a prefab file leaves empty ("field=null"), for the next FillFields only.
+        internal static List<string> None;
+
         // A script added to a placeholder gets a blank for each empty reference field.
         internal static void FillFields(Component c)
         {
             if (c.GetType().Assembly == typeof(Object).Assembly) return;
             GameObject go = c.gameObject;
+            List<string> none = None;
+            None = null;
             depth.TryGetValue(go, out int d);
             if (d >= MaxDepth) return;
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                 Type ft = f.FieldType;
-                if (!typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) as Object != null) continue;
+                if (!typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) as Object != null || (none != null && none.Contains(f.Name))) continue;
                 object blank = null;
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
                     if (ft == typeof(Component)) continue;
-                    // A reference to a script above, as a prefab wires a child to its owner (also of an abstract type).
-                    Component owner = typeof(Component).IsAssignableFrom(ft) ? Above(c, ft) : null;
+                    // An object of the field's name below (as a prefab file names it) with its component, else a
+                    // reference to a script above, as a prefab wires a child to its owner (also of an abstract type).
+                    Transform child = Below(go.transform, f.Name);
+                    Component owner = child != null && ft != typeof(GameObject) ? child.gameObject.GetComponentNoCreate(ft) : null;
+                    if (owner == null && (child == null || ft.IsAbstract) && typeof(Component).IsAssignableFrom(ft)) owner = Above(c, ft);
                     if (owner != null) { f.SetValue(c, owner); continue; }
                     if (typeof(Component).IsAssignableFrom(ft) && ft.IsAbstract) continue;
-                    Transform child = Below(go.transform, f.Name) ?? Child(go.transform, f.Name);
+                    child = child ?? Child(go.transform, f.Name);
                     depth[child.gameObject] = d + 1;
                     blank = ft == typeof(GameObject) ? child.gameObject : (object)child.gameObject.PlaceholderComponent(ft);
                 }

@@ -105,8 +105,8 @@ namespace UnityEngine
         internal static void Clear() { loaded.Clear(); }
     }
 
-    // A prefab file: one line per object, "name: Component, Component(field=value; field=value)", two spaces of indent a
-    // child level; "name (inactive)" is saved inactive.
+    // A prefab file: one line per object, "name: Component, Component(field=value; field=value; list=a|b)", two spaces of
+    // indent a child level; "name (inactive)" is saved inactive; "field=null" leaves a reference empty.
     internal static class PrefabFile
     {
         internal static GameObject Load(string file, string rootName)
@@ -144,11 +144,20 @@ namespace UnityEngine
             // Components go on once the whole hierarchy stands, so their reference fields find the children the file names
             // (a script a field already put there is not added twice); the values the file gives are set before Awake.
             for (int i = 0; i < scripts.Count; i++)
-                if (scripts[i].Key.GetComponentNoCreate(scripts[i].Value) == null) scripts[i].Key.AddComponent(scripts[i].Value, fieldValues[i] == null ? null : c => SetValues(c, fieldValues[i]));
+                if (scripts[i].Key.GetComponentNoCreate(scripts[i].Value) == null)
+                {
+                    // "field=null" is the Inspector's None: no blank is made for it.
+                    Placeholders.None = fieldValues[i] == null ? null : Regex.Matches(fieldValues[i], @"(\w+)\s*=\s*null\b").Select(x => x.Groups[1].Value).ToList();
+                    scripts[i].Key.AddComponent(scripts[i].Value, fieldValues[i] == null ? null : c => SetValues(c, fieldValues[i]));
+                    Placeholders.None = null;
+                }
+                // A script a field above already put there still takes the values its own line gives.
+                else if (fieldValues[i] != null) SetValues(scripts[i].Key.GetComponentNoCreate(scripts[i].Value), fieldValues[i]);
             return root ?? GameObject.CreateAsset(rootName);
         }
 
-        // "field=value; field=value": a number, bool, enum name or text, as the Inspector serialises them.
+        // "field=value; field=value": a number, bool, enum name or text, as the Inspector serialises them; for a reference
+        // field, the Resources path of an asset (an item prefab, say).
         static void SetValues(Component c, string values)
         {
             foreach (string pair in values.Split(';'))
@@ -159,8 +168,37 @@ namespace UnityEngine
                 FieldInfo f = Placeholders.SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == key)
                     ?? throw new UnityException("Prefab: " + c.GetType().Name + " has no field " + key);
                 Type ft = f.FieldType;
-                f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, CultureInfo.InvariantCulture));
+                if (text == "null") continue;
+                f.SetValue(c, Value(text, ft, c));
             }
+        }
+
+        // An array or a List is its elements' values split by '|' (none for an empty text); a reference names an object
+        // below (the prefab's own) or else an asset.
+        static object Value(string text, Type ft, Component c)
+        {
+            bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
+            if (ft.IsArray || list)
+            {
+                Type et = list ? ft.GetGenericArguments()[0] : ft.GetElementType();
+                string[] items = text.Length == 0 ? new string[0] : text.Split('|');
+                Array a = Array.CreateInstance(et, items.Length);
+                for (int i = 0; i < items.Length; i++) a.SetValue(Value(items[i].Trim(), et, c), i);
+                return list ? Activator.CreateInstance(ft, a) : a;
+            }
+            if (!typeof(Object).IsAssignableFrom(ft)) return ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, CultureInfo.InvariantCulture);
+            Transform own = c.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == text);
+            if (own == null) return Resources.Load(text, ft);
+            return ft == typeof(GameObject) ? own.gameObject : (object)own.GetComponent(ft);
+        }
+
+        // One script put on an object with the values a prefab line gives (the host's add).
+        internal static Component Add(GameObject go, Type type, string values)
+        {
+            Placeholders.None = values == null ? null : Regex.Matches(values, @"(\w+)\s*=\s*null\b").Select(x => x.Groups[1].Value).ToList();
+            Component c = go.AddComponent(type, values == null ? null : x => SetValues(x, values));
+            Placeholders.None = null;
+            return c;
         }
     }
 }

@@ -134,8 +134,13 @@ namespace UnityEngine.UI
 
         protected override void Awake()
         {
-            // A blank one stands as the UI menu makes it: its Image is the target graphic.
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>() ?? (gameObject.placeholder ? GetComponent<Image>() : null);
+            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+        }
+
+        // A blank one stands as the UI menu makes it: its Image is the target graphic.
+        internal virtual void MakeBlank()
+        {
+            if (m_TargetGraphic == null) m_TargetGraphic = (Graphic)gameObject.GetComponentNoCreate(typeof(Graphic)) ?? GetComponent<Image>();
         }
 
         protected override void OnCanvasGroupChanged()

@@ -64,10 +64,10 @@ namespace UnityEngine.UI
         {
         }
 
-        protected override void Awake()
+        internal override void MakeBlank()
         {
-            base.Awake();
-            if (graphic == null && gameObject.placeholder) graphic = transform.Find("Checkmark").GetComponent<Image>();
+            base.MakeBlank();
+            if (graphic == null) graphic = transform.Find("Checkmark").GetComponent<Image>();
         }
 
         protected override void OnEnable()
