@@ -16,7 +16,12 @@ namespace GamesMedia.Host
                 while (!session.Finished && (line = input.ReadLine()) != null)
                 {
                     try { session.Execute(line); }
-                    catch (Exception e) { Console.WriteLine("[host] " + e.GetType().Name + ": " + e.Message); }
+                    catch (Exception e)
+                    {
+                        // A called method's own exception, with where it was thrown.
+                        Exception inner = e.InnerException ?? e;
+                        Console.WriteLine("[host] " + inner.GetType().Name + ": " + inner.Message + (e.InnerException != null ? " " + inner.StackTrace?.Split('\n')[0].Trim() : ""));
+                    }
                 }
             }
             return 0;

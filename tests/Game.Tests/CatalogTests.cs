@@ -68,11 +68,15 @@ namespace Game.Tests
                 Assert.Single(bar.GetComponentsInChildren<Toggle>().Where(t => t.isOn));
                 Assert.Equal(8, Panel<MovieListPanel>().Data.Count);
 
-                // Seven channels, six shown: the up/down buttons stay to scroll.
+                // Seven channels, six shown: the up/down buttons stay and scroll the list to its end and back.
                 Assert.True(bar.upBtn.activeSelf && bar.downBtn.activeSelf);
+                Assert.Equal(1f, bar.nowScrollPos, 2);
                 s.Execute("call NavigationBarCanvas(Clone) NavigationBar.DownItem");
+                s.Execute("wait 1");
+                Assert.Equal(0f, bar.nowScrollPos, 2);
                 s.Execute("call NavigationBarCanvas(Clone) NavigationBar.UpItem");
                 s.Execute("wait 1");
+                Assert.Equal(1f, bar.nowScrollPos, 2);
                 Assert.Empty(EngineLoop.Exceptions);
             }
         }

@@ -120,7 +120,7 @@ namespace UnityEngine
         {
             Component c = GetComponentNoCreate(type);
             if (c == null && placeholder && !destroyed && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-                c = AddComponent(type);
+                c = PrefabFile.AddListed(this, type) ?? AddComponent(type);
             return c;
         }
 

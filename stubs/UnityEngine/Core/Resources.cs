@@ -112,8 +112,7 @@ namespace UnityEngine
         internal static GameObject Load(string file, string rootName)
         {
             var stack = new List<GameObject>();
-            var scripts = new List<KeyValuePair<GameObject, Type>>();
-            var fieldValues = new List<string>();
+            var scripts = new List<(GameObject go, Type type, string values)>();
             GameObject root = null;
             foreach (string raw in File.ReadAllLines(file))
             {
@@ -137,23 +136,41 @@ namespace UnityEngine
                     int open = typeName.IndexOf('(');
                     if (open > 0) { values = typeName.Substring(open + 1).TrimEnd(')'); typeName = typeName.Substring(0, open).Trim(); }
                     Type t = TypeFinder.Find(typeName) ?? throw new UnityException("Prefab " + file + ": no component type " + typeName);
-                    scripts.Add(new KeyValuePair<GameObject, Type>(go, t));
-                    fieldValues.Add(values);
+                    scripts.Add((go, t, values));
                 }
             }
             // Components go on once the whole hierarchy stands, so their reference fields find the children the file names
             // (a script a field already put there is not added twice); the values the file gives are set before Awake.
-            for (int i = 0; i < scripts.Count; i++)
-                if (scripts[i].Key.GetComponentNoCreate(scripts[i].Value) == null)
+            List<(GameObject go, Type type, string values)> outer = pending;
+            pending = new List<(GameObject go, Type type, string values)>(scripts);
+            try
+            {
+                foreach (var s in scripts)
                 {
-                    // "field=null" is the Inspector's None: no blank is made for it.
-                    Placeholders.None = fieldValues[i] == null ? null : Regex.Matches(fieldValues[i], @"(\w+)\s*=\s*null\b").Select(x => x.Groups[1].Value).ToList();
-                    scripts[i].Key.AddComponent(scripts[i].Value, fieldValues[i] == null ? null : c => SetValues(c, fieldValues[i]));
-                    Placeholders.None = null;
+                    int i = pending.IndexOf(s);
+                    if (i < 0) continue;
+                    pending.RemoveAt(i);
+                    Component c = s.go.GetComponentNoCreate(s.type);
+                    if (c == null) Add(s.go, s.type, s.values);
+                    // A script already there (a required one, the transform) still takes the values its own line gives.
+                    else if (s.values != null) SetValues(c, s.values);
                 }
-                // A script a field above already put there still takes the values its own line gives.
-                else if (fieldValues[i] != null) SetValues(scripts[i].Key.GetComponentNoCreate(scripts[i].Value), fieldValues[i]);
+            }
+            finally { pending = outer; }
             return root ?? GameObject.CreateAsset(rootName);
+        }
+
+        // The lines' scripts not yet on their objects: one a field of an earlier line puts there gets its own line's
+        // values before its blanks are made, as Unity reads every script of a prefab before any is used.
+        static List<(GameObject go, Type type, string values)> pending = new List<(GameObject go, Type type, string values)>();
+
+        internal static Component AddListed(GameObject go, Type type)
+        {
+            int i = pending.FindIndex(p => p.go == go && type.IsAssignableFrom(p.type));
+            if (i < 0) return null;
+            var s = pending[i];
+            pending.RemoveAt(i);
+            return Add(s.go, s.type, s.values);
         }
 
         // "field=value; field=value": a number, bool, enum name or text, as the Inspector serialises them; for a reference
@@ -174,7 +191,7 @@ namespace UnityEngine
         }
 
         // An array or a List is its elements' values split by '|' (none for an empty text); a reference names an object
-        // below (the prefab's own) or else an asset.
+        // below (the prefab's own; each leading "../" starts one parent up) or else an asset.
         static object Value(string text, Type ft, Component c)
         {
             bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
@@ -186,8 +203,12 @@ namespace UnityEngine
                 for (int i = 0; i < items.Length; i++) a.SetValue(Value(items[i].Trim(), et, c), i);
                 return list ? Activator.CreateInstance(ft, a) : a;
             }
+            // A Vector2 is its x and y split by a space.
+            if (ft == typeof(Vector2)) { float[] v = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector2(v[0], v[1]); }
             if (!typeof(Object).IsAssignableFrom(ft)) return ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, CultureInfo.InvariantCulture);
-            Transform own = c.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == text);
+            Transform from = c.transform;
+            for (; text.StartsWith("../") && from.parent != null; text = text.Substring(3)) from = from.parent;
+            Transform own = from.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == text);
             if (own == null) return Resources.Load(text, ft);
             return ft == typeof(GameObject) ? own.gameObject : (object)own.GetComponent(ft);
         }

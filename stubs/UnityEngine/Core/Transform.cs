@@ -251,13 +251,16 @@ namespace UnityEngine
 
         public enum Axis { Horizontal = 0, Vertical = 1 }
 
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+        // Unity's serialized names, so a prefab line can give them (e.g. RectTransform(m_SizeDelta=100 600)).
+        [SerializeField] Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f), m_Pivot = new Vector2(0.5f, 0.5f), m_SizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
 
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
 
-        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
+
+        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
         public Vector2 anchoredPosition { get { return new Vector2(localPosition.x, localPosition.y); } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 
