@@ -35,9 +35,7 @@ public class SettingWindow : UIWindow {
 
     void Start()
     {
-        // The brightness value read here goes into currentPercent, but the brightness field stays
-        // 0 until a click.
-        PluginManager.Plugin.GetBrightnessPercent(ref currentPercent);
+        PluginManager.Plugin.GetBrightnessPercent(ref brightness);
     }
 
     public void SetCurSettingType(SettingType type)

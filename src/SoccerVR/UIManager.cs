@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace SoccerVR
@@ -13,8 +12,6 @@ namespace SoccerVR
         private const string PrefabFolder = "Prefabs\\UI\\";
 
         public IScene scene;
-
-        private List<UIWindow> windows = new List<UIWindow>();
 
         public T CreateWindow<T>() where T : UIWindow
         {
@@ -31,12 +28,13 @@ namespace SoccerVR
         }
 
         /// <summary>
-        /// Sends msg (a WindowMsgDef) to every window of the scene.
+        /// Sends msg (a WindowMsgDef) to every window of the scene, hidden ones too: those made here
+        /// and those the scene holds itself (the floating video menu).
         /// </summary>
         public void BroadcastWindowMessage(int msg)
         {
-            List<UIWindow> targets = new List<UIWindow>(windows);
-            for (int i = 0; i < targets.Count; ++i)
+            UIWindow[] targets = ((Component)scene).GetComponentsInChildren<UIWindow>(true);
+            for (int i = 0; i < targets.Length; ++i)
             {
                 if (targets[i] != null)
                 {
@@ -56,7 +54,6 @@ namespace SoccerVR
             go.SetActive(false);
             T win = go.GetComponent<T>();
             win.scene = scene;
-            windows.Add(win);
             return win;
         }
     }

@@ -64,10 +64,12 @@ namespace AndroidHost
             var cancel = new CancellationTokenSource();
             pushConnection = cancel;
             string url = server.TrimEnd('/') + "/Push" + parameter;
+            // The pushes out before the connection opened are the review's part, not the connection's: counted as it opens.
+            int sent = -1;
+            try { using (var http = new HttpClient()) using (JsonDocument doc = JsonDocument.Parse(http.GetStringAsync(url).Result)) sent = doc.RootElement.GetArrayLength(); }
+            catch (Exception) { }
             Task.Run(async () =>
             {
-                // The pushes out before the connection opened are the review's part, not the connection's.
-                int sent = -1;
                 using (var http = new HttpClient())
                 {
                     while (!cancel.IsCancellationRequested)

@@ -277,6 +277,114 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SettingStepsShowTheDevicesBrightnessAndAClickSetsBrightnessOrVolume()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                EngineLoop.RunFrames(2);
+                const string ui = "SoccerVR/Scenes/Football/UIRoot";
+                session.Execute("call " + ui + " UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.SettingBrightness);
+                Transform setting = scene.transform.Find("UIRoot/Setting");
+                Text value = setting.Find("valueText").GetComponent<Text>();
+                Assert.Equal("60%", value.text);
+                session.Execute("click " + ui + "/Setting/percent/3");
+                session.Execute("exit " + ui + "/Setting/percent/3");
+                Assert.Equal("30%", value.text);
+                Assert.Equal(77, AndroidHost.LauncherApp.Brightness);
+                Assert.True(setting.Find("percent/3/selected").gameObject.activeSelf);
+                Assert.False(setting.Find("percent/4/selected").gameObject.activeSelf);
+                session.Execute("call " + ui + " UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.SettingVolume);
+                session.Execute("click " + ui + "/Setting/percent/9");
+                Assert.Equal(14, AndroidHost.LauncherApp.Volume);
+                Assert.Equal("90%", value.text);
+            }
+        }
+
+        [Fact]
+        public void TheSceneHeldVideoMenuTogglesInFrontOfTheHeadWithTheReplaysProgress()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                session.Execute("add SoccerVR/Scenes/Football/VideoMenu PolyControlPanel(WindowsOpen=null; MovieProgressPanel=null)");
+                PolyControlPanel menu = scene.transform.Find("VideoMenu").GetComponent<PolyControlPanel>();
+                Assert.Same(scene.transform.Find("UIRoot"), menu.MovieProgressPanel.transform.parent);
+                Assert.True(EngineLoop.RunUntil(() => menu.MovieProgressPanel.transform.Find("time").GetComponent<Text>().text.EndsWith("/95:00"), 5));
+                session.Execute("call SoccerVR/Scenes/Football/UIRoot UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.VideoMenu);
+                Assert.False(menu.gameObject.activeSelf);
+                session.Execute("call SoccerVR/Scenes/Football/UIRoot UIManager.BroadcastWindowMessage " + (int)WindowMsgDef.VideoMenu);
+                Assert.True(menu.gameObject.activeSelf);
+                Assert.Equal(VRManager.Viewer.Head.forward * 10f, menu.transform.position);
+            }
+        }
+
+        [Fact]
+        public void VipTabsShowOneGroupAtATime()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                const string tabs = "SoccerVR/Scenes/Football/Vip/Tabs";
+                foreach (string tab in new[] { "Teams", "Statistic", "Scoreboard" }) session.Execute("add " + tabs + "/" + tab + " Text");
+                session.Execute("add " + tabs + " VipTabButtonController(texts=Teams|Statistic|Scoreboard)");
+                session.Execute("call " + tabs + " VipTabButtonController.SelectStatistic " + tabs + "/Statistic");
+                session.Execute("call " + tabs + " VipTabButtonController.SetTextColor " + tabs + "/Statistic");
+                VipTabButtonController vip = scene.transform.Find("Vip/Tabs").GetComponent<VipTabButtonController>();
+                Assert.Equal(new[] { 0f, 1f, 0f }, new[] { vip.TeamsGroup.alpha, vip.StatisticGroup.alpha, vip.ScoreboardGroup.alpha });
+                Assert.True(vip.StatisticGroup.blocksRaycasts && !vip.TeamsGroup.blocksRaycasts && !vip.ScoreboardGroup.interactable);
+                Assert.Equal(new[] { Color.white, vip.selectedColor, Color.white }, vip.texts.ConvertAll(t => t.color).ToArray());
+                session.Execute("call " + tabs + " VipTabButtonController.SelectScoreboard " + tabs + "/Scoreboard");
+                Assert.Equal(new[] { 0f, 0f, 1f }, new[] { vip.TeamsGroup.alpha, vip.StatisticGroup.alpha, vip.ScoreboardGroup.alpha });
+            }
+        }
+
+        [Fact]
+        public void EventPopUpsTakeTheLivePushesOneAtATime()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "live", 1, 0);
+                session.Execute("add SoccerVR/Scenes/Football/EventRigst/Popup Animator(transitions=Idle>come>eventShow|eventShow>go>Idle)");
+                session.Execute("add SoccerVR/Scenes/Football/EventRigst EventRegist");
+                var shown = new System.Collections.Generic.List<string>();
+                var at = new System.Collections.Generic.List<float>();
+                Action<object> seen = m => { shown.Add(((PushInfo)m).Player); at.Add(Time.time); };
+                scene.Events.AddListener(SceneFootball.Event_Push, seen);
+                scene.Events.AddListener(SceneFootball.Event_Score, seen);
+                EngineLoop.RunFrames(6);
+                // The pushes of 30:03, 30:06 and 30:12 come at once; each shows two seconds after the last.
+                session.Server.State.Clock = () => DateTime.UtcNow.AddSeconds(20);
+                Animator popup = scene.transform.Find("EventRigst/Popup").GetComponent<Animator>();
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                while ((shown.Count < 3 || !popup.GetCurrentAnimatorStateInfo(0).IsName("Idle")) && watch.Elapsed.TotalSeconds < 5) EngineLoop.RunFrame();
+                VRData.Instance.StopPush();
+                Assert.Equal(new[] { "冯潇霆", "郜林", "侯森" }, shown);
+                Assert.InRange(at[2] - at[1], 1.99f, 2.1f);
+                Assert.True(popup.GetCurrentAnimatorStateInfo(0).IsName("Idle"));
+            }
+        }
+
+        [Fact]
+        public void TeamLogosAndWebTexturesLoadOntoTheirMaterialsAndLogosFollowTheData()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                SceneFootball scene = OpenMatch(session, "replay", 2, 1);
+                session.Execute("add SoccerVR/Scenes/Football/Stadium/HostBanner TeamLogoHandler(target=Materials/HostBanner; teamIndex=0)");
+                session.Execute("add SoccerVR/Scenes/Football/Stadium/Screen MeshRenderer");
+                session.Execute("add SoccerVR/Scenes/Football/Stadium/Screen DynamicLoadTexture(texturePath=http://soccer-media.example/image/change?width=32&height=16)");
+                Material banner = Resources.Load<Material>("Materials/HostBanner");
+                MeshRenderer screen = scene.transform.Find("Stadium/Screen").GetComponent<MeshRenderer>();
+                Assert.True(EngineLoop.RunUntil(() => banner.mainTexture != null && screen.sharedMaterial.mainTexture != null, 5));
+                Assert.Equal(64, banner.mainTexture.width);
+                Assert.Equal(32, screen.sharedMaterial.mainTexture.width);
+                VRData.Instance.SetResultWithPaht("Data/GameInformation/RealTime/Pull_Push/TeamInformation/0/Img", "http://soccer-media.example/image/change?width=128&height=128&team=12");
+                Assert.True(EngineLoop.RunUntil(() => banner.mainTexture.width == 128, 5));
+            }
+        }
+
+        [Fact]
         public void DataBoundWidgetsFillFromTheirConfigAndRedrawOnWrites()
         {
             using (HostSession session = HostSession.Start())

@@ -64,6 +64,8 @@ namespace UnityEngine
 
         static Object Read(string path, Type type)
         {
+            // A web address names no asset of the project's, as Unity answers null for a path with none.
+            if (path.Contains("://")) return null;
             string file = Path.Combine(Root, path);
             if ((type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)) && File.Exists(file + ".prefab"))
             {

@@ -57,7 +57,7 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName != null && (name == stateName || name == "Base Layer." + stateName); }
     }
 
-    // With no controller data, the state is the one last played by name (one second long, moving with game time); triggers stay set.
+    // The state is the one last played by name or reached by a trigger (one second long, moving with game time); triggers stay set.
     public class Animator : Behaviour
     {
         [NonSerialized] Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -81,9 +81,20 @@ namespace UnityEngine
 
         public void Update(float deltaTime) { stateTime += deltaTime * speed; }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { stateName = state, time = stateTime + (Time.time - stateStart) * speed }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { stateName = state ?? Entry, time = stateTime + (Time.time - stateStart) * speed }; }
 
-        public void SetTrigger(string name) { parameters[name] = true; }
+        // The controller's trigger transitions as data, "state>trigger>next" (a prefab line's transitions=Idle>come>Shown|Shown>go>Idle);
+        // the first state named is the entry state. A trigger that leads on from the current state moves there at once and is used up.
+        [SerializeField] string[] transitions = new string[0];
+
+        string Entry { get { return transitions.Length > 0 ? transitions[0].Split('>')[0] : null; } }
+
+        public void SetTrigger(string name)
+        {
+            parameters[name] = true;
+            foreach (string[] t in Array.ConvertAll(transitions, x => x.Split('>')))
+                if (t.Length == 3 && t[0] == (state ?? Entry) && t[1] == name) { parameters.Remove(name); Play(t[2]); return; }
+        }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
 
