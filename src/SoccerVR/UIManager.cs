@@ -51,7 +51,6 @@ namespace SoccerVR
                 name = name.Substring(0, name.Length - "Window".Length);
             }
             GameObject go = UITools.AddChild(gameObject, AssetManager.Load<GameObject>(PrefabFolder + name));
-            go.SetActive(false);
             T win = go.GetComponent<T>();
             win.scene = scene;
             return win;
