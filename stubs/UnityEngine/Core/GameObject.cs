@@ -86,7 +86,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType) { return AddComponent(componentType, null); }
 
-        internal Component AddComponent(Type componentType, Action<Component> deserialize)
+        // deserialize sets the Inspector's values and names the references it leaves empty.
+        internal Component AddComponent(Type componentType, Func<Component, ICollection<string>> deserialize)
         {
             if (componentType == typeof(Transform) || componentType == typeof(RectTransform)) return transform;
             var c = (Component)Activator.CreateInstance(componentType, true);
@@ -95,11 +96,9 @@ namespace UnityEngine
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                     if (needed != null && !needed.IsAbstract && GetComponentNoCreate(needed) == null) AddComponent(needed);
-            // The Inspector's values first: a reference they give gets no blank (an asset they load keeps its own).
-            List<string> none = Placeholders.None;
-            deserialize?.Invoke(c);
-            Placeholders.None = none;
-            if (placeholder) Placeholders.FillFields(c);
+            // The Inspector's values first: a reference they give, or leave empty, gets no blank.
+            ICollection<string> keepEmpty = deserialize?.Invoke(c);
+            if (placeholder) Placeholders.FillFields(c, keepEmpty);
             if (placeholder && c is UI.Selectable blank) blank.MakeBlank();
             Lifecycle.Added(c);
             return c;

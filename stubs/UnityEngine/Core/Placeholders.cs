@@ -34,23 +34,18 @@ namespace UnityEngine
                     if (IsSerialized(f)) yield return f;
         }
 
-        // Reference fields a prefab file leaves empty ("field=null"), for the next FillFields only.
-        internal static List<string> None;
-
-        // A script added to a placeholder gets a blank for each empty reference field.
-        internal static void FillFields(Component c)
+        // A script added to a placeholder gets a blank for each empty reference field but those its prefab line leaves empty.
+        internal static void FillFields(Component c, ICollection<string> keepEmpty)
         {
             if (c.GetType().Assembly == typeof(Object).Assembly) return;
             GameObject go = c.gameObject;
-            List<string> none = None;
-            None = null;
             depth.TryGetValue(go, out int d);
             if (d >= MaxDepth) return;
             foreach (FieldInfo f in SerializedFields(c.GetType()))
             {
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly) continue;
                 Type ft = f.FieldType;
-                if (!typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) as Object != null || (none != null && none.Contains(f.Name))) continue;
+                if (!typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) as Object != null || (keepEmpty != null && keepEmpty.Contains(f.Name))) continue;
                 object blank = null;
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {

@@ -176,9 +176,10 @@ namespace UnityEngine
         }
 
         // "field=value; field=value": a number, bool, enum name or text, as the Inspector serialises them; for a reference
-        // field, the Resources path of an asset (an item prefab, say).
-        static void SetValues(Component c, string values)
+        // field, the Resources path of an asset (an item prefab, say), or null; gives the fields left empty.
+        static List<string> SetValues(Component c, string values)
         {
+            var empty = new List<string>();
             foreach (string pair in values.Split(';'))
             {
                 int eq = pair.IndexOf('=');
@@ -186,10 +187,10 @@ namespace UnityEngine
                 string key = pair.Substring(0, eq).Trim(), text = pair.Substring(eq + 1).Trim();
                 FieldInfo f = Placeholders.SerializedFields(c.GetType()).FirstOrDefault(x => x.Name == key)
                     ?? throw new UnityException("Prefab: " + c.GetType().Name + " has no field " + key);
-                Type ft = f.FieldType;
-                if (text == "null") continue;
-                f.SetValue(c, Value(text, ft, c));
+                if (text == "null") empty.Add(key);
+                else f.SetValue(c, Value(text, f.FieldType, c));
             }
+            return empty;
         }
 
         // An array or a List is its elements' values split by '|' (none for an empty text); a reference names an object
@@ -218,10 +219,7 @@ namespace UnityEngine
         // One script put on an object with the values a prefab line gives (the host's add).
         internal static Component Add(GameObject go, Type type, string values)
         {
-            Placeholders.None = values == null ? null : Regex.Matches(values, @"(\w+)\s*=\s*null\b").Select(x => x.Groups[1].Value).ToList();
-            Component c = go.AddComponent(type, values == null ? null : x => SetValues(x, values));
-            Placeholders.None = null;
-            return c;
+            return go.AddComponent(type, values == null ? null : x => SetValues(x, values));
         }
     }
 }
