@@ -54,6 +54,31 @@ public class FilmDetailData : WData
     private List<VideoDetail.Media> medias = new List<VideoDetail.Media>();
 
     /// <summary>
+    /// Fills medias from jdata's mediaDtos as the interactive player fills a node's medias, and
+    /// gives the URL played: a "vr" or "moguv" source's, the last such winning (null without one).
+    /// </summary>
+    internal static string ParseMedias(JsonData jdata, List<VideoDetail.Media> medias)
+    {
+        string playUrl = null;
+        medias.Clear();
+        JsonData dtos = JsonDataExt.ContainsKey(jdata, "mediaDtos") ? jdata["mediaDtos"] : null;
+        for (int i = 0; dtos != null && i < dtos.Count; i++)
+        {
+            VideoDetail.Media media = new VideoDetail.Media();
+            media.Format = dtos[i].GetValue("renderType", string.Empty).ToUpper();
+            media.BitRate = dtos[i].GetValue("resolution", string.Empty).ToUpper();
+            media.Url = dtos[i].GetValue("playUrl", string.Empty);
+            medias.Add(media);
+            string source = dtos[i].GetValue("source", string.Empty);
+            if (source == "vr" || source == "moguv")
+            {
+                playUrl = media.Url;
+            }
+        }
+        return playUrl;
+    }
+
+    /// <summary>
     /// 解析数据包: {code, displayName, programType, videoType, smallPic, description, area, age,
     /// director, actors, score, playCount, duration, cpCode, cpName, cpHeadPic, fansCount, isFollow,
     /// isChargeable (0/1), mediaDtos [{renderType, resolution, playUrl, source}], dlDots
@@ -81,24 +106,7 @@ public class FilmDetailData : WData
         isFollow = jdata.GetValue("isFollow", false);
         chargeable = jdata.GetValue("isChargeable", 0) == 1;
 
-        // As the interactive player fills a node's medias: a "vr" or "moguv" source is the one
-        // played, and the last such wins.
-        medias.Clear();
-        playUrl = null;
-        JsonData dtos = JsonDataExt.ContainsKey(jdata, "mediaDtos") ? jdata["mediaDtos"] : null;
-        for (int i = 0; dtos != null && i < dtos.Count; i++)
-        {
-            VideoDetail.Media media = new VideoDetail.Media();
-            media.Format = dtos[i].GetValue("renderType", string.Empty).ToUpper();
-            media.BitRate = dtos[i].GetValue("resolution", string.Empty).ToUpper();
-            media.Url = dtos[i].GetValue("playUrl", string.Empty);
-            medias.Add(media);
-            string source = dtos[i].GetValue("source", string.Empty);
-            if (source == "vr" || source == "moguv")
-            {
-                playUrl = media.Url;
-            }
-        }
+        playUrl = ParseMedias(jdata, medias);
 
         DLDots = null;
         if (JsonDataExt.ContainsKey(jdata, "dlDots"))

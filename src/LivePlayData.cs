@@ -32,23 +32,7 @@ public class LivePlayData : WData
         LiveStatus = jdata.GetValue("liveStatus", 0);
         chargeable = jdata.GetValue("isChargeable", 0) == 1;
 
-        // A "vr" or "moguv" source is the one played, the last such winning.
-        medias.Clear();
-        playUrl = null;
-        JsonData dtos = JsonDataExt.ContainsKey(jdata, "mediaDtos") ? jdata["mediaDtos"] : null;
-        for (int i = 0; dtos != null && i < dtos.Count; i++)
-        {
-            VideoDetail.Media media = new VideoDetail.Media();
-            media.Format = dtos[i].GetValue("renderType", string.Empty).ToUpper();
-            media.BitRate = dtos[i].GetValue("resolution", string.Empty).ToUpper();
-            media.Url = dtos[i].GetValue("playUrl", string.Empty);
-            medias.Add(media);
-            string source = dtos[i].GetValue("source", string.Empty);
-            if (source == "vr" || source == "moguv")
-            {
-                playUrl = media.Url;
-            }
-        }
+        playUrl = FilmDetailData.ParseMedias(jdata, medias);
     }
 
     public VideoDetail GetDetail()
