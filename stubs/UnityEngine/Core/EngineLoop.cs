@@ -103,31 +103,27 @@ namespace UnityEngine
         public static GameObject FindPath(string path)
         {
             string trimmed = path.Trim('/');
-            if (trimmed.Contains('#')) return FindIndexed(trimmed);
             // A root's name may hold slashes itself (a scene named by its path).
             foreach (GameObject root in GameObject.Roots())
             {
-                if (root.name == trimmed) return root;
-                if (!trimmed.StartsWith(root.name + "/")) continue;
-                Transform t = root.transform.FindExisting(trimmed.Substring(root.name.Length + 1));
+                if (trimmed != root.name && !trimmed.StartsWith(root.name + "/")) continue;
+                Transform t = Below(root.transform, trimmed.Substring(root.name.Length));
                 if (t != null) return t.gameObject;
             }
             return GameObject.sceneObjects.FirstOrDefault(g => !g.destroyed && g.name == path && g.activeInHierarchy);
         }
 
-        // "Root/name#i/...": the i-th (from 0) object of that name there, where a list repeats one row.
-        static GameObject FindIndexed(string path)
+        // "Child/name#i/Leaf": "name#i" is the i-th (from 0) object of that name there, where a list repeats one row.
+        static Transform Below(Transform t, string path)
         {
-            Transform t = null;
-            foreach (string part in path.Split('/'))
+            foreach (string part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
             {
                 int hash = part.LastIndexOf('#');
                 string name = hash < 0 ? part : part.Substring(0, hash);
-                IEnumerable<Transform> among = t == null ? GameObject.Roots().Select(g => g.transform) : t.children;
-                t = among.Where(c => !c.destroyed && c.gameObject.name == name).ElementAtOrDefault(hash < 0 ? 0 : int.Parse(part.Substring(hash + 1)));
+                t = t.children.Where(c => !c.destroyed && c.gameObject.name == name).ElementAtOrDefault(hash < 0 ? 0 : int.Parse(part.Substring(hash + 1)));
                 if (t == null) return null;
             }
-            return t.gameObject;
+            return t;
         }
 
         // The editor's part: a script put on an object with its Inspector values, as a prefab line gives them.
