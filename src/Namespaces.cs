@@ -1,7 +1,6 @@
 // Namespaces that files name only in using directives and take nothing from. An empty declaration
 // is enough for the using to compile.
 
-namespace RallaLia.AssetBundles { }
 namespace RallaLia.Event { }
 namespace RallaLia.Logger { }
 namespace RallaLia.Module.NotificationCenter { }

@@ -41,16 +41,6 @@ public class SearchPageView : UITransitionView
     }
 
     /// <summary>
-    /// 清空搜索历史
-    /// </summary>
-    public void OnClickClearHistory()
-    {
-        words.Clear();
-        PlayerPrefs.DeleteKey(HistoryKey);
-        historyList.SetData(words);
-    }
-
-    /// <summary>
     /// Searches word (trimmed; nothing for an empty one) and puts it first in the history.
     /// </summary>
     private void Search(string word)

@@ -250,13 +250,6 @@ namespace Game.Tests
         {
             using (var r = new Run())
             {
-                string rooms = null;
-                HttpLiveVRRoomList.GetInstance().OnDataReceived = text => rooms = text;
-                HttpLiveVRRoomList.GetInstance().Send(0, 1, 0, 0, true);
-                Assert.True(Spinner());
-                Assert.True(EngineLoop.RunUntil(() => rooms != null, 5));
-                Assert.False(Spinner());
-
                 // No server: the login's network failure is a toast.
                 var closed = new TcpListener(IPAddress.Loopback, 0);
                 closed.Start();
@@ -351,8 +344,10 @@ namespace Game.Tests
                 string text = null;
                 HttpLiveVRRoomList list = HttpLiveVRRoomList.GetInstance();
                 list.OnDataReceived = t => text = t;
-                list.Send(1, 1, 1, 0);
+                list.Send(1, 1, 1, 0, true);
+                Assert.True(Spinner());
                 Assert.True(EngineLoop.RunUntil(() => text != null, 5));
+                Assert.False(Spinner());
                 JsonData rooms = JsonMapper.ToObject(text)["data"];
                 Assert.Equal(2, (int)rooms["total"]);
                 Assert.Equal("海岛旅行", (string)rooms["list"][0]["title"]);

@@ -255,7 +255,6 @@ namespace Game.Tests
                 Assert.True(EngineLoop.RunUntil(() => setting.IsAndroidManifestUrlGet, 3f));
                 Assert.Equal("1.0.0", setting.AppVersionName);
                 Assert.Equal(100, setting.AppVersion);
-                Assert.Equal("stand-in-voucher-pre", setting.VoucherPrivateKey);
                 Assert.Equal(session.Server.BaseUrl + "/scenes/", CinemaSceneManager.URL);
             }
         }

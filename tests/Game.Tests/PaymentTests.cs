@@ -93,8 +93,8 @@ namespace Game.Tests
                 Assert.NotEqual(ContextDefine.scene_movie, Singleton<ContextManager>.Instance.ActiveScene);
 
                 Billing.MarkPaid("film0001");
-                session.Execute("call PayMediaWarningView PayMeidaWarningView.OnBuyMediaFun");
-                session.Execute("wait 5");
+                try { session.Execute("call PayMediaWarningView PayMeidaWarningView.OnBuyMediaFun"); session.Execute("wait 5"); }
+                finally { Billing.UnmarkPaid("film0001"); }
                 Assert.Null(EngineLoop.FindPath("PayMediaWarningView"));
                 Assert.Equal(ContextDefine.scene_movie, Singleton<ContextManager>.Instance.ActiveScene);
                 Assert.False(MovieMgr.Instance.GetIsTrySee());
