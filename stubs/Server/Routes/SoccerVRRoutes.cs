@@ -48,7 +48,9 @@ namespace GamesMedia.Server.Routes
             }
             JsonObject Entry(JsonObject m)
             {
-                return new JsonObject { ["MatchID"] = (int)m["MatchID"], ["Title"] = (string)m["Title"], ["LiveStartTime"] = StartTime(m) };
+                // Behavior: the link the welcome row's BehaviorTrigger evaluates (a trailer's shows the not-started notice).
+                string link = ((string)m["Kind"] == "Replay" ? "replay://replay" : "live://live") + "?MatchID=" + (int)m["MatchID"];
+                return new JsonObject { ["MatchID"] = (int)m["MatchID"], ["Title"] = (string)m["Title"], ["LiveStartTime"] = StartTime(m), ["Behavior"] = link };
             }
 
             // SceneWelcome: the live match, the next one (trailer) and the replays.
