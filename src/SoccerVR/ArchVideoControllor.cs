@@ -133,6 +133,8 @@ namespace SoccerVR
         void UnRegisterVideoEvents()
         {
             var v = VideoInstance.VideopPlayer;
+            // Gone once FootballPlayer.OnDetach has destroyed the player and cleared its events.
+            if (v == null) return;
             v.Events.RemoveListner("EVENT_FIRSTFRAME", firstFrameEvent);
             v.Events.RemoveListner("EVENT_END", EndEvent);
             v.Events.RemoveListner("EVENT_SEEKCOMPLETE", OnPlayerSeekComplate);

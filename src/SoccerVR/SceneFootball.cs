@@ -270,6 +270,7 @@ namespace SoccerVR
                 {
                     progressWindow = UIRoot.CreateWindow<VideoProgressWindow>(Player.VideoInterface);
                     progressWindow.Show();
+                    archSliderWindow.DoLoadVideoControl(Player.VideoInterface);
                 }
                 CameraSlot.SwithSlot(defaultSlot);
             
