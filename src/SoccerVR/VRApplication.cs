@@ -7,7 +7,7 @@ namespace SoccerVR
     /// <summary>
     /// The football viewer inside the launcher. Start takes the match the launcher asked for (the
     /// splash context's "initData": StartScene, startSoccerVR, MatchInfo, {behave, matchId,
-    /// defaultSlot}) and routes the back key to the viewer's scenes; GotoFirstScene opens that
+    /// defaultSlot[, progress]}) and routes the back key to the viewer's scenes; GotoFirstScene opens that
     /// match, or the welcome scene when none was given.
     /// </summary>
     public static class VRApplication
@@ -24,7 +24,9 @@ namespace SoccerVR
                 JsonData json = JsonMapper.ToObject(initData[3]);
                 // behave is the link scheme of Behavior: "live" or "replay".
                 bool isReview = "replay".Equals(json["behave"].ToString().ToLower());
-                firstMatch = new MatchInfo(int.Parse(json["matchId"].ToString()), isReview, (VisualBackgroundType)int.Parse(json["defaultSlot"].ToString()));
+                // progress (the start position in ms) comes only when the launcher resumes a match.
+                int progress = json.Keys.Contains("progress") ? int.Parse(json["progress"].ToString()) : 0;
+                firstMatch = new MatchInfo(int.Parse(json["matchId"].ToString()), isReview, (VisualBackgroundType)int.Parse(json["defaultSlot"].ToString()), progress);
             }
             Singleton<ContextManager>.Instance.OnCustomBack = SceneManager.Return;
         }
