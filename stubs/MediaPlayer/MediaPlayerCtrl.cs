@@ -72,7 +72,7 @@ public class MediaPlayerCtrl : MonoBehaviour
     {
         if (state == MEDIAPLAYER_STATE.READY || state == MEDIAPLAYER_STATE.PAUSED || state == MEDIAPLAYER_STATE.STOPPED || state == MEDIAPLAYER_STATE.END)
         {
-            if (state == MEDIAPLAYER_STATE.END) SeekTo(0);
+            if (state == MEDIAPLAYER_STATE.END || state == MEDIAPLAYER_STATE.STOPPED) SeekTo(0);
             state = MEDIAPLAYER_STATE.PLAYING;
         }
     }
@@ -85,7 +85,8 @@ public class MediaPlayerCtrl : MonoBehaviour
     public void Stop()
     {
         if (state == MEDIAPLAYER_STATE.NOT_READY || state == MEDIAPLAYER_STATE.ERROR) return;
-        SeekTo(0);
+        // The position stays readable until the next Load; Play starts again from 0.
+        SeekTo((int)position);
         state = MEDIAPLAYER_STATE.STOPPED;
     }
 
