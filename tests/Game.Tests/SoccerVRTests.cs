@@ -51,12 +51,13 @@ namespace Game.Tests
             using (HostSession session = HostSession.Start())
             {
                 LaunchUnannouncedMatchAndGoToWelcome(session, false);
-                VRData data = VRData.Instance;
-                Assert.Equal("1", data.GetResultWithPath("Data/WelcomeData/Live/MatchID").ToString());
-                Assert.Equal("3", data.GetResultWithPath("Data/WelcomeData/Trailer/MatchID").ToString());
-                Assert.Equal(1, data.GetCountWithPath("Data/WelcomeData/Replay"));
-                Assert.Equal("2", data.GetResultWithPath("Data/WelcomeData/Replay/0/MatchID").ToString());
-                Assert.True(((Component)SceneManager.CurScene).transform.Find("UIRoot/Welcome").gameObject.activeSelf);
+                Transform welcome = ((Component)SceneManager.CurScene).transform.Find("UIRoot/Welcome");
+                Assert.True(welcome.gameObject.activeSelf);
+                Assert.Equal("北京国安 vs 上海上港", welcome.Find("Live/LiveMatch/Title").GetComponent<Text>().text);
+                Assert.Equal("北京国安 vs 广州恒大", welcome.Find("Trailer/TrailerMatch/Title").GetComponent<Text>().text);
+                Transform replays = welcome.Find("Replays/List");
+                Assert.Equal("广州恒大 vs 山东鲁能", replays.GetChild(0).Find("ReplayMatch/Title").GetComponent<Text>().text);
+                Assert.False(replays.GetChild(1).gameObject.activeSelf);
 
                 Singleton<ContextManager>.Instance.OnBack();
                 Assert.Null(SceneManager.CurScene);
@@ -65,13 +66,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LinksToAMatchNotStartedShowTheNoticeAndUnknownLinksTheDataError()
+        public void WelcomeRowsOpenTheirMatchOrTheNoticeOfOneNotStartedAndUnknownLinksTheDataError()
         {
             using (HostSession session = HostSession.Start())
             {
                 LaunchUnannouncedMatchAndGoToWelcome(session, true);
-                Behavior.CreateWithString("live://live?MatchID=3").Eval();
+                const string welcome = "SoccerVR/Scenes/Welcome/UIRoot/Welcome";
+                // The rows take clicks once their BehaviorTrigger has started.
                 EngineLoop.RunFrame();
+                session.Execute("click " + welcome + "/Trailer/TrailerMatch/Title");
                 Transform notice = ((Component)SceneManager.CurScene).transform.Find("UIRoot/WarnInfo");
                 Assert.True(notice.gameObject.activeSelf);
                 Assert.Matches("该场比赛尚未开始，将于\\d\\d时\\d\\d分开始比赛", notice.Find("Text").GetComponent<Text>().text);
@@ -79,19 +82,27 @@ namespace Game.Tests
 
                 Assert.Null(Behavior.CreateWithString("ftp://elsewhere"));
                 Assert.Equal(Localization.Get(R.Lang.DataError), DialogText());
+                session.Execute("click GlobalUIManager/GlobalDialog/OK");
+                session.Execute("click " + welcome + "/Replays/List/Replay/ReplayMatch");
+                Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneFootball && !SceneManager.IsLoading, 20));
+                SceneFootball scene = (SceneFootball)SceneManager.CurScene;
+                Assert.Equal(LivingStatus.Review, scene.Status);
+                Assert.Equal("2-1", scene.transform.Find("UIRoot/ArchSliderController/ShowStage/Score/ScoreWindow/Score").GetComponent<Text>().text);
             }
         }
 
         [Fact]
-        public void ReplayLaunchOpensTheMatchSceneOnItsDefaultSlotWithScoreAndEventMarkers()
+        public void ReplayLaunchOpensTheMatchSceneOnItsDefaultSlotAndPositionWithScoreAndEventMarkers()
         {
             using (HostSession session = HostSession.Start())
             {
                 EngineLoop.RunSeconds(2);
-                session.Execute("msg StartScene^startSoccerVR^MatchInfo^{\"behave\":\"replay\",\"matchId\":2,\"defaultSlot\":1}");
+                session.Execute("msg StartScene^startSoccerVR^MatchInfo^{\"behave\":\"replay\",\"matchId\":2,\"defaultSlot\":1,\"progress\":600000}");
                 Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneFootball && ((SceneFootball)SceneManager.CurScene).CameraSlot != null
                     && ((SceneFootball)SceneManager.CurScene).CameraSlot.GetCurCameraSlot() != null, 20));
                 SceneFootball scene = (SceneFootball)SceneManager.CurScene;
+                // The first frame seeks to the launcher's progress (ms).
+                Assert.True(EngineLoop.RunUntil(() => scene.Player.VideoInterface.VideopPlayer.CurPos() >= 600000, 10));
                 Assert.Equal(LivingStatus.Review, scene.Status);
                 Assert.Equal(VisualBackgroundType.Spidercam, scene.CameraSlot.CurVisualBackground);
                 Transform arch = scene.transform.Find("UIRoot/ArchSliderController");
@@ -180,12 +191,16 @@ namespace Game.Tests
                 SceneFootball scene = OpenMatch(session, "replay", 2, 1);
                 VideoPlayer.IVideoPlayer player = scene.Player.VideoInterface.VideopPlayer;
                 Assert.True(EngineLoop.RunUntil(() => player.CurState() == VideoPlayer.PlayState.PLAYING, 10));
+                EngineLoop.RunSeconds(13);
+                long position = player.CurPos();
                 try
                 {
                     session.Execute("net NotReachable");
                     Assert.Equal(VideoPlayer.PlayState.STOPPED, player.CurState());
+                    Assert.InRange(player.CurPos(), position, position + 100);
+                    // Wi-Fi again: the replay is reloaded and goes on from where it stopped.
                     session.Execute("net ReachableViaLocalAreaNetwork");
-                    Assert.True(EngineLoop.RunUntil(() => player.CurState() == VideoPlayer.PlayState.PLAYING, 10));
+                    Assert.True(EngineLoop.RunUntil(() => player.CurState() == VideoPlayer.PlayState.PLAYING && player.CurPos() >= position, 10));
                     session.Execute("net ReachableViaCarrierDataNetwork");
                     Assert.Equal(VideoPlayer.PlayState.PAUSED, player.CurState());
                     Assert.Equal(Localization.Get(R.Lang.NoWifiWarning), DialogText());
@@ -226,7 +241,6 @@ namespace Game.Tests
             {
                 SceneFootball scene = OpenMatch(session, "replay", 2, 1);
                 const string arch = "SoccerVR/Scenes/Football/UIRoot/ArchSliderController";
-                session.Execute("call " + arch + " ArchSliderController.DoLoadVideoControl SoccerVR/Scenes/Football:FootballPlayer.VideoInterface");
                 session.Execute("call " + arch + "/BackgroundHover ArchLineHoverHandler.OnHover pointer");
                 Transform root = scene.transform.Find("UIRoot/ArchSliderController");
                 Assert.Same(root.Find("HiddenStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
@@ -244,6 +258,10 @@ namespace Game.Tests
                 Assert.True(controls.Play.gameObject.activeSelf);
                 session.Execute("call " + arch + "/BackgroundHover ArchLineHoverHandler.OnPointerExit pointer");
                 Assert.Same(root.Find("ShowStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
+                // Leaving destroys the player before the controls, which then have nothing to unhook.
+                session.Execute("call SoccerVR/Scenes/Football/UIRoot/Navigation NavigationWindow.Exit");
+                Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneWelcome && !SceneManager.IsLoading, 20));
+                Assert.Empty(EngineLoop.Exceptions);
             }
         }
         [Fact]
