@@ -40,6 +40,8 @@ namespace GamesMedia.Host
             }
             LauncherApp.Register();
             EngineLoop.Reset();
+            gazed = null;
+            EngineLoop.FrameUpdate += Hover;
             if (started) ResetStatics();
             started = true;
             SceneManager.sceneLoaded += (scene, mode) =>
@@ -122,17 +124,30 @@ namespace GamesMedia.Host
         {
             string[] p = rest.Split(new[] { ' ' }, 3);
             GameObject go = Need(p[0]);
+            Refuse(p[1]);
             if (p.Length > 2) go.SendMessage(p[1], p[2]);
             else go.SendMessage(p[1]);
         }
 
+        // What the host never runs: what only a paid answer from billing runs (BuyConfirm's callback, and the
+        // success window it opens), and the engine's own lifecycle messages.
+        static readonly string[] Refused = { "PayToPlayVedio", "BuySuccessToContinuePlay", "Awake", "Start", "OnEnable", "OnDisable", "OnDestroy" };
+
+        static void Refuse(string method)
+        {
+            if (Refused.Contains(method)) throw new InvalidOperationException(method + " is not the host's to run");
+        }
+
+        // The object the gaze rests on, from `enter` to `exit`.
+        static GameObject gazed;
+
         static void Pointer(string path, bool enter, bool click)
         {
             GameObject go = Need(path);
-            var data = new PointerEventData(EventSystem.current) { pointerEnter = go };
-            if (!enter) { ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler); return; }
+            PointerEventData data = Gaze(go);
+            if (!enter) { if (gazed == go) gazed = null; ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler); return; }
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
-            if (!click) return;
+            if (!click) { gazed = go; return; }
             data.pointerPress = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler) ?? go;
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
             ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
@@ -146,12 +161,18 @@ namespace GamesMedia.Host
             int dot = p[1].LastIndexOf('.');
             Type type = FindType(p[1].Substring(0, dot)) ?? throw new ArgumentException("no component type " + p[1]);
             Component c = go.GetComponent(type) ?? throw new ArgumentException(p[0] + " has no " + type.Name);
+            // A button runs a public method of an enabled component on an active object (an inactive button can't be clicked).
+            if (!go.activeInHierarchy || (c as Behaviour)?.enabled == false) throw new InvalidOperationException(p[0] + " is inactive or its " + type.Name + " disabled");
+            Refuse(p[1].Substring(dot + 1));
             string[] args = p.Length > 2 ? p[2].Split(' ') : new string[0];
-            MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(x => x.Name == p[1].Substring(dot + 1) && x.GetParameters().Length == args.Length)
-                ?? throw new ArgumentException("no method " + p[1] + " with " + args.Length + " arguments");
-            object[] values = m.GetParameters().Select((pi, i) => typeof(BaseEventData).IsAssignableFrom(pi.ParameterType) && args[i] == "pointer"
+            MethodInfo[] ms = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public)
+                .Where(x => x.Name == p[1].Substring(dot + 1) && x.GetParameters().Length == args.Length).ToArray();
+            if (ms.Length == 0) throw new ArgumentException("no public method " + p[1] + " with " + args.Length + " arguments");
+            Func<MethodInfo, object[]> convert = x => x.GetParameters().Select((pi, i) => typeof(BaseEventData).IsAssignableFrom(pi.ParameterType) && args[i] == "pointer"
                 ? Pointed(go) : Convert(args[i], pi.ParameterType)).ToArray();
+            // Of overloads (Transform.LookAt of a Transform or of a point), the first the arguments give.
+            MethodInfo m = ms.FirstOrDefault(x => { try { convert(x); return true; } catch (Exception) { return false; } }) ?? ms[0];
+            object[] values = convert(m);
             object result = m.Invoke(m.IsStatic ? null : c, values);
             if (m.ReturnType != typeof(void)) Console.WriteLine(p[1] + " -> " + result);
         }
@@ -159,7 +180,25 @@ namespace GamesMedia.Host
         // An EventTrigger's event data: the pointer on that object.
         static PointerEventData Pointed(GameObject go)
         {
-            return new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = go, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
+            PointerEventData data = Gaze(go);
+            data.pointerPress = go;
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = go };
+            return data;
+        }
+
+        // The gaze pointer, as the app's gaze input gave it: the head camera's object as its drag object, the screen's centre as its position.
+        static PointerEventData Gaze(GameObject go)
+        {
+            return new PointerEventData(EventSystem.current) { pointerEnter = go, pointerDrag = Camera.main?.gameObject, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+        }
+
+        // Each frame while the gaze rests on an object, its hover handlers get the pointer.
+        static void Hover()
+        {
+            if (gazed == null) return;
+            PointerEventData data = Gaze(gazed);
+            ExecuteEvents.ExecuteHierarchy<CustomEvent.IHoverHandler>(gazed, data, (h, d) => h.OnHover((PointerEventData)d));
+            ExecuteEvents.ExecuteHierarchy<SoccerVR.IPointerHoverHandler>(gazed, data, (h, d) => h.OnHover((PointerEventData)d));
         }
 
         static object Convert(string s, Type t)
@@ -175,6 +214,7 @@ namespace GamesMedia.Host
                 return member is PropertyInfo pi ? pi.GetValue(c) : ((FieldInfo)member).GetValue(c);
             }
             if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (t == typeof(Vector3)) { float[] v = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector3(v[0], v[1], v[2]); }
             if (typeof(Object).IsAssignableFrom(t)) return t == typeof(GameObject) ? Need(s) : (object)Need(s).GetComponent(t);
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }

@@ -224,6 +224,8 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
         APPMessageOperate.getInstace().SendChangeQuality(quality);
         AndroidPlugin.UnLoad();
         url_ = null;
+        // The new stream plays from the same point, so an ended trial ends it again.
+        trialOver_ = false;
         nc.PostNotification(NotificationKey.SWITCH_SCREEN, fm);
         nc.PostNotification(NotificationKey.SET_CB_MODE, ps.CurrentCBMode);
         RebindScreen();

@@ -78,18 +78,18 @@ namespace Game.Tests
             using (var r = new Run())
             {
                 List<object> results = Heard(NotificationDefine.LOGIN_RESULT);
-                r.Do(OpenLogin, "wait 1", "type " + Login + "/username 1380000000", "type " + Login + "/password test1234",
-                    "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1");
+                r.Do(OpenLogin, "wait 1", "type " + Login + "/username 12800000000", "type " + Login + "/password test1234",
+                    "click " + Login + "/loginBtn", "wait 1");
                 Assert.Equal("手机号格式有误", Find<Text>(Login + "/stateshow").text);
                 Assert.Equal(0, r.Count("POST /unify/login/direct.do"));
 
                 r.Do("type " + Login + "/username 13800000001", "type " + Login + "/password test12",
-                    "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1");
+                    "click " + Login + "/loginBtn", "wait 1");
                 Assert.Equal("用户名或密码错误", Find<Text>(Login + "/stateshow").text);
                 Assert.Equal(Color.red, Find<Text>(Login + "/stateshow").color);
                 Assert.Equal(109, ((LoginResultMsg)results.Last()).state);
 
-                r.Do("type " + Login + "/password test1234", "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1");
+                r.Do("type " + Login + "/password test1234", "click " + Login + "/loginBtn", "wait 1");
                 Assert.Equal("登录成功", Find<Text>(Login + "/stateshow").text);
                 Assert.Equal("UserLogin", ((LoginResultMsg)results.Last()).msg);
                 Assert.Equal(10001, PluginDataManager.GetInstance().userInfo.mwid);
@@ -108,13 +108,13 @@ namespace Game.Tests
                     // The count is the name's stored one: reopening the view half way keeps it.
                     if (i == 5) r.Do("call " + Login + " UserLoginView.OnBackBtnClick", "wait 1", OpenLogin, "wait 1");
                     r.Do("type " + Login + "/username 13900000002", "type " + Login + "/password wrong1",
-                        "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 0.5");
+                        "click " + Login + "/loginBtn", "wait 0.5");
                 }
-                r.Do("type " + Login + "/password vr_2024", "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1");
+                r.Do("type " + Login + "/password vr_2024", "click " + Login + "/loginBtn", "wait 1");
                 Assert.Equal("登录次数过于频繁，请10分钟后再试", Find<Text>(Login + "/stateshow").text);
                 Assert.Equal(10, r.Count("POST /unify/login/direct.do"));
 
-                r.Do("wait 600", "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1");
+                r.Do("wait 600", "click " + Login + "/loginBtn", "wait 1");
                 Assert.Equal("登录成功", Find<Text>(Login + "/stateshow").text);
             }
         }
@@ -264,7 +264,7 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
                 closed.Stop();
                 r.Do(OpenLogin, "wait 1", "type " + Login + "/username 13800000001", "type " + Login + "/password test1234",
-                    "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1");
+                    "click " + Login + "/loginBtn", "wait 1");
                 Environment.SetEnvironmentVariable("GAME_SERVER", server);
                 Assert.StartsWith("网络连接失败", UnityEngine.Object.FindObjectOfType<Warn.UIWarnning>().text.text);
                 r.Do("wait 3");
@@ -310,7 +310,7 @@ namespace Game.Tests
             {
                 List<object> toggles = Heard(NotificationDefine.ACTIVE_WHALEYCOIN_TOGGLE);
                 r.Do(OpenLogin, "wait 1", "type " + Login + "/username 15700000003", "type " + Login + "/password hello123",
-                    "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1", "call " + Login + " UserLoginView.OnBackBtnClick", "wait 1",
+                    "click " + Login + "/loginBtn", "wait 1", "call " + Login + " UserLoginView.OnBackBtnClick", "wait 1",
                     OpenLogin, "wait 1", "call " + view + " MivetixCoinView.SendMsgButton", "wait 1.5");
                 Assert.Equal(1, r.Count("[sms] to 15700000003: 小明，鲸币购买地址"));
                 Assert.Equal("29", Find<Text>(view + "/sectext").text);
