@@ -39,6 +39,16 @@ namespace Game.Tests
                 detail.OnClickPlayBtn();
                 s.Execute("wait 1");
                 Assert.Equal(new[] { "film0003", "http://" }, new[] { Played.Id, Played.Url.Substring(0, 7) });
+
+                // Back from the player restores the detail; closed by Back, the next detail opened is fetched afresh.
+                s.Execute("key Escape");
+                s.Execute("wait 3");
+                Assert.Equal("深海探秘", One<FilmDetailUIView>().panel.filmTitle.text);
+                s.Execute("key Escape");
+                ContextDefine.page_FilmDetail.AddBundle("Data", new ShopWindowData { stype = ShopWindowType.Film, linkArrangeValue = "film0002" });
+                ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
+                s.Execute("wait 1");
+                Assert.Equal("长城往事", One<FilmDetailUIView>().panel.filmTitle.text);
             }
         }
 

@@ -99,13 +99,16 @@ namespace RallaLia.UI
         }
 
         /// <summary>
-        /// Closes the view on top and resumes the one below if it was paused.
+        /// Closes the view on top and resumes the one below if it was paused. A view closed so
+        /// keeps no recover snapshot: only a view closed by a scene change is rebuilt from one.
         /// </summary>
         public void PopView()
         {
             ViewEntry top = TopView;
             viewStack.RemoveAt(viewStack.Count - 1);
             top.view.OnExit(top.context);
+            top.context.PopBundle(GlobalDefine.CONTEXT_BUNDLE_KEY_DETAILVIEW_RECOVERDATA);
+            top.context.PopBundle(GlobalDefine.CONTEXT_BUNDLE_KEY_HISTORY_RECOVERDATA);
             if (viewStack.Count > 0 && TopView.paused)
             {
                 TopView.paused = false;
