@@ -274,6 +274,7 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
         if (started_)
         {
             SynSingleton<ActivityLogMgr>.Instance.MovieLog("endplay");
+            MovieMgr.Instance.CacheHistory(false);
         }
         MovieMgr.Instance.SetIsTrySee(false);
         MovieScreenMgr.Clear();
@@ -427,6 +428,7 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
             return;
         }
         SynSingleton<ActivityLogMgr>.Instance.MovieLog("endplay");
+        mgr.CacheHistory(true);
         started_ = false;
         VideoDetail next = mgr.CurrentPlaySetting.AdajcentVideoDetails.nextVideodetail;
         if (next != null)
@@ -528,6 +530,7 @@ public class CinemaPlayer : Singleton_Des<CinemaPlayer>
     private void OnStoryEnd(object msg)
     {
         SynSingleton<ActivityLogMgr>.Instance.MovieLog("endplay");
+        MovieMgr.Instance.CacheHistory(true);
         started_ = false;
         NotificationCenter.GetInstance().PostNotification(57, null);
         MovieMgr.Instance.PlayInteRactMovie(MovieMgr.Instance.CurrentUserData.CurrentVideoDetail);

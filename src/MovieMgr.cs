@@ -260,6 +260,24 @@ public class MovieMgr : SynSingleton<MovieMgr>
         return SeeTime * 10 / Singleton_Des<CinemaPlayer>.Instance.MovieLength;
     }
 
+    /// <summary>
+    /// The viewing history of a catalog programme whose playback stops (at its position) or ends:
+    /// a film or VR video is a "program", a live show or a series' episode "moretv", an interactive
+    /// show "dynamic"; times in seconds. The launcher app's, local and downloaded videos are not kept.
+    /// </summary>
+    public void CacheHistory(bool end)
+    {
+        VideoDetail vd = CurrentUserData.CurrentVideoDetail;
+        VideoFrom from = vd.VideoFrom;
+        string type = vd.IsInteractShow ? "dynamic" : from == VideoFrom.Wasu || from == VideoFrom.Lewo ? "program" : from == VideoFrom.Live || from == VideoFrom.Tv ? "moretv" : null;
+        if (type != null && !CurrentPlaySetting.FromApp)
+        {
+            int total = (int)(CurrentPlaySetting.movieLength / 1000);
+            BrowsHistoryData.PlayStatus status = end ? BrowsHistoryData.PlayStatus.PlayComplete : BrowsHistoryData.PlayStatus.Playing;
+            BrowsHistoryModel.Instance.Cache(vd.Id, (int)status, type, end ? total : (int)(CurrentPlaySetting.CurrentProgress * total), total);
+        }
+    }
+
     void Play(VideoDetail vd, List<WData> list)
     {
         if (!vd.Chargeable)

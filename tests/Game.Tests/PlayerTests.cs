@@ -61,16 +61,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CatalogFilmDetailPlaysInTheMovieScene()
+        public void CatalogFilmDetailPlaysInTheMovieSceneAndStoppedIsKeptInTheHistory()
         {
-            using (HostSession session = HostSession.Start())
+            using (HostSession session = CatalogTests.Home())
             {
-                session.Execute("wait 2");
                 ShopWindowModel.Instance.GetFilmDetail("film0002", d => MovieMgr.Instance.PlayVideo(((FilmDetailData)d).GetDetail()));
                 session.Execute("wait 2");
                 Assert.Equal(RallaLia.UI.ContextDefine.scene_movie, Singleton<RallaLia.UI.ContextManager>.Instance.ActiveScene);
                 Assert.IsType<CinemaScreen>(MovieScreenMgr.GetCurrentActiveScreen());
                 Assert.True(Heard("onPrepared 5400000 0") && Heard("onStarted"));
+
+                // Back from the player: the history lists the film where it stopped, and its row plays on from there.
+                session.Execute("wait 3");
+                int at = Position / 1000;
+                session.Execute("key Escape");
+                session.Execute("wait 2");
+                session.Execute("call HomePageRightView(Clone)/HomePageRightView HomePageRightView.OnBrowseHistory");
+                session.Execute("wait 1");
+                BrowsHistoryData row = (BrowsHistoryData)CatalogTests.One<JBrowseHistoryPanel>().HistoryList.ListData.ListData[0];
+                Assert.Equal(new object[] { "film0002", "program", 5400 }, new object[] { row.code, row.linkArrangeType, row.TotalTime });
+                Assert.InRange(row.playTime, at, at + 1);
+                string item = "VRPlayer/ViewRoot/BrowseHistoryPanel/HistoryList/Renderer/HistoryItem(Clone)#0";
+                session.Execute("enter " + item);
+                session.Execute("click " + item + "/NomalStatu/PlayBtn");
+                session.Execute("wait 1");
+                Assert.True(Heard("onPrepared 5400000 " + row.playTime * 1000));
             }
         }
 
