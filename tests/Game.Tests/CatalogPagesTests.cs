@@ -74,6 +74,18 @@ namespace Game.Tests
                 s.Execute("wait 1");
                 Assert.Equal("tv0001_e01", Played.Id);
             }
+            // A series tile's detail opens the film detail page, which shows the series and plays its first episode's media.
+            using (HostSession s = Home())
+            {
+                ContextDefine.page_FilmDetail.AddBundle("Data", new ShopWindowData { stype = ShopWindowType.Teleplay, linkArrangeValue = "tv0001" });
+                ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
+                s.Execute("wait 1");
+                FilmDetailPanel detail = One<FilmDetailUIView>().panel;
+                Assert.Equal(new[] { "8.2分", "地区：中国", "导演：赵导" }, new[] { detail.filmScore.text, detail.district.text, detail.directorname.text });
+                detail.OnClickPlayBtn();
+                s.Execute("wait 1");
+                Assert.Equal(new[] { "tv0001", "/media/vod/episode_45min.mp4" }, new[] { Played.Id, new System.Uri(Played.Url).AbsolutePath });
+            }
         }
 
         [Fact]

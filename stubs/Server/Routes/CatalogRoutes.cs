@@ -433,16 +433,14 @@ namespace GamesMedia.Server.Routes
             return d;
         }
 
+        // A series: what a program's detail page reads (its first episode's media), and its episodes.
         static object Series(HttpRequest request, ContentRecord c)
         {
-            return new
-            {
-                c.Code,
-                displayName = c.Name,
-                c.Description,
-                bigPic = Reply.Absolute(request, "/img/" + c.Code + "_big.jpg"),
-                episodes = Enumerable.Range(1, c.Episodes).Select(n => Program(request, c.Catalog.Playable(c.Code + "_e" + n.ToString("00")), 0, new Dictionary<long, Dictionary<string, long>>()))
-            };
+            IDictionary<string, object> d = Program(request, c, 0, new Dictionary<long, Dictionary<string, long>>());
+            d["mediaDtos"] = Medias(request, c.Catalog.Playable(c.Code + "_e01"));
+            d["bigPic"] = Reply.Absolute(request, "/img/" + c.Code + "_big.jpg");
+            d["episodes"] = Enumerable.Range(1, c.Episodes).Select(n => Program(request, c.Catalog.Playable(c.Code + "_e" + n.ToString("00")), 0, new Dictionary<long, Dictionary<string, long>>()));
+            return d;
         }
 
         static int Fans(PublisherRecord cp, Dictionary<long, Dictionary<string, long>> follows)
