@@ -50,6 +50,9 @@ public class FilmDetailData : WData
 
     private string programCode;
     private bool chargeable;
+    //价格(分), 试看时长(秒)
+    private float price;
+    private int freeTime;
     private string playUrl;
     private List<VideoDetail.Media> medias = new List<VideoDetail.Media>();
 
@@ -81,7 +84,7 @@ public class FilmDetailData : WData
     /// <summary>
     /// 解析数据包: {code, displayName, programType, videoType, smallPic, description, area, age,
     /// director, actors, score, playCount, duration, cpCode, cpName, cpHeadPic, fansCount, isFollow,
-    /// isChargeable (0/1), mediaDtos [{renderType, resolution, playUrl, source}], dlDots
+    /// isChargeable (0/1), price (fen), freeTime (s), mediaDtos [{renderType, resolution, playUrl, source}], dlDots
     /// {downloadUrl, renderType, videoType, code}}.
     /// </summary>
     public override void ParseJson(JsonData jdata)
@@ -105,6 +108,8 @@ public class FilmDetailData : WData
         FansCount = jdata.GetValue("fansCount", 0);
         isFollow = jdata.GetValue("isFollow", false);
         chargeable = jdata.GetValue("isChargeable", 0) == 1;
+        price = jdata.GetValue("price", 0f);
+        freeTime = jdata.GetValue("freeTime", 0);
 
         playUrl = ParseMedias(jdata, medias);
 
@@ -137,6 +142,8 @@ public class FilmDetailData : WData
         detail.Length = Duration.ToString();
         detail.VideoFrom = VideoType == "vr" ? VideoFrom.Lewo : VideoFrom.Wasu;
         detail.Chargeable = chargeable;
+        detail.VedioPrice = price;
+        detail.VedioTryTime = freeTime;
         detail.Url = playUrl;
         detail.Medias = new List<VideoDetail.Media>(medias);
         detail.playMediaIndex = medias.Count - 1;

@@ -16,11 +16,14 @@ public class LivePlayData : WData
     private string smallPic;
     private string description;
     private bool chargeable;
+    //价格(分), 试看时长(秒)
+    private float price;
+    private int freeTime;
     private string playUrl;
     private List<VideoDetail.Media> medias = new List<VideoDetail.Media>();
 
     /// <summary>
-    /// 解析数据包: {code, displayName, smallPic, description, liveStatus, isChargeable (0/1),
+    /// 解析数据包: {code, displayName, smallPic, description, liveStatus, isChargeable (0/1), price (fen), freeTime (s),
     /// mediaDtos [{renderType, resolution, playUrl, source}]}.
     /// </summary>
     public override void ParseJson(JsonData jdata)
@@ -31,6 +34,8 @@ public class LivePlayData : WData
         description = jdata.GetValue("description", string.Empty);
         LiveStatus = jdata.GetValue("liveStatus", 0);
         chargeable = jdata.GetValue("isChargeable", 0) == 1;
+        price = jdata.GetValue("price", 0f);
+        freeTime = jdata.GetValue("freeTime", 0);
 
         playUrl = FilmDetailData.ParseMedias(jdata, medias);
     }
@@ -45,6 +50,8 @@ public class LivePlayData : WData
         detail.VideoFrom = VideoFrom.Live;
         detail.LivingStatus = (global::LiveStatus)LiveStatus;
         detail.Chargeable = chargeable;
+        detail.VedioPrice = price;
+        detail.VedioTryTime = freeTime;
         detail.Url = playUrl;
         detail.Medias = new List<VideoDetail.Media>(medias);
         detail.playMediaIndex = medias.Count - 1;

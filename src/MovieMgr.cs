@@ -296,6 +296,8 @@ public class MovieMgr : SynSingleton<MovieMgr>
         ps.HistoryFlag = history;
         ps.CurrentProgress = history ? progress : 0;
         ps.VideoPlayList = list;
+        // A trial's free time (in 1/100 s), set before the player's tip window counts it down.
+        SeeTime = vd.VedioTryTime * 100;
         SetMedias(vd);
         SetFormat(vd);
         ps.CurrentSourceMode = vd.VideoFrom == VideoFrom.Live ? SourceMode.SM_LIVE : SourceMode.SM_OFFLINE;

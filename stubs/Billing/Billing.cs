@@ -16,6 +16,12 @@ namespace StoreBilling
             lock (gate) paid.Add(goodsNo);
         }
 
+        // Test only: undoes MarkPaid when the test ends.
+        public static void Unmark(string goodsNo)
+        {
+            lock (gate) paid.Remove(goodsNo);
+        }
+
         public static bool IsPaid(string goodsNo)
         {
             lock (gate) return paid.Contains(goodsNo);

@@ -98,6 +98,7 @@ namespace Game.Tests
                 Assert.Null(EngineLoop.FindPath("PayMediaWarningView"));
                 Assert.Equal(ContextDefine.scene_movie, Singleton<ContextManager>.Instance.ActiveScene);
                 Assert.False(MovieMgr.Instance.GetIsTrySee());
+                Billing.Unmark("film0001");
             }
         }
 
@@ -113,12 +114,14 @@ namespace Game.Tests
                 Assert.False(MovieMgr.Instance.GetIsTrySee());
                 session.Execute("wait 1.2");
 
-                MovieMgr.Instance.PlayVideo(Film(500));
+                // A catalog film's detail brings its price and free time (data/catalog.json: 500 fen, 10 s).
+                ShopWindowModel.Instance.GetFilmDetail("film0001", d => MovieMgr.Instance.PlayVideo(((FilmDetailData)d).GetDetail()));
                 session.Execute("wait 1");
+                Assert.Equal("购买(￥5)", Text("PayMediaWarningView/PayMentTipWindow/Main/PriceBuyTip"));
                 session.Execute("call PayMediaWarningView PayMeidaWarningView.OnTryToSeeFun");
                 session.Execute("wait 2");
                 Assert.True(MovieMgr.Instance.GetIsTrySee());
-                Assert.Equal(6000, MovieMgr.Instance.SeeTime);
+                Assert.Equal(1000, MovieMgr.Instance.SeeTime);
                 Assert.Equal(ContextDefine.scene_movie, Singleton<ContextManager>.Instance.ActiveScene);
             }
         }

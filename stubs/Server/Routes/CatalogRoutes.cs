@@ -105,6 +105,8 @@ namespace GamesMedia.Server.Routes
                     c.Description,
                     c.LiveStatus,
                     isChargeable = c.Chargeable ? 1 : 0,
+                    c.Price,
+                    c.FreeTime,
                     mediaDtos = Medias(request, c)
                 });
             });
@@ -414,6 +416,8 @@ namespace GamesMedia.Server.Routes
                 ["playCount"] = c.PlayCount,
                 ["duration"] = c.Duration,
                 ["isChargeable"] = c.Chargeable ? 1 : 0,
+                ["price"] = c.Price,
+                ["freeTime"] = c.FreeTime,
                 ["mediaDtos"] = Medias(request, c)
             };
             PublisherRecord cp = c.Catalog.Publisher(c.Cp);
@@ -565,6 +569,7 @@ namespace GamesMedia.Server.Routes
         public string Cp { get; set; } = "";
         public bool Chargeable { get; set; }
         public int Price { get; set; }
+        public int FreeTime { get; set; }
         public int PlayCount { get; set; }
         public string PublishTime { get; set; } = "";
         public string Area { get; set; } = "";
