@@ -47,7 +47,7 @@ namespace Game.Tests
                 session.Execute("call HomePageRightView HomePageRightView.OnLocalMedia");
                 session.Execute("wait 1");
                 LocalMediaPage page = EngineLoop.FindPath(L).GetComponent<LocalMediaPage>();
-                Assert.True(page.NoVideInput.activeSelf && !page.VideoInfo.activeSelf);
+                Assert.True(page.NoVideInput.activeSelf && !page.VideoInfo.activeSelf && !page.NormalStatus.activeSelf && !page.ImportStatus.activeSelf && !page.EditorStatus.activeSelf);
 
                 session.Execute("click " + L + "/NoVideInput/NoVideoImportBtn");
                 session.Execute("click " + I);

@@ -158,7 +158,8 @@ namespace Game.Tests
         [Fact]
         public void MenuSettingsSetTheAppVolumeAndBrightnessAndMute()
         {
-            using (HostSession session = Start(Play("", "SD=vod/short_2min.mp4=2D")))
+            // A live source: only outside offline mode does the picture setting open the brightness window.
+            using (HostSession session = Start(Play("", "SD=live/channel_1.m3u8=2D").Replace("MOGU", "LIVE")))
             {
                 RallaLia.VrInterface.GetHead().transform.rotation = Quaternion.Euler(40, 0, 0);
                 session.Execute("wait 2");
@@ -167,6 +168,7 @@ namespace Game.Tests
                 Assert.False(Shown(Settings + "/movieQuality"));
                 session.Execute("wait 1");
                 session.Execute("call cinemaWindowScript CinemaWindowEx.OnSoundSetting");
+                Assert.True(Shown(Settings + "/movieSound") && !Shown(Settings + "/movieBrightness") && !Shown(Settings + "/cinemaProperty") && !Shown(Settings + "/formatAndMode"));
                 session.Execute("click " + Settings + "/movieSound/Volume/Step03");
                 Assert.Equal((int)System.Math.Round(0.3 * LauncherApp.MaxVolume), LauncherApp.Volume);
                 session.Execute("call " + Settings + "/movieSound/Volume CustomStepSlider.ClickNoSound");
@@ -259,6 +261,7 @@ namespace Game.Tests
                 session.Execute("wait 2");
                 Assert.True(MovieMgr.Instance.GetIsTrySee());
                 Assert.Contains(LauncherApp.Sent, l => l.Contains("onToast 试看还剩") && l.Contains("(￥5)"));
+                Assert.True(Shown("CinemaPlayer/MovieCinema(Clone)/TipWindow/TexttipWindow/TextWindowTip"));
                 session.Execute("wait 3");
                 Assert.InRange(Position, 3000, 3100);
                 Assert.True(EngineLoop.FindPath("PayMediaWarningView/PayMentTipWindow").activeInHierarchy);
