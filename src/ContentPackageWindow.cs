@@ -27,6 +27,7 @@ public class ContentPackageWindow : ShopWindowData
         ProgramType = JsonDataExt.GetValue(jdata, "contentType", string.Empty);
         // Only the exact string "vr" counts as a VR video.
         isVrVideo = JsonDataExt.GetValue(jdata, "videoType", string.Empty) == "vr" ? true : false;
+        downLoadUrl = JsonDataExt.GetValue(jdata, "downloadUrl", string.Empty);
         InitShopWindow();
     }
 

@@ -178,6 +178,13 @@ namespace Game.Tests
                 paid.OnClickBuyBtn();
                 Assert.Equal(showType.Pay_PageBuyType, PayMediaWarningManager.Instance.mCurrentType);
                 Assert.Equal("pack0001", PayMediaWarningManager.Instance.PayMentVedioDetail.Id);
+                // A package item downloads from its own URL.
+                Tile("深海探秘").OnClickDownloadBtn();
+                s.Execute("wait 1");
+                DownloadData download = DownLoadManager.Instance.GetDownLoadDataByName("深海探秘");
+                Assert.Equal("/media/vod/clip_30s.mp4", new System.Uri(download.DownLoadUrl).AbsolutePath);
+                Assert.NotEqual(DownloadStatu.Error, download.DType);
+                DownLoadManager.Instance.DeleteListItem(new System.Collections.Generic.List<DownloadData> { download });
 
                 s.Execute("call VRPlayer/ViewRoot/MainView MainView.OnClickReturnBtn");
                 Tile("免费电影包").OnClickEnterBtn();

@@ -135,7 +135,8 @@ namespace GamesMedia.Server.Routes
                         contentCode = m.Code,
                         packCode = c.Code,
                         contentType = m.Kind == "live" ? "live" : m.Kind == "series" ? "moretv_tv" : "recorded",
-                        m.VideoType
+                        m.VideoType,
+                        downloadUrl = string.IsNullOrEmpty(m.Download) ? null : Reply.Absolute(request, "/media/" + m.Download)
                     })
                 });
             });
