@@ -39,6 +39,16 @@ namespace Game.Tests
                 detail.OnClickPlayBtn();
                 s.Execute("wait 1");
                 Assert.Equal(new[] { "film0003", "http://" }, new[] { Played.Id, Played.Url.Substring(0, 7) });
+
+                // Back from the player restores the detail; closed by Back, the next detail opened is fetched afresh.
+                s.Execute("key Escape");
+                s.Execute("wait 3");
+                Assert.Equal("深海探秘", One<FilmDetailUIView>().panel.filmTitle.text);
+                s.Execute("key Escape");
+                ContextDefine.page_FilmDetail.AddBundle("Data", new ShopWindowData { stype = ShopWindowType.Film, linkArrangeValue = "film0002" });
+                ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
+                s.Execute("wait 1");
+                Assert.Equal("长城往事", One<FilmDetailUIView>().panel.filmTitle.text);
             }
         }
 
@@ -63,6 +73,18 @@ namespace Game.Tests
                 tv.PlayInOrder();
                 s.Execute("wait 1");
                 Assert.Equal("tv0001_e01", Played.Id);
+            }
+            // A series tile's detail opens the film detail page, which shows the series and plays its first episode's media.
+            using (HostSession s = Home())
+            {
+                ContextDefine.page_FilmDetail.AddBundle("Data", new ShopWindowData { stype = ShopWindowType.Teleplay, linkArrangeValue = "tv0001" });
+                ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
+                s.Execute("wait 1");
+                FilmDetailPanel detail = One<FilmDetailUIView>().panel;
+                Assert.Equal(new[] { "8.2分", "地区：中国", "导演：赵导" }, new[] { detail.filmScore.text, detail.district.text, detail.directorname.text });
+                detail.OnClickPlayBtn();
+                s.Execute("wait 1");
+                Assert.Equal(new[] { "tv0001", "/media/vod/episode_45min.mp4" }, new[] { Played.Id, new System.Uri(Played.Url).AbsolutePath });
             }
         }
 

@@ -61,16 +61,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CatalogFilmDetailPlaysInTheMovieScene()
+        public void CatalogFilmDetailPlaysInTheMovieSceneAndStoppedIsKeptInTheHistory()
         {
-            using (HostSession session = HostSession.Start())
+            using (HostSession session = CatalogTests.Home())
             {
-                session.Execute("wait 2");
                 ShopWindowModel.Instance.GetFilmDetail("film0002", d => MovieMgr.Instance.PlayVideo(((FilmDetailData)d).GetDetail()));
                 session.Execute("wait 2");
                 Assert.Equal(RallaLia.UI.ContextDefine.scene_movie, Singleton<RallaLia.UI.ContextManager>.Instance.ActiveScene);
                 Assert.IsType<CinemaScreen>(MovieScreenMgr.GetCurrentActiveScreen());
                 Assert.True(Heard("onPrepared 5400000 0") && Heard("onStarted"));
+
+                // Back from the player: the history lists the film where it stopped, and its row plays on from there.
+                session.Execute("wait 3");
+                int at = Position / 1000;
+                session.Execute("key Escape");
+                session.Execute("wait 2");
+                session.Execute("call HomePageRightView(Clone)/HomePageRightView HomePageRightView.OnBrowseHistory");
+                session.Execute("wait 1");
+                BrowsHistoryData row = (BrowsHistoryData)CatalogTests.One<JBrowseHistoryPanel>().HistoryList.ListData.ListData[0];
+                Assert.Equal(new object[] { "film0002", "program", 5400 }, new object[] { row.code, row.linkArrangeType, row.TotalTime });
+                Assert.InRange(row.playTime, at, at + 1);
+                string item = "VRPlayer/ViewRoot/BrowseHistoryPanel/HistoryList/Renderer/HistoryItem(Clone)#0";
+                session.Execute("enter " + item);
+                session.Execute("click " + item + "/NomalStatu/PlayBtn");
+                session.Execute("wait 1");
+                Assert.True(Heard("onPrepared 5400000 " + row.playTime * 1000));
             }
         }
 
@@ -143,7 +158,8 @@ namespace Game.Tests
         [Fact]
         public void MenuSettingsSetTheAppVolumeAndBrightnessAndMute()
         {
-            using (HostSession session = Start(Play("", "SD=vod/short_2min.mp4=2D")))
+            // A live source: only outside offline mode does the picture setting open the brightness window.
+            using (HostSession session = Start(Play("", "SD=live/channel_1.m3u8=2D").Replace("MOGU", "LIVE")))
             {
                 RallaLia.VrInterface.GetHead().transform.rotation = Quaternion.Euler(40, 0, 0);
                 session.Execute("wait 2");
@@ -152,6 +168,7 @@ namespace Game.Tests
                 Assert.False(Shown(Settings + "/movieQuality"));
                 session.Execute("wait 1");
                 session.Execute("call cinemaWindowScript CinemaWindowEx.OnSoundSetting");
+                Assert.True(Shown(Settings + "/movieSound") && !Shown(Settings + "/movieBrightness") && !Shown(Settings + "/cinemaProperty") && !Shown(Settings + "/formatAndMode"));
                 session.Execute("click " + Settings + "/movieSound/Volume/Step03");
                 Assert.Equal((int)System.Math.Round(0.3 * LauncherApp.MaxVolume), LauncherApp.Volume);
                 session.Execute("call " + Settings + "/movieSound/Volume CustomStepSlider.ClickNoSound");
@@ -244,6 +261,7 @@ namespace Game.Tests
                 session.Execute("wait 2");
                 Assert.True(MovieMgr.Instance.GetIsTrySee());
                 Assert.Contains(LauncherApp.Sent, l => l.Contains("onToast 试看还剩") && l.Contains("(￥5)"));
+                Assert.True(Shown("CinemaPlayer/MovieCinema(Clone)/TipWindow/TexttipWindow/TextWindowTip"));
                 session.Execute("wait 3");
                 Assert.InRange(Position, 3000, 3100);
                 Assert.True(EngineLoop.FindPath("PayMediaWarningView/PayMentTipWindow").activeInHierarchy);

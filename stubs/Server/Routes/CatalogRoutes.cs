@@ -105,6 +105,8 @@ namespace GamesMedia.Server.Routes
                     c.Description,
                     c.LiveStatus,
                     isChargeable = c.Chargeable ? 1 : 0,
+                    c.Price,
+                    c.FreeTime,
                     mediaDtos = Medias(request, c)
                 });
             });
@@ -133,7 +135,8 @@ namespace GamesMedia.Server.Routes
                         contentCode = m.Code,
                         packCode = c.Code,
                         contentType = m.Kind == "live" ? "live" : m.Kind == "series" ? "moretv_tv" : "recorded",
-                        m.VideoType
+                        m.VideoType,
+                        downloadUrl = string.IsNullOrEmpty(m.Download) ? null : Reply.Absolute(request, "/media/" + m.Download)
                     })
                 });
             });
@@ -414,6 +417,8 @@ namespace GamesMedia.Server.Routes
                 ["playCount"] = c.PlayCount,
                 ["duration"] = c.Duration,
                 ["isChargeable"] = c.Chargeable ? 1 : 0,
+                ["price"] = c.Price,
+                ["freeTime"] = c.FreeTime,
                 ["mediaDtos"] = Medias(request, c)
             };
             PublisherRecord cp = c.Catalog.Publisher(c.Cp);
@@ -433,16 +438,14 @@ namespace GamesMedia.Server.Routes
             return d;
         }
 
+        // A series: what a program's detail page reads (its first episode's media), and its episodes.
         static object Series(HttpRequest request, ContentRecord c)
         {
-            return new
-            {
-                c.Code,
-                displayName = c.Name,
-                c.Description,
-                bigPic = Reply.Absolute(request, "/img/" + c.Code + "_big.jpg"),
-                episodes = Enumerable.Range(1, c.Episodes).Select(n => Program(request, c.Catalog.Playable(c.Code + "_e" + n.ToString("00")), 0, new Dictionary<long, Dictionary<string, long>>()))
-            };
+            IDictionary<string, object> d = Program(request, c, 0, new Dictionary<long, Dictionary<string, long>>());
+            d["mediaDtos"] = Medias(request, c.Catalog.Playable(c.Code + "_e01"));
+            d["bigPic"] = Reply.Absolute(request, "/img/" + c.Code + "_big.jpg");
+            d["episodes"] = Enumerable.Range(1, c.Episodes).Select(n => Program(request, c.Catalog.Playable(c.Code + "_e" + n.ToString("00")), 0, new Dictionary<long, Dictionary<string, long>>()));
+            return d;
         }
 
         static int Fans(PublisherRecord cp, Dictionary<long, Dictionary<string, long>> follows)
@@ -567,6 +570,7 @@ namespace GamesMedia.Server.Routes
         public string Cp { get; set; } = "";
         public bool Chargeable { get; set; }
         public int Price { get; set; }
+        public int FreeTime { get; set; }
         public int PlayCount { get; set; }
         public string PublishTime { get; set; } = "";
         public string Area { get; set; } = "";
