@@ -2,6 +2,7 @@
 // the player loop, and a view of the hierarchy.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -34,7 +35,13 @@ namespace GamesMedia.Host
             var session = new HostSession();
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) || ownServer)
             {
-                session.server = ServerHost.Start();
+                // The same data folder gets its server back at the same port (a saved download's address), with the tokens it issued.
+                string portFile = Path.Combine(Application.DataFolder, "server-port.txt");
+                int port;
+                int.TryParse(File.Exists(portFile) ? File.ReadAllText(portFile) : "", out port);
+                try { session.server = ServerHost.Start(port, null, Application.DataFolder); }
+                catch (IOException) { session.server = ServerHost.Start(0, null, Application.DataFolder); }
+                File.WriteAllText(portFile, session.server.Port.ToString());
                 Environment.SetEnvironmentVariable("GAME_SERVER", session.server.BaseUrl);
                 ownServer = true;
             }

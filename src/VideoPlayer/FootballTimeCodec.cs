@@ -80,7 +80,7 @@ namespace VideoPlayer
             }
         }
 
-		void Update(){
+		public void OnPostRender(){
 			OnFetchPixel (_camera);
 		}
 

@@ -20,15 +20,16 @@ namespace GamesMedia.Server
 {
     public static class ServerHost
     {
-        // Starts on 127.0.0.1:port (0: a free port) with the data of dataDir (null: DataDirectory()).
-        public static ServerHandle Start(int port = 0, string dataDir = null)
+        // Starts on 127.0.0.1:port (0: a free port) with the data of dataDir (null: DataDirectory()), keeping the tokens it
+        // issues in keepDir (null: in memory only).
+        public static ServerHandle Start(int port = 0, string dataDir = null, string keepDir = null)
         {
-            return Start(port, dataDir, false);
+            return Start(port, dataDir, false, keepDir);
         }
 
-        internal static ServerHandle Start(int port, string dataDir, bool ownConsole)
+        internal static ServerHandle Start(int port, string dataDir, bool ownConsole, string keepDir = null)
         {
-            ServerState state = ServerState.Load(dataDir ?? DataDirectory());
+            ServerState state = ServerState.Load(dataDir ?? DataDirectory(), keepDir);
             WebApplicationBuilder builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions
             {
                 ApplicationName = "Server",

@@ -1,4 +1,5 @@
-// Server stand-in (not the real backend): the data of data/*.json and what a run changes (tokens, ...).
+// Server stand-in (not the real backend): the data of data/*.json and what a run changes (tokens, ...); the tokens are
+// kept in a file of the app's data folder when one is given, so a later run knows them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,11 +71,32 @@ namespace GamesMedia.Server
             Users = users;
         }
 
-        public static ServerState Load(string dataDir)
+        public static ServerState Load(string dataDir, string keepDir = null)
         {
             string full = Path.GetFullPath(dataDir);
             var users = JsonSerializer.Deserialize<List<UserRecord>>(File.ReadAllText(Path.Combine(full, "users.json")), DataJson);
-            return new ServerState(full, users ?? new List<UserRecord>());
+            var state = new ServerState(full, users ?? new List<UserRecord>());
+            if (keepDir == null) return state;
+            state.keepFile = Path.Combine(keepDir, "server-tokens.txt");
+            // One pair a line: access, refresh, user id, expiry and refresh expiry (UTC ticks).
+            foreach (string line in File.Exists(state.keepFile) ? File.ReadAllLines(state.keepFile) : new string[0])
+            {
+                string[] w = line.Split(' ');
+                var pair = new TokenPair { AccessToken = w[0], RefreshToken = w[1], UserId = long.Parse(w[2]),
+                    ExpiresAt = new DateTime(long.Parse(w[3]), DateTimeKind.Utc), RefreshExpiresAt = new DateTime(long.Parse(w[4]), DateTimeKind.Utc) };
+                state.byAccess[pair.AccessToken] = pair;
+                state.byRefresh[pair.RefreshToken] = pair;
+            }
+            return state;
+        }
+
+        string keepFile;
+
+        // Writes the pairs to the keep file; called under the gate.
+        void Keep()
+        {
+            if (keepFile != null)
+                File.WriteAllLines(keepFile, byAccess.Values.Select(p => p.AccessToken + " " + p.RefreshToken + " " + p.UserId + " " + p.ExpiresAt.Ticks + " " + p.RefreshExpiresAt.Ticks));
         }
 
         public string DataDir { get; }
@@ -122,6 +144,7 @@ namespace GamesMedia.Server
             {
                 byAccess[pair.AccessToken] = pair;
                 byRefresh[pair.RefreshToken] = pair;
+                Keep();
             }
             return pair;
         }
@@ -158,6 +181,7 @@ namespace GamesMedia.Server
                 if (Clock() >= old.RefreshExpiresAt) return null;
                 byAccess.Remove(old.AccessToken);
                 byRefresh.Remove(old.RefreshToken);
+                Keep();
             }
             UserRecord user = FindUserById(old.UserId);
             return user == null ? null : IssueTokens(user);
@@ -171,6 +195,7 @@ namespace GamesMedia.Server
                 TokenPair pair;
                 if (accessToken == null || !byAccess.TryGetValue(accessToken, out pair)) return false;
                 pair.ExpiresAt = Clock();
+                Keep();
                 return true;
             }
         }
@@ -185,6 +210,7 @@ namespace GamesMedia.Server
                     byAccess.Remove(pair.AccessToken);
                     byRefresh.Remove(pair.RefreshToken);
                 }
+                Keep();
             }
         }
 

@@ -38,11 +38,18 @@ namespace UnityEngine
             BeforeFrame?.Invoke();
             Lifecycle.RunStarts();
             Input.BeginFrame();
+            // FixedUpdate at the fixed step, as many steps as game time has passed.
+            while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
+            {
+                Time.fixedTime += Time.fixedDeltaTime;
+                Lifecycle.Broadcast("FixedUpdate");
+            }
             Lifecycle.Broadcast("Update");
             Scheduler.RunInvokes();
             Scheduler.RunCoroutines();
             FrameUpdate?.Invoke();
             Lifecycle.Broadcast("LateUpdate");
+            Lifecycle.PostRender();
             GUILayout.Labels.Clear();
             Lifecycle.Broadcast("OnGUI");
             Scheduler.RunEndOfFrame();
@@ -175,7 +182,7 @@ namespace UnityEngine
 
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
-        public static float fixedTime { get { return time0; } }
+        public static float fixedTime { get; internal set; }
 
         public static float maximumDeltaTime { get; set; } = 0.3333f;
 
@@ -199,7 +206,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time0 = unscaled = levelLoadTime = 0f;
+            time0 = unscaled = levelLoadTime = fixedTime = 0f;
             frames = 0;
             timeScale = 1f;
         }

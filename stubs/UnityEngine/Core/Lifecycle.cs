@@ -1,4 +1,4 @@
-// Engine stand-in internals: Awake, OnEnable, Start, OnDisable and OnDestroy in the engine's order.
+// Engine stand-in internals: Awake, OnEnable, Start, OnDisable and OnDestroy in the engine's order; OnPostRender after a camera's frame.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -84,6 +84,14 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && mb.started && mb.isActiveAndEnabled && Messages.Has(mb.GetType(), message)) Messages.Call(mb, message);
+        }
+
+        // After its frame each enabled camera gives OnPostRender to the scripts of its object.
+        internal static void PostRender()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (!mb.destroyed && mb.started && mb.isActiveAndEnabled && Messages.Has(mb.GetType(), "OnPostRender")
+                    && mb.gameObject.components.OfType<Camera>().Any(c => c.enabled)) Messages.Call(mb, "OnPostRender");
         }
 
         internal static void BroadcastAll(string message)

@@ -177,7 +177,11 @@ namespace UnityEngine
                 case string _:
                     return value;
                 case Events.UnityEventBase e:
-                    return Activator.CreateInstance(e.GetType());
+                    {
+                        var copy = (Events.UnityEventBase)Activator.CreateInstance(e.GetType());
+                        foreach (var p in e.persistent) copy.persistent.Add(new KeyValuePair<Object, MethodInfo>((Object)Copy(p.Key, map, level), p.Value));
+                        return copy;
+                    }
                 case Array a:
                     {
                         var copy = (Array)a.Clone();

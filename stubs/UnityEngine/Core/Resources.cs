@@ -206,8 +206,24 @@ namespace UnityEngine
                 for (int i = 0; i < items.Length; i++) a.SetValue(Value(items[i].Trim(), et, c), i);
                 return list ? Activator.CreateInstance(ft, a) : a;
             }
-            // A Vector2 is its x and y split by a space.
-            if (ft == typeof(Vector2)) { float[] v = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); return new Vector2(v[0], v[1]); }
+            // A Vector2 or Vector3 is its x, y (and z) split by a space.
+            if (ft == typeof(Vector2) || ft == typeof(Vector3))
+            {
+                float[] v = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+                return ft == typeof(Vector2) ? (object)new Vector2(v[0], v[1]) : new Vector3(v[0], v[1], v[2]);
+            }
+            // A UnityEvent is its persistent listeners, "<object>:<Component>.<Method>" as the Inspector stores them, split by '|'.
+            if (typeof(Events.UnityEventBase).IsAssignableFrom(ft))
+            {
+                var e = (Events.UnityEventBase)Activator.CreateInstance(ft);
+                foreach (string call in text.Split('|'))
+                {
+                    int colon = call.LastIndexOf(':'), dot = call.LastIndexOf('.');
+                    Component target = ((GameObject)Value(call.Substring(0, colon).Trim(), typeof(GameObject), c)).GetComponent(call.Substring(colon + 1, dot - colon - 1));
+                    e.persistent.Add(new KeyValuePair<Object, MethodInfo>(target, target.GetType().GetMethod(call.Substring(dot + 1).Trim())));
+                }
+                return e;
+            }
             if (!typeof(Object).IsAssignableFrom(ft)) return ft.IsEnum ? Enum.Parse(ft, text) : Convert.ChangeType(text, ft, CultureInfo.InvariantCulture);
             Transform from = c.transform;
             for (; text.StartsWith("../") && from.parent != null; text = text.Substring(3)) from = from.parent;

@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.Events (engine stand-in, not Unity): runtime listeners only.
+// Stand-in for UnityEngine.Events (engine stand-in, not Unity): runtime listeners and the Inspector's persistent ones.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -21,7 +22,16 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { listeners.Clear(); }
 
-        public int GetPersistentEventCount() { return 0; }
+        // The Inspector's listeners: a method of an object, called before the runtime ones and kept when the event is copied.
+        internal readonly List<KeyValuePair<Object, MethodInfo>> persistent = new List<KeyValuePair<Object, MethodInfo>>();
+
+        public int GetPersistentEventCount() { return persistent.Count; }
+
+        protected void CallPersistent(params object[] args)
+        {
+            foreach (var p in persistent.ToArray())
+                if (p.Key != null) p.Value.Invoke(p.Key, p.Value.GetParameters().Length == 0 ? null : args);
+        }
 
         protected void InvokeAll(params object[] args)
         {
@@ -36,7 +46,7 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction call) { Remove(call); }
 
-        public void Invoke() { foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
+        public void Invoke() { CallPersistent(); foreach (Delegate d in listeners.ToArray()) ((UnityAction)d)(); }
     }
 
     [Serializable]
@@ -46,7 +56,7 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 
-        public void Invoke(T0 arg0) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { CallPersistent(arg0); foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0>)d)(arg0); }
     }
 
     [Serializable]
@@ -56,7 +66,7 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
 
-        public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { CallPersistent(arg0, arg1); foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 
     [Serializable]
@@ -66,6 +76,6 @@ namespace UnityEngine.Events
 
         public void RemoveListener(UnityAction<T0, T1, T2> call) { Remove(call); }
 
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { CallPersistent(arg0, arg1, arg2); foreach (Delegate d in listeners.ToArray()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }
