@@ -23,6 +23,11 @@ namespace SoccerVR
         protected StringSplitter splitter = new StringSplitter(10);
         protected IncludeMsgDispather<string> dispather = new IncludeMsgDispather<string>("JsonDataContainer");
 
+        public JsonDataContainer()
+        {
+            dispather.Reached = ExistWithPath;
+        }
+
         public void SetWithPath(string path, string value)
         {
             int cnt = splitter.Split(path, SEPARATOR );

@@ -12,7 +12,7 @@ namespace SoccerVR
     /// and writes the answer at path. The review is the pushes the match has had so far
     /// (ServerURL + "Review" + parameter, an array of {Path, Data}), written in order. Live pushes
     /// come over the launcher app's persistent connection (PluginManager). Listeners get the
-    /// written path, for writes at their path or below it.
+    /// written path, for writes at their path or below it, and above it when these give it a value.
     /// </summary>
     public class VRData : VRSingleton<VRData>
     {

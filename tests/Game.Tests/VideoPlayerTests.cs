@@ -150,7 +150,7 @@ namespace Game.Tests
             "add Splash/TimeCodeTest_Liner TimeCodeTest_Liner",
             "add Splash/TimeCodeTest_Grid TimeCodeTest_Grid",
             "wait 10",
-            "add Splash/DataValidateTest DataValidateTest(ConfigDataValidate=; ConfigDataListValidate=)",
+            "add Splash/DataValidateTest DataValidateTest(ConfigDataValidate=StatisticHost; ConfigDataListValidate=)",
             "add Splash/DirectorTest DirectorTest(LiveBeheavor=live://live?MatchID=2)",
             "add Splash/PersistentTest PersistentTest",
             "add Splash/PresistConnectionTest PresistConnectionTest",
