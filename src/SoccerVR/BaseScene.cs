@@ -72,8 +72,9 @@ namespace SoccerVR
             return default(T);
         }
 
-        // A scene's script that wakes is the current scene, also in a scene opened by itself.
-        private void Awake()
+        // A scene's script that is enabled is the current scene, also in a scene opened by itself
+        // (and whatever Awake the scene has).
+        private void OnEnable()
         {
             SceneManager.current = this;
         }
