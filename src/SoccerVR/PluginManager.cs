@@ -73,10 +73,16 @@ namespace SoccerVR
             /// <summary>
             /// The app's connection to the match server. While it is open, the app sends each push
             /// as "VRData_ReceivePush^{Path, Data}"; parameter is the URL parameter of the match
-            /// ("?MatchID=4").
+            /// ("?MatchID=4"). Opened with none, it is VRData's: for its URL parameter, its pushes
+            /// written there (VRData.StartPush).
             /// </summary>
-            public void StartPersistenConnection(string parameter = "")
+            public void StartPersistenConnection(string parameter = null)
             {
+                if (parameter == null)
+                {
+                    VRData.Instance.StartPush();
+                    return;
+                }
                 Java.CallStatic("startPersistentConnection", parameter);
             }
 

@@ -152,7 +152,10 @@ namespace Game.Tests
             "wait 10",
             "add Splash/DataValidateTest DataValidateTest(ConfigDataValidate=StatisticHost; ConfigDataListValidate=)",
             "add Splash/DirectorTest DirectorTest(LiveBeheavor=live://live?MatchID=2)",
-            "add Splash/PersistentTest PersistentTest",
+            "add Splash/PersistentTest/Message Text",
+            "add Splash/PersistentTest PersistentTest(Message=Message)",
+            "frames 4",
+            "send PluginManager ReceiveNativeMessage VRData_ReceivePush^{\"Path\":\"Data/GameInformation/RealTime/Push/Director\",\"Data\":{\"Action\":{\"SwitchScene\":\"轨道\"}}}",
             "add Splash/PresistConnectionTest PresistConnectionTest",
             "add Splash/EventRigstTest EventRigstTest",
             "add Splash/NewPipMeshTest/DropDownScreen MeshRenderer(mats=Frame|Screen)",
@@ -179,7 +182,10 @@ namespace Game.Tests
                     Assert.Empty(EngineLoop.Exceptions);
                     // The four player scenes, LitJsonTest and DataValidateTest.
                     Assert.Equal(Enumerable.Repeat("IntegrationTest Pass", 6), results);
-                    Assert.NotNull(EngineLoop.FindPath("Splash/DirectorTest").GetComponent<FootballCameraSlot>());
+                    // PersistentTest's connection is VRData's, for its match: a director push over it switches DirectorTest's slot.
+                    Assert.Equal("?MatchID=2", AndroidHost.LauncherApp.PushParameter);
+                    Assert.Equal(VisualBackgroundType.SlideCamera, EngineLoop.FindPath("Splash/DirectorTest").GetComponent<FootballCameraSlot>().CurVisualBackground);
+                    Assert.Contains("SwitchScene", EngineLoop.FindPath("Splash/PersistentTest/Message").GetComponent<Text>().text);
                     Assert.NotNull(EngineLoop.FindPath("Splash/EventRigstTest/EventRigst").GetComponent<EventRegist>());
                     // The PIP screens wait, hidden, for a first frame: the scenes load the stream but do not play it.
                     Assert.False(EngineLoop.FindPath("Splash/NewPipWindowsTest/DropDownScreen/PipWindow").activeSelf);
@@ -191,6 +197,7 @@ namespace Game.Tests
                 finally
                 {
                     Application.logMessageReceived -= log;
+                    VRData.Instance.StopPush();
                     TimerExecutor.TimeProducer = TimerExecutor.GetNowLocalUnixTime;
                 }
             }
