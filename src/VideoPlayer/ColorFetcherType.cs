@@ -1,11 +1,12 @@
 namespace VideoPlayer
 {
     /// <summary>
-    /// Layout of the colour blocks burned into the video: a 3x3 grid or one row of nine.
+    /// Layout of the colour blocks burned into the video: one row of nine (the default, for a codec
+    /// whose layout nobody set) or a 3x3 grid.
     /// </summary>
     public enum ColorFetcherType
     {
-        Grid,
         Liner,
+        Grid,
     }
 }

@@ -53,7 +53,7 @@ namespace VideoPlayer
         {
 			for (int i = 0; i <= 9; i++) { Buffers.Add (Color.clear); }
 
-			IColorFetchor LinerFetcher = gameObject.AddComponent<LinerTimeCodecFetch> ();
+			IColorFetchor LinerFetcher = ColorFecther == ColorFetcherType.Grid ? (IColorFetchor)gameObject.AddComponent<GridFetcher> () : gameObject.AddComponent<LinerTimeCodecFetch> ();
 			LinerFetcher.CreateRenderTarget (out Target, out RenderTarget);
 			LinerFetcher.SetupMesh (SourceTexture, out TargetRender, out TargetMaterial);
 			Positions = LinerFetcher.SetPosition (RenderTarget);

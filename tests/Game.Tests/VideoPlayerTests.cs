@@ -135,6 +135,30 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AGridCodecReadsTheTimeOfAGridCodeFedByTimeCodeTestGrid()
+        {
+            using (HostSession.Start())
+            {
+                var code = new QuaternaryEncodingUtilities(new MatrixSet8X8(), 8);
+                code.EncodingTime(new DateTime(2000, 1, 1, 13, 14, 15));
+                List<Color> colours = code.GetColorBlockList();
+                // The grid as GridFetcher samples it on 64 px: three cells a side around 21, 32 and 42, block 0 at (21, 21).
+                Func<int, int> cell = v => v < 27 ? 0 : v < 37 ? 1 : 2;
+                var grid = new Texture2D(64, 64);
+                for (int x = 0; x < 64; x++) for (int y = 0; y < 64; y++) grid.SetPixel(x, y, colours[cell(y) * 3 + cell(x)]);
+                // FootballPlayer's instance for time code type 1.
+                VideoInterface inst = Builder.BuildInstance(PlayerType.IjkPlayer, RendererType.Sphere180, ColorFetcherType.Grid);
+                Func<long> clock = () => -1;
+                inst.VideoTimeCodec.GetTime(ref clock);
+                var feeder = inst.VideoTimeCodec.gameObject.AddComponent<TimeCodeTest_Grid>();
+                Wire(feeder, "GridColorCode", grid);
+                Wire(feeder, "GridFetcher", inst.VideoTimeCodec);
+                EngineLoop.RunFrames(3);
+                Assert.Equal(new TimeSpan(13 - 8, 14, 15), TimeSpan.FromMilliseconds(clock()));
+            }
+        }
+
         // The test scenes as the host runs them (their Inspector values given with add); the time-code scenes ask for a
         // match the server does not have, so they go first, before the others pull match 2.
         static readonly string[] SceneCommands =
