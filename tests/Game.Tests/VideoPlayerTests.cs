@@ -135,6 +135,30 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void AGridCodecReadsTheTimeOfAGridCodeFedByTimeCodeTestGrid()
+        {
+            using (HostSession.Start())
+            {
+                var code = new QuaternaryEncodingUtilities(new MatrixSet8X8(), 8);
+                code.EncodingTime(new DateTime(2000, 1, 1, 13, 14, 15));
+                List<Color> colours = code.GetColorBlockList();
+                // The grid as GridFetcher samples it on 64 px: three cells a side around 21, 32 and 42, block 0 at (21, 21).
+                Func<int, int> cell = v => v < 27 ? 0 : v < 37 ? 1 : 2;
+                var grid = new Texture2D(64, 64);
+                for (int x = 0; x < 64; x++) for (int y = 0; y < 64; y++) grid.SetPixel(x, y, colours[cell(y) * 3 + cell(x)]);
+                // FootballPlayer's instance for time code type 1.
+                VideoInterface inst = Builder.BuildInstance(PlayerType.IjkPlayer, RendererType.Sphere180, ColorFetcherType.Grid);
+                Func<long> clock = () => -1;
+                inst.VideoTimeCodec.GetTime(ref clock);
+                var feeder = inst.VideoTimeCodec.gameObject.AddComponent<TimeCodeTest_Grid>();
+                Wire(feeder, "GridColorCode", grid);
+                Wire(feeder, "GridFetcher", inst.VideoTimeCodec);
+                EngineLoop.RunFrames(3);
+                Assert.Equal(new TimeSpan(13 - 8, 14, 15), TimeSpan.FromMilliseconds(clock()));
+            }
+        }
+
         // The test scenes as the host runs them (their Inspector values given with add); the time-code scenes ask for a
         // match the server does not have, so they go first, before the others pull match 2.
         static readonly string[] SceneCommands =
@@ -150,9 +174,12 @@ namespace Game.Tests
             "add Splash/TimeCodeTest_Liner TimeCodeTest_Liner",
             "add Splash/TimeCodeTest_Grid TimeCodeTest_Grid",
             "wait 10",
-            "add Splash/DataValidateTest DataValidateTest(ConfigDataValidate=; ConfigDataListValidate=)",
+            "add Splash/DataValidateTest DataValidateTest(ConfigDataValidate=StatisticHost; ConfigDataListValidate=)",
             "add Splash/DirectorTest DirectorTest(LiveBeheavor=live://live?MatchID=2)",
-            "add Splash/PersistentTest PersistentTest",
+            "add Splash/PersistentTest/Message Text",
+            "add Splash/PersistentTest PersistentTest(Message=Message)",
+            "frames 4",
+            "send PluginManager ReceiveNativeMessage VRData_ReceivePush^{\"Path\":\"Data/GameInformation/RealTime/Push/Director\",\"Data\":{\"Action\":{\"SwitchScene\":\"轨道\"}}}",
             "add Splash/PresistConnectionTest PresistConnectionTest",
             "add Splash/EventRigstTest EventRigstTest",
             "add Splash/NewPipMeshTest/DropDownScreen MeshRenderer(mats=Frame|Screen)",
@@ -179,7 +206,10 @@ namespace Game.Tests
                     Assert.Empty(EngineLoop.Exceptions);
                     // The four player scenes, LitJsonTest and DataValidateTest.
                     Assert.Equal(Enumerable.Repeat("IntegrationTest Pass", 6), results);
-                    Assert.NotNull(EngineLoop.FindPath("Splash/DirectorTest").GetComponent<FootballCameraSlot>());
+                    // PersistentTest's connection is VRData's, for its match: a director push over it switches DirectorTest's slot.
+                    Assert.Equal("?MatchID=2", AndroidHost.LauncherApp.PushParameter);
+                    Assert.Equal(VisualBackgroundType.SlideCamera, EngineLoop.FindPath("Splash/DirectorTest").GetComponent<FootballCameraSlot>().CurVisualBackground);
+                    Assert.Contains("SwitchScene", EngineLoop.FindPath("Splash/PersistentTest/Message").GetComponent<Text>().text);
                     Assert.NotNull(EngineLoop.FindPath("Splash/EventRigstTest/EventRigst").GetComponent<EventRegist>());
                     // The PIP screens wait, hidden, for a first frame: the scenes load the stream but do not play it.
                     Assert.False(EngineLoop.FindPath("Splash/NewPipWindowsTest/DropDownScreen/PipWindow").activeSelf);
@@ -191,6 +221,7 @@ namespace Game.Tests
                 finally
                 {
                     Application.logMessageReceived -= log;
+                    VRData.Instance.StopPush();
                     TimerExecutor.TimeProducer = TimerExecutor.GetNowLocalUnixTime;
                 }
             }
