@@ -22,9 +22,10 @@ namespace Game.Tests
             + "'sid':'s1','title':'T','videoType':'VR','path':[{'bittype':'SDA','renderType':'360_2D','url':'http://media.example/a.mp4'}]}";
 
         // A device boots once; earlier tests' boots in this process left their observers of the keys
-        // a boot observes, and their user.
+        // a boot observes, their user and its saved tokens, which the server keeps valid across runs.
         static HostSession Boot()
         {
+            new PlayerPref("LoginToken").DeleteAll();
             foreach (int key in new[] { NotificationDefine.GLOBAL_ONBACK, NotificationDefine.PLUGIN_SYN_DATA, NotificationDefine.EVENT_SEND_ISTEST, NotificationDefine.PLUGIN_LOGIN_DIALOG })
                 NotificationCenter.GetInstance().RemoveObsever(key, null);
             PluginDataManager.GetInstance().userInfo = null;

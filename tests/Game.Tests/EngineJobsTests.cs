@@ -73,7 +73,7 @@ namespace Game.Tests
                 {
                     foreach (string c in new[] { "msg EVENT_SEND_ISTEST^client^{\"isTest\":false,\"versionCode\":100,\"versionName\":\"1.0.0\",\"deviceId\":\"D0001\"}",
                         "msg StartScene^startScene", "wait 6", "call HomePageRightView(Clone)/HomePageRightView HomePageRightView.OnMivetixCoinButton", "wait 1",
-                        "type " + Login + "/username 13800000001", "type " + Login + "/password test1234", "call " + Login + " UserLoginView.OnLoginBtnClick", "wait 1" })
+                        "type " + Login + "/username 13800000001", "type " + Login + "/password test1234", "click " + Login + "/loginBtn", "wait 1" })
                         session.Execute(c);
                     Assert.True(PluginDataManager.GetInstance().isLogin());
 

@@ -1,6 +1,5 @@
 using System;
 using GamesMedia.Host;
-using SoccerVR;
 using UnityEngine;
 using Xunit;
 
@@ -41,31 +40,16 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGazeClickSeeksWhereTheHeadLooksOnTheBarAndRestingOnTheArchShowsItsHoverStage()
+        public void TheGazeClickSeeksWhereTheHeadLooksOnTheBar()
         {
             using (HostSession session = Play("", "episode_45min.mp4"))
             {
                 session.Execute("wait 1");
                 const string progress = "CinemaPlayer/MovieCinema(Clone)/Progress";
-                session.Execute("call " + progress + " Transform.set_localPosition 0,0,5");
-                // Three quarters across the 100-unit bar 5 units in front of the head.
+                // Three quarters across the 100-unit bar that the player's layout puts 5 units in front of the head.
                 session.Execute("call SvrMain(Clone)/Head Transform.LookAt 25,0,5");
                 session.Execute("call " + progress + " CinemaProgressEx.OnOK pointer");
                 Assert.InRange(Position, 2024000, 2026000);
-            }
-            using (HostSession session = HostSession.Start())
-            {
-                EngineLoop.RunSeconds(2);
-                session.Execute("msg StartScene^startSoccerVR^MatchInfo^{\"behave\":\"replay\",\"matchId\":2,\"defaultSlot\":1}");
-                Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneFootball && ((SceneFootball)SceneManager.CurScene).CameraSlot?.GetCurCameraSlot() != null, 20));
-                const string arch = "SoccerVR/Scenes/Football/UIRoot/ArchSliderController";
-                ArchSliderController controller = EngineLoop.FindPath(arch).GetComponent<ArchSliderController>();
-                session.Execute("enter " + arch + "/BackgroundHover");
-                session.Execute("frames 2");
-                Assert.Same(EngineLoop.FindPath(arch + "/HiddenStage").transform, controller.ScoreWindow.transform.parent);
-                session.Execute("exit " + arch + "/BackgroundHover");
-                session.Execute("frames 2");
-                Assert.Same(EngineLoop.FindPath(arch + "/ShowStage").transform, controller.ScoreWindow.transform.parent);
             }
         }
     }

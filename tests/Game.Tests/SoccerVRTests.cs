@@ -241,7 +241,9 @@ namespace Game.Tests
             {
                 SceneFootball scene = OpenMatch(session, "replay", 2, 1);
                 const string arch = "SoccerVR/Scenes/Football/UIRoot/ArchSliderController";
-                session.Execute("call " + arch + "/BackgroundHover ArchLineHoverHandler.OnHover pointer");
+                // The gaze resting on the arch: its HoverBlock hands each frame's hover to the arch's handler.
+                session.Execute("enter " + arch + "/BackgroundHover");
+                session.Execute("frames 2");
                 Transform root = scene.transform.Find("UIRoot/ArchSliderController");
                 Assert.Same(root.Find("HiddenStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
                 Assert.Same(root.Find("ShowStage"), root.GetComponent<ArchSliderController>().EventWindows.transform.parent);
@@ -256,7 +258,7 @@ namespace Game.Tests
                 session.Execute("click " + arch + "/ShowStage/ArchVideoControllor/Pause");
                 Assert.Equal(VideoPlayer.PlayState.PAUSED, scene.Player.VideoInterface.VideopPlayer.CurState());
                 Assert.True(controls.Play.gameObject.activeSelf);
-                session.Execute("call " + arch + "/BackgroundHover ArchLineHoverHandler.OnPointerExit pointer");
+                session.Execute("exit " + arch + "/BackgroundHover");
                 Assert.Same(root.Find("ShowStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
                 // Leaving destroys the player before the controls, which then have nothing to unhook.
                 session.Execute("call SoccerVR/Scenes/Football/UIRoot/Navigation NavigationWindow.Exit");

@@ -12,7 +12,7 @@ namespace UnityEngine
     {
         internal readonly List<Transform> children = new List<Transform>();
         Transform parentValue;
-        Vector3 localPositionValue = Vector3.zero;
+        Vector3 m_LocalPosition = Vector3.zero;
         Quaternion localRotationValue = Quaternion.identity;
         Vector3 localScaleValue = Vector3.one;
 
@@ -113,7 +113,7 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-        public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; hasChanged = true; } }
+        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; hasChanged = true; } }
 
         public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; hasChanged = true; } }
 
@@ -125,7 +125,7 @@ namespace UnityEngine
         {
             get
             {
-                Matrix4x4 m = Matrix4x4.TRS(localPositionValue, localRotationValue, localScaleValue);
+                Matrix4x4 m = Matrix4x4.TRS(m_LocalPosition, localRotationValue, localScaleValue);
                 return parentValue == null ? m : parentValue.localToWorldMatrix * m;
             }
         }
@@ -134,7 +134,7 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parentValue == null ? localPositionValue : parentValue.TransformPoint(localPositionValue); }
+            get { return parentValue == null ? m_LocalPosition : parentValue.TransformPoint(m_LocalPosition); }
             set { localPosition = parentValue == null ? value : parentValue.InverseTransformPoint(value); }
         }
 
@@ -238,7 +238,7 @@ namespace UnityEngine
 
         internal void CopyFrom(Transform other)
         {
-            localPositionValue = other.localPositionValue;
+            m_LocalPosition = other.m_LocalPosition;
             localRotationValue = other.localRotationValue;
             localScaleValue = other.localScaleValue;
             if (this is RectTransform rt && other is RectTransform o) rt.CopyRect(o);
