@@ -94,6 +94,7 @@ namespace GamesMedia.Host
                 case "call": Call(rest); break;
                 case "type": Type(rest); break;
                 case "net": Application.internetReachability = (NetworkReachability)Enum.Parse(typeof(NetworkReachability), rest, true); break;
+                case "focus": EngineLoop.Focus(bool.Parse(rest)); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
                 case "add": Add(rest); break;
                 case "post": Post(rest); break;

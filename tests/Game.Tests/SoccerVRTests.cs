@@ -184,6 +184,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LosingTheFocusPausesTheMatchAndGettingItBackPlaysOn()
+        {
+            using (HostSession session = HostSession.Start())
+            {
+                VideoPlayer.IVideoPlayer player = OpenMatch(session, "replay", 2, 1).Player.VideoInterface.VideopPlayer;
+                Assert.True(EngineLoop.RunUntil(() => player.CurState() == VideoPlayer.PlayState.PLAYING, 10));
+                session.Execute("focus false");
+                Assert.Equal(VideoPlayer.PlayState.PAUSED, player.CurState());
+                session.Execute("focus true");
+                Assert.Equal(VideoPlayer.PlayState.PLAYING, player.CurState());
+            }
+        }
+
+        [Fact]
         public void NetworkChangesStopReloadOrPauseThePlayerWithAPrompt()
         {
             using (HostSession session = HostSession.Start())

@@ -136,6 +136,13 @@ namespace UnityEngine
         // The editor's part: a script put on an object with its Inspector values, as a prefab line gives them.
         public static Component AddComponent(GameObject go, Type type, string values) { return PrefabFile.Add(go, type, values); }
 
+        // The device's app loses or gets back the focus: every script hears of it, as on the phone.
+        public static void Focus(bool focus)
+        {
+            Lifecycle.BroadcastAll("OnApplicationFocus", focus);
+            Lifecycle.BroadcastAll("OnApplicationPause", !focus);
+        }
+
         public static void Quit()
         {
             if (QuitRequested) return;

@@ -99,5 +99,11 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (!mb.destroyed && Messages.Has(mb.GetType(), message)) Messages.Call(mb, message);
         }
+
+        internal static void BroadcastAll(string message, object arg)
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (!mb.destroyed) Messages.Send(mb, message, arg);
+        }
     }
 }
