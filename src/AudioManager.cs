@@ -45,6 +45,7 @@ public class AudioManager : Singleton<AudioManager>
         // DOFade tweens the volume up to 1 over fadeTime; with 0 it jumps at once.
         musicPlayer.DOFade(1, fadeTime);
         musicPlayer.loop = loop;
+        musicPlayer.Play();
     }
 
     public void StopMusic(float fadeTime = 0f)
@@ -82,9 +83,9 @@ public class AudioManager : Singleton<AudioManager>
         }
         // The job plays one randomly picked clip as a one-shot and returns its length in seconds.
         Func<float> job = delegate() { 
-            // This needs at least two clips, because with one the modulus is zero. Example with 3
-            // clips, seed 20 and a random 2.5: 2.5 * 20 * 2 = 100, and 100 % 2 = 0.
-            var rdam = (int)(Random.Range(0f, 10f) * RandomSeed * (audio.Length - 1)) % (audio.Length - 1);
+            // This needs at least one clip, because with none the modulus is zero. Example with 3
+            // clips, seed 20 and a random 2.5: 2.5 * 20 * 3 = 150, and 150 % 3 = 0.
+            var rdam = (int)(Random.Range(0f, 10f) * RandomSeed * audio.Length) % audio.Length;
             rdam = Mathf.Clamp(rdam, 0, audio.Length - 1);
             var currentClip = audio[rdam];
             AS.PlayOneShot(currentClip);
