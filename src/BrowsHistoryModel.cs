@@ -189,7 +189,7 @@ public class BrowsHistoryModel
 
         string mwId_ = mwId == 0 ? string.Empty : mwId.ToString();
 
-        string signString = mwId + muid_ + GetPrivateKey();
+        string signString = mwId_ + muid_ + GetPrivateKey();
 
         string signature = Md5(signString);
 
