@@ -21,6 +21,7 @@ public class Button3D : MonoBehaviour {
     }
 
     public void OnPointerExit(PointerEventData eventData) {
+        anim.SetBool("isEnter", false);
         anim.Play("Entry");
     }
 }
