@@ -143,6 +143,7 @@ public class CacheMediaItemManager : MonoBehaviour, IPointerEnterHandler, IPoint
             }
             else
             {
+                ItemPrefab.GetComponent<Button>().interactable = true;
                 playBtn.GetComponent<Button>().interactable = true;
             }
             downloadBtn.gameObject.SetActive(false);
