@@ -24,7 +24,7 @@ public class ChannelData : WData
         // Layout values of zero or below fall back to 1.
         typeS = (Typesetting)(JsonDataExt.GetValue(jdata, "layout", 1) > 0 ? JsonDataExt.GetValue(jdata, "layout", 1) : 1);
         // 目前测试平台接口返回用的primarykey为chileren，不是通用格式，这里兼容处理。
-        JsonData jsonData = jdata["children"];
+        JsonData jsonData = ((System.Collections.IDictionary)jdata).Contains("children") ? jdata["children"] : null;
 
     }
 
