@@ -3,6 +3,7 @@ using UnityEngine;
 using RallaLia;
 using UnityEngine.UI;
 using System.Collections;
+using System.Globalization;
 
 
 /// <summary>
@@ -61,12 +62,12 @@ public class CinemaInteractItem : MonoBehaviour
             {
                 Debug.LogError("  x=" + mInteractData.xyz.x + "  y="+ mInteractData.xyz.y + " z="+ mInteractData.xyz.z);
                 // xyz holds strings; float.Parse throws on a missing or non-numeric value, and the
-                // result depends on the current culture's decimal separator.
-                Vector3 mRectPos = PointInPoly.Instance.FindArea(float.Parse(mInteractData.xyz.x), float.Parse(mInteractData.xyz.y), float.Parse(mInteractData.xyz.z));
+                // values are read with the invariant culture's decimal separator.
+                Vector3 mRectPos = PointInPoly.Instance.FindArea(float.Parse(mInteractData.xyz.x, CultureInfo.InvariantCulture), float.Parse(mInteractData.xyz.y, CultureInfo.InvariantCulture), float.Parse(mInteractData.xyz.z, CultureInfo.InvariantCulture));
                 this.transform.localPosition = mRectPos;
                 // The z value sets both the distance used by FindArea and the item's x and y
                 // scale.
-                this.transform.localScale = new Vector3(float.Parse(mInteractData.xyz.z), float.Parse(mInteractData.xyz.z), 1);
+                this.transform.localScale = new Vector3(float.Parse(mInteractData.xyz.z, CultureInfo.InvariantCulture), float.Parse(mInteractData.xyz.z, CultureInfo.InvariantCulture), 1);
             }
             // Runs until the object is destroyed or disabled, because the loop never exits.
             StartCoroutine(LookAtCamera());
@@ -89,7 +90,7 @@ public class CinemaInteractItem : MonoBehaviour
         if (string.IsNullOrEmpty(www.error))
         {
             Debug.Log("www.is = "+ www.error + "  url="+ url + "  www.bytesDownloaded="+ www.bytesDownloaded);
-            if (www.isDone && www.texture != null && www.bytesDownloaded > 0)
+            if (www.isDone && www.bytes != null && www.bytesDownloaded > 0)
             {
                 // LoadImage resizes the zero-sized texture to the decoded image's dimensions.
                 Texture2D mTexture2d = new Texture2D(0, 0, TextureFormat.ARGB32, false);

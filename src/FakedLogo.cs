@@ -40,7 +40,7 @@ using UnityEngine.UI;
                 && guiRootManager.Instance.mCinemaInteraData.data.centerPic != null)
             {
                 // Throws on a radius that is not numeric.
-                zDist = float.Parse(guiRootManager.Instance.mCinemaInteraData.data.radius);
+                zDist = float.Parse(guiRootManager.Instance.mCinemaInteraData.data.radius, System.Globalization.CultureInfo.InvariantCulture);
                 StartCoroutine(LoadTexture(guiRootManager.Instance.mCinemaInteraData.data.centerPic));
             }
 
@@ -76,7 +76,7 @@ using UnityEngine.UI;
             }
             if (!string.IsNullOrEmpty((string)y[1]))
             {
-                zDist=Convert.ToSingle(y[1]);
+                zDist=Convert.ToSingle(y[1], System.Globalization.CultureInfo.InvariantCulture);
             }
             Debug.Log("facked logo OnSuccessed url+"+picURL);
             StartCoroutine(LoadTexture(picURL));           
@@ -96,7 +96,7 @@ using UnityEngine.UI;
             Debug.Log("facked logo LoadTexture result+" + result.error);
             if (string.IsNullOrEmpty(result.error) && result.bytesDownloaded > 0)
             {
-                if (result.isDone && result.texture != null)
+                if (result.isDone && result.bytes != null)
                 {
                     // LoadImage replaces the 256x256 placeholder size with the decoded image size.
                     var tx = new Texture2D(256, 256, TextureFormat.ARGB32, false);

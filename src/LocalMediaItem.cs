@@ -219,7 +219,7 @@ public class LocalMediaItem : MonoBehaviour, ISelect, IData, IUEventListener, IL
         Debug.Log(path);
         WWW www = new WWW(path);
         yield return www;
-        if (www.texture != null)
+        if (www.bytes != null)
         {
             // Waits one frame before showing the texture.
             yield return null;
