@@ -342,6 +342,7 @@ public class CinemaInteractManager : MonoBehaviour
         VideoDetail playVideoDetail = SynSingleton<MovieMgr>.Instance.CurrentUserData.CurrentVideoDetail;
         FillMedias(mCinemaInteraData.data.startNode, ref playVideoDetail);
         // Restarting from the start node empties the back history.
+        nextPlayNode = null;
         parentCode.Clear();
        
         EndPlayHandle(mCinemaInteraData.data.startNode);
@@ -417,9 +418,9 @@ public class CinemaInteractManager : MonoBehaviour
             {
                 string sss = js.ToJson();
 
-                // Hashtable.Add throws if this code was already added by an earlier enable of the
+                // The entry for this code replaces any stored by an earlier enable of the
                 // same object.
-                mHashtable.Add(code, sss);
+                mHashtable[code] = sss;
 
                 mCinemaInteraData = JsonMapper.ToObject<CinemaInteractData>(sss);
 
@@ -507,8 +508,12 @@ public class CinemaInteractManager : MonoBehaviour
         isClicklast = true;
         NODES node = GetNodeByCode(parentCodeStr);
         PlaySetting mPlaySetting = SynSingleton<MovieMgr>.Instance.CurrentPlaySetting;
-        // node is dereferenced here before the null check below, so an unknown code throws at this
-        // point.
+        // An unknown code yields no node, and nothing is resumed or played.
+        if (node == null)
+        {
+            isClicklast = false;
+            return;
+        }
         if (node.tipTime != null)
         {
             //按10秒钟计算
