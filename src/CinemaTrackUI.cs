@@ -37,9 +37,9 @@ public class CinemaTrackUI : MonoBehaviour {
 
 	private  void StartTrack(object msg)
 	{
-        // A start is ignored while tracking is already on. It is also ignored in any space mode
+        // A start cancels any pending stop and turns tracking on. It is ignored in any space mode
         // other than panorama or semisphere, so those modes leave the UI fixed.
-        if ((!isAllowTrack) && (SynSingleton<MovieMgr>.Instance.CurrentPlaySetting.CurrentSpaceMode == SpaceMode.SM_Pano || SynSingleton<MovieMgr>.Instance.CurrentPlaySetting.CurrentSpaceMode == SpaceMode.SM_SEMISPHERE))
+        if ((SynSingleton<MovieMgr>.Instance.CurrentPlaySetting.CurrentSpaceMode == SpaceMode.SM_Pano || SynSingleton<MovieMgr>.Instance.CurrentPlaySetting.CurrentSpaceMode == SpaceMode.SM_SEMISPHERE))
         {
             SynSingleton<TimeManager>.Instance.DetachOneFun(OnTimerEnd);
             SynSingleton<TimeManager>.Instance.SetTime(0.1f, OnTimerStart);
