@@ -55,11 +55,11 @@ public class CinemaTrackUIEx : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Follows the head on every even frame, whatever the start and stop notifications have set.
+	/// Follows the head on every even frame while the start and stop notifications allow tracking.
 	/// </summary>
 	void LateUpdate () 
 	{
-	   if (Time.frameCount % 2 == 0) 
+	   if (isAllowTrack && Time.frameCount % 2 == 0) 
 		{
 			Vector3 angle = head.transform.rotation.eulerAngles;
 			angle.x = angle.z = 0;
