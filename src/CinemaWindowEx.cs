@@ -41,8 +41,8 @@ public class CinemaWindowEx : MonoBehaviour
 	public GameObject MovieInfo;
 	
 	/// <summary>
-	/// 1 means sound, 2 means quality and 3 means comments. It is reset to 0 on mouse-in, on start
-	/// of play and whenever a panel is closed.
+	/// 1 means sound, 2 means quality, 3 means comments and 4 means picture settings. It is reset to
+	/// 0 on mouse-in, on start of play and whenever a panel is closed.
 	/// </summary>
 	uint btnIndex;
 	bool isCommentOn = false;
@@ -56,6 +56,7 @@ public class CinemaWindowEx : MonoBehaviour
 	    // window is disabled.
 	    NotificationCenter.GetInstance().AddObsever(NotificationDefine.NOTICE_MOVIE_START_TITLE, SetMovieInfo);
 	    NotificationCenter.GetInstance().AddObsever(NotificationDefine.NOTICE_MOVIE_START,StartPlay);
+	    NotificationCenter.GetInstance().AddObsever(NotificationDefine.NOTICE_DANMU_OPEN, ProcessCommentCB);
 		NotificationCenter.GetInstance().AddObsever(NotificationDefine.CINEMA_ON_MOUSE_IN, OnMouseIn);
 		NotificationCenter.GetInstance().AddObsever(NotificationDefine.CINEMA_ON_MOUSE_OUT, OnMouseOut);
 		btnIndex = 0;
@@ -183,10 +184,11 @@ public class CinemaWindowEx : MonoBehaviour
 	}
 	public void ClearBtnState()
 	{
-		// Only the first three buttons are reset, so btns needs at least three entries.
+		// The first three buttons and the picture button are reset, so btns needs five entries.
 		ChangeColor(btns[0],0);
 		ChangeColor(btns[1],0);
 		ChangeColor(btns[2],0);
+		ChangeColor(btns[4],0);
 	}
 
 	public void OnMouseOut(object msg){
@@ -213,6 +215,7 @@ public class CinemaWindowEx : MonoBehaviour
 		} else {
 			ChangeColor (btns [1], 0);
 			ChangeColor (btns [2], 0);
+			ChangeColor (btns [4], 0);
 			if (settingWindow.OpenMovieSoundWindow ()) {
 				ChangeColor (btns [0], 255);
 				ChangeBtnState(0);
@@ -242,18 +245,19 @@ public class CinemaWindowEx : MonoBehaviour
 		}
 		SynSingleton<TimeManager>.Instance.SetClickDelay ("Setting", 0.2f);
 
-		// A click while btnIndex is 4 closes the settings and clears the comment and sound
+		// A click while btnIndex is 4 closes the settings and clears the picture and sound
 		// colours.
 		if (btnIndex == 4) {
 			OnCloseSetting ();
-			ChangeColor (btns [2], 0);
+			ChangeColor (btns [4], 0);
 			ChangeColor (btns [0], 0);
 		} else {
 			ChangeColor (btns [0], 0);
 			if (settingWindow.OpenGlossySettingWindow ()) {
-				ChangeColor (btns [2], 255);
+				ChangeColor (btns [4], 255);
+				btnIndex = 4;
 			} else {
-				ChangeColor (btns [2], 0);
+				ChangeColor (btns [4], 0);
 			}
 		}
 	}
