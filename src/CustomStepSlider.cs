@@ -112,9 +112,12 @@ public class CustomStepSlider : MonoBehaviour, ISlideHandler
 
         Init();
 
-        // The notification payload must be a boxed int 0 or 1, because SetVolumeAddReduce casts it
-        // directly.
-        NotificationCenter.GetInstance().AddObsever(NotificationDefine.GLOBAL_NOTIFY_VOLUMN, SetVolumeAddReduce);
+        // Only a volume slider follows the volume notice; its payload must be a boxed int 0 or 1,
+        // because SetVolumeAddReduce casts it directly.
+        if (sliderType == StepSliderType.TYPE_VOLUMN)
+        {
+            NotificationCenter.GetInstance().AddObsever(NotificationDefine.GLOBAL_NOTIFY_VOLUMN, SetVolumeAddReduce);
+        }
     }
 
     void Init()
@@ -306,7 +309,11 @@ public class CustomStepSlider : MonoBehaviour, ISlideHandler
         // This throws if the payload is not a boxed int, and any value other than 0 or 1 just
         // re-applies the current tenth.
         int flag = (int)pflag;
-        var cVolum = PluginInterface.getCurrentVolume();
+        if (sliderType == StepSliderType.TYPE_NONE)
+        {
+            return;
+        }
+        float cVolum = sliderType == StepSliderType.TYPE_BRIGHTNESS ? PluginInterface.getScreenBrightness() : PluginInterface.getCurrentVolume();
         var dPer = cVolum * 1.0f / max;
         int per = Mathf.RoundToInt(dPer * 10);
         if (flag == 0)//减少
