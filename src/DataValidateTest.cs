@@ -62,9 +62,9 @@ public class DataValidateTest : MonoBehaviour
         }
         catch (Exception)
         {
-            // When the request throws, configFinish stays false, so the wait below never ends
-            // either.
+            // When the request throws, the failure is recorded and the wait below ends.
             failPaths.Add("request " + refreshPath + " @  " + configFileName);
+            configFinish = true;
         }
         yield return new WaitUntil(() => 
         {
