@@ -189,6 +189,7 @@ public class DownLoadManager : MonoBehaviour
             if (arg[i].DType != DownloadStatu.Complete)
             {
                 arg[i].Pause();
+                _waitingTask.Remove(arg[i].GetTask());
             }
             DeleteFile(StorePath, arg[i].Name);
             DeleteFile(Temporarypath, arg[i].Name);
