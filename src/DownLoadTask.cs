@@ -108,9 +108,9 @@ public class DownLoadTask
     void DownFile()
     {
         _isLoading = true;
-        // A saved size skips the HEAD request. A size of zero from both counts as an error.
-        long totalSize = _totalSize!=0 ? _totalSize : GetHttpLength(_downLoadUrl);
-        if (totalSize == 0)
+        // A saved size skips the HEAD request. A size that is not positive counts as an error.
+        long totalSize = _totalSize > 0 ? _totalSize : GetHttpLength(_downLoadUrl);
+        if (totalSize <= 0)
         {
             _statu = false;
             _isLoading = false;
@@ -159,6 +159,7 @@ public class DownLoadTask
             catch (Exception ex)
             {
                 _statu = false;
+                _isLoading = false;
                 InvokeStatus(DownloadStatu.Error, "7777777777777" + ex.ToString() + tempPath);
                 throw;
             }
@@ -175,6 +176,11 @@ public class DownLoadTask
                 _downLoadByte = length;
             }
             WebResponse reponse = request.GetResponse();
+            if (length > 0 && ((HttpWebResponse)reponse).StatusCode != HttpStatusCode.PartialContent)
+            {
+                saveFileStream.SetLength(0);
+                _downLoadByte = 0;
+            }
             Stream stream = reponse.GetResponseStream();
             byte[] bytes = new byte[8192];
             int osize = 0;
@@ -209,10 +215,11 @@ public class DownLoadTask
            stream.Close();
            request.Abort();
            reponse.Close();
-            // A stream that ends early returns with no status change and keeps the temporary file.
+            // A stream that ends early reports an error and keeps the temporary file.
             if (totalSize != _downLoadByte)
             {
                 _isLoading = false;
+                InvokeStatus(DownloadStatu.Error, "incomplete " + _downLoadUrl);
                 return;
             }
             _statu = false;
