@@ -92,10 +92,11 @@ public class ExchangeCodeInputView : UITransitionView_enableRightpart
     void OnSuccess(CouponData data)
     {
         Debug.Log("exchangeCode success");
-        // A null coupon is only logged; the code below then reads from it and throws.
+        // A null coupon is logged and the rest of the success handling is skipped.
         if (data == null)
         {
             Debug.LogError("couponData is null");
+            return;
         }
 		coupData = data;
         SetStateShow("兑换成功", Color.white);
