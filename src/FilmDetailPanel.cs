@@ -289,7 +289,7 @@ public class FilmDetailPanel : BasePanel
         {
             // A finished cache plays the local file before any check on payment or interactive
             // content.
-            if (Currentstatu == DownloadStatu.Complete)//判断是否已经缓存
+            if (Currentstatu == DownloadStatu.Complete && downdate != null && downdate == DownLoadManager.Instance.GetDownLoadDataByName(fdData.DisplayName))//判断是否已经缓存
             {
                 Debug.Log("已经缓存完成，直接播放本地视频");
                 if (downdate != null)
