@@ -35,6 +35,7 @@ public class BrowseHistoryUIView : UITransitionView
                 BrowsHistoryModel.Instance.GetBrowsHistory(0, 100, delegate (WData d, int totalPageNum)
                 {
                     GlobalUI.HideWaiting(mStamp);
+                    if (this == null) return;
                     // A null or empty result only shows the empty tip and leaves the panel without
                     // data.
                     if (d == null || d.Count == 0)
@@ -54,11 +55,14 @@ public class BrowseHistoryUIView : UITransitionView
     public override void OnExit(BaseContext context)
     {
         // The panel's data and page are saved in the context bundle so that OnEnter can restore
-        // them later.
+        // them later; without data nothing is saved, so the next entry fetches again.
         var recoverData = new HistoryViewRecoverData();
         recoverData.historyData = GetComponent<BrowseHistoryPanel>().Data;
         recoverData.currentPageNum = GetComponent<BrowseHistoryPanel>().CurrentPageNum;
-        context.AddBundle(RallaLia.GlobalDefine.CONTEXT_BUNDLE_KEY_HISTORY_RECOVERDATA, recoverData);
+        if (recoverData.historyData != null)
+        {
+            context.AddBundle(RallaLia.GlobalDefine.CONTEXT_BUNDLE_KEY_HISTORY_RECOVERDATA, recoverData);
+        }
         NotificationCenter.GetInstance().PostNotification(NotificationDefine.ACTIVE_BROWSEHISTORY_TOGGLE, false);
         base.OnExit(context);
         // The view is destroyed on exit, so the saved bundle is the only state that remains.

@@ -68,6 +68,7 @@ public class FilmDetailUIView : UITransitionView
                             // The waiting token is released before the result is used, so the
                             // indicator clears even when the rest of the callback throws.
                             GlobalUI.HideWaiting(token);
+                            if (this == null) return;
                             FilmDetailData vd = d as FilmDetailData;
                             vd.ContainerCode = data.ContainerCode;
                             vd.ContainerStype = data.ContainerStype;
@@ -81,7 +82,7 @@ public class FilmDetailUIView : UITransitionView
                             Debug.Log("<color=yellow>vd.isFollow</color>" + vd.isFollow);
                             panel.InitData(vd).Open();
                             // detailData is set only when a response arrives; exiting before that
-                            // saves a snapshot with null history data.
+                            // saves no snapshot, so the next entry fetches again.
                             detailData = vd;
                             chargeable = data.IsChargeable;
                             isPaid = data.Goodspayed;
@@ -92,6 +93,7 @@ public class FilmDetailUIView : UITransitionView
                         ShopWindowModel.Instance.GetFilmDetail(data.GetLinkCode(), (d) =>
                         {
                             GlobalUI.HideWaiting(token);
+                            if (this == null) return;
                             FilmDetailData vd = d as FilmDetailData;
                             vd.ContainerCode = data.ContainerCode;
                             vd.ContainerStype = data.ContainerStype;
@@ -116,6 +118,7 @@ public class FilmDetailUIView : UITransitionView
                     ShopWindowModel.Instance.GetFilmDetail(data.GetLinkCode(), (d) =>
                     {
                         GlobalUI.HideWaiting(token);
+                        if (this == null) return;
                         FilmDetailData vd = d as FilmDetailData;
                         vd.ContainerCode = data.cpCode;
                         //电影所在合集中的索引
@@ -146,7 +149,10 @@ public class FilmDetailUIView : UITransitionView
         recoverData.isPaid = isPaid;
         recoverData.chargeable = chargeable;
         recoverData.historyData = detailData;
-        context.AddBundle(GlobalDefine.CONTEXT_BUNDLE_KEY_DETAILVIEW_RECOVERDATA, recoverData);
+        if (detailData != null)
+        {
+            context.AddBundle(GlobalDefine.CONTEXT_BUNDLE_KEY_DETAILVIEW_RECOVERDATA, recoverData);
+        }
         NotificationCenter.GetInstance().PostNotification(NotificationDefine.ENABLE_RIGHT_USERPANEL_EVENT, true);
         base.OnExit(context);
         Destroy(gameObject);
@@ -187,6 +193,7 @@ public class FilmDetailUIView : UITransitionView
                         ShopWindowModel.Instance.GetDynamicProgramDetail(data.GetLinkCode(), (d) =>
                         {
                             GlobalUI.HideWaiting(token);
+                            if (this == null) return;
                             FilmDetailData vd = d as FilmDetailData;
                             vd.ContainerCode = data.ContainerCode;
                             vd.ContainerStype = data.ContainerStype;
@@ -205,6 +212,7 @@ public class FilmDetailUIView : UITransitionView
                         ShopWindowModel.Instance.GetFilmDetail(data.GetLinkCode(), (d) =>
                         {
                             GlobalUI.HideWaiting(token);
+                            if (this == null) return;
                             FilmDetailData vd = d as FilmDetailData;
                             vd.ContainerCode = data.ContainerCode;
                             vd.ContainerStype = data.ContainerStype;
@@ -227,6 +235,7 @@ public class FilmDetailUIView : UITransitionView
                     ShopWindowModel.Instance.GetFilmDetail(data.GetLinkCode(), (d) =>
                     {
                         GlobalUI.HideWaiting(token);
+                        if (this == null) return;
                         FilmDetailData vd = d as FilmDetailData;
                         vd.ContainerCode = data.cpCode;
                         //电影所在合集中的索引
