@@ -36,6 +36,9 @@ public class HistoryItem : MonoBehaviour,ISelect,IData,IUEventListener,IListItem
     public GameObject needPayTagPrefab;
     public Transform leftTagsRoot;
 
+    private float m_processFullWidth = -1f;
+    private GameObject m_payTag;
+
     /// <summary>
     /// Returns true when the event is consumed. Any event other than "Enter" or "Exit" is treated
     /// as a click on the entry.
@@ -256,18 +259,17 @@ public class HistoryItem : MonoBehaviour,ISelect,IData,IUEventListener,IListItem
             // Clamped so progress past the end never widens the bar beyond its full width.
             playscale = playscale > 1 ? 1 : playscale;
             Vector2 sizedelta = ProcessImage.sizeDelta;
-            // Scales the bar's current width, e.g. 0.25 of 200 gives 50.
-            ProcessImage.sizeDelta = new Vector2(playscale * sizedelta.x, sizedelta.y);
+            if (m_processFullWidth < 0f)
+                m_processFullWidth = sizedelta.x;
+            // Scales the bar's full width, e.g. 0.25 of 200 gives 50.
+            ProcessImage.sizeDelta = new Vector2(playscale * m_processFullWidth, sizedelta.y);
         }
         else
         {
             TimeGO.SetActive(false);
         }
 
-        if ((int)mdata.programStatus == 0)
-        {
-            Invalid.SetActive(true);
-        }
+        Invalid.SetActive((int)mdata.programStatus == 0);
 
        // A rebound item takes the layout of the panel's current mode, since it may have missed the
        // last notification.
@@ -286,11 +288,23 @@ public class HistoryItem : MonoBehaviour,ISelect,IData,IUEventListener,IListItem
             // in selecting mode.
             selected = true;
         }
+        else
+        {
+            m_select = false;
+            SelectChange();
+        }
+
+        if (m_payTag != null)
+        {
+            Destroy(m_payTag);
+            m_payTag = null;
+        }
 
         if (mdata.stype == ShopWindowType.DynamicProgram)
         {
             GameObject VideoPayTag = GameObject.Instantiate<GameObject>(needPayTagPrefab, leftTagsRoot, false);
             VideoPayTag.GetComponent<VideoPayTag>().VideoCornerType = CornerType.DynamicProgram;
+            m_payTag = VideoPayTag;
 
         }
     }
