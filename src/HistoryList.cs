@@ -235,7 +235,8 @@ public class HistoryList :MonoBehaviour
             }
             else
             {
-                // Past the last step the position is set without a tween and can drop below 0.
+                // Past the last step the index is held at the end and the position is set without a tween.
+                pos = Mathf.Clamp(pos, 0, listItems.Count - MaxCount);
                 this.m_ScrollRect.verticalNormalizedPosition = 1f - (float)pos / (float)(listItems.Count - MaxCount);
             }
             nowSliderPos = pos;
