@@ -257,7 +257,8 @@ public class HomePageRightView : MonoBehaviour, IPointerEnterHandler, IPointerEx
     }
     /// <summary>
     /// Runs on user-info changes. On login it fills the profile and asks the level one and two
-    /// panels to refresh. The logged-out branch only re-enables the username raycast.
+    /// panels to refresh. The logged-out branch shows the login widgets, resets the avatar and
+    /// re-enables the username raycast.
     /// </summary>
     protected void LoginResult(object x)
     {
@@ -275,6 +276,10 @@ public class HomePageRightView : MonoBehaviour, IPointerEnterHandler, IPointerEx
         }
         else
         {
+            this.Login_Btn.gameObject.SetActive(true);
+            this.Registe_Btn.gameObject.SetActive(true);
+            this.Username.gameObject.SetActive(false);
+            UserIcon.texture = default_icon;
        
             this.Username.GetComponent<Image>().raycastTarget = true;
         }
@@ -394,12 +399,14 @@ public class HomePageRightView : MonoBehaviour, IPointerEnterHandler, IPointerEx
             string value = jsondate["data"].ToString();
             whalyecoinValue = value;
             Debug.Log("Get MivetixCoin value successfully:" + value);
-            // The value must parse as a 16-bit integer. D4 pads to at least four digits, so 25
-            // shows as 0025 and 1234 stays 1234.
-            WhalyeCoinText.text = "鲸币(余额" + Convert.ToInt16(value).ToString("D4") + ")";
+            // An integer value is padded by D4 to at least four digits, so 25 shows as 0025 and
+            // 1234 stays 1234. Any other value is shown as received.
+            long coin;
+            string shown = long.TryParse(value, out coin) ? coin.ToString("D4") : value;
+            WhalyeCoinText.text = "鲸币(余额" + shown + ")";
 
             {
-                string str = "鲸币余额：" + Convert.ToInt16(value).ToString("D4");
+                string str = "鲸币余额：" + shown;
                 // The same formatted balance is handed to the coin panel under its own key.
                 ContextDefine.panel_MivetixCoin.AddBundle("WhaleycoinAmount", str);
             }
