@@ -183,7 +183,7 @@ public class HoseRaceLamp : MonoBehaviour
                 if (IsLimited)
                 {
                     //长度大于 限制
-                    if (_text.preferredWidth <= item_width || item_width < 0)
+                    if (distance <= item_width || item_width < 0)
                     {
                         yield break;
                     }
