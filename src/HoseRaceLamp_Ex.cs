@@ -161,7 +161,8 @@ public class HoseRaceLamp_Ex : MonoBehaviour
             GetComponentInParent<UnityEngine.UI.Mask>().enabled = true;
         }
         isOk = true;
-        // Starts a new coroutine on every call; earlier ones exit only once isOk is false.
+        // Ends any earlier scroll loop before starting a new one.
+        StopAllCoroutines();
         StartCoroutine(Execute());
     }
     public void Stop()
@@ -229,7 +230,7 @@ public class HoseRaceLamp_Ex : MonoBehaviour
             {
                 // Rechecked every frame so text edited to fit the mask stops scrolling and snaps
                 // back.
-                if (_text.preferredWidth > m_Mask.gameObject.GetComponent<RectTransform>().sizeDelta.x)
+                if (null != m_Mask && _text.preferredWidth > m_Mask.gameObject.GetComponent<RectTransform>().sizeDelta.x)
                 {
                     if (null != _text)
                     {
