@@ -60,13 +60,13 @@ namespace Http
         }
 
         /// <summary>
-        /// Searches active children only, so a hidden panel is not found here.
+        /// Searches inactive children too, so a hidden panel is found and reused here.
         /// </summary>
         protected static HttpWaitting GetPanel()
         {
             if (ContextManager.Instance.ViewRoot())
             {
-                var objs = ContextManager.Instance.ViewRoot().GetComponentsInChildren<HttpWaitting>(false);
+                var objs = ContextManager.Instance.ViewRoot().GetComponentsInChildren<HttpWaitting>(true);
                 if (objs != null && objs.Length > 0)
                 {
                     return objs[0];
