@@ -17,6 +17,7 @@ public class HttpGetUserInfo : HttpBase
     /// Sent as the LOGIN_RESULT msg, so listeners can tell this result apart from "msgLogin".
     /// </summary>
     public string mark = "getUserInfo";
+    private bool refreshObserverAdded;
 
     private HttpGetUserInfo()
     {
@@ -121,7 +122,11 @@ public class HttpGetUserInfo : HttpBase
             httpRefreshToken.SendRequest();
             // The retry waits for the REFRESHTOKEN_RESULT notification, not for the refresh
             // request's callback.
-            NotificationCenter.GetInstance().AddObsever(NotificationDefine.REFRESHTOKEN_RESULT, reGetUserinfo);    //通知刷新 后
+            if (!refreshObserverAdded)
+            {
+                NotificationCenter.GetInstance().AddObsever(NotificationDefine.REFRESHTOKEN_RESULT, reGetUserinfo);    //通知刷新 后
+                refreshObserverAdded = true;
+            }
         }
      
     }
