@@ -116,14 +116,14 @@ public class JBrowseHistoryPanel: UITransitionView, ISlideHandler
         historyData = data;
         ResetEditorStatu();
 
-        // The stored page is used once and popped; without it the list restarts at page 1.
+        // The stored page is used once and popped; without it the list keeps its current page.
         if (ContextDefine.page_BrowseHistory.ExistBundle("historyPage"))
         {
             LocalDataCache.GetInstance.currentHistoryPage = (int)ContextDefine.page_BrowseHistory.GetBundle("historyPage");
             ContextDefine.page_BrowseHistory.PopBundle("historyPage");
         }
         else {
-            LocalDataCache.GetInstance.currentHistoryPage = 1;
+            LocalDataCache.GetInstance.currentHistoryPage = currentPage;
         }
 
         // Clamped to the total page count, so a page left empty by deletion falls back to the last
