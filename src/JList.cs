@@ -120,10 +120,14 @@ public class JList : MonoBehaviour, IUEventListener {
                 if(_selectList.Contains(index)) {
                     _selectList.Clear();
                 } else {
+                    List<int> prevSelect = new List<int>(_selectList);
                     _selectList.Clear();
                     _selectList.Add(index);
+                    foreach(var prev in prevSelect) {
+                        UpdateItemSelect(prev);
+                    }
                 }
-                // Only the clicked index is refreshed.
+                // The clicked index and any earlier selection are refreshed.
                 UpdateItemSelect(index);
                 break;
             case SelectType.MultiSelect:
@@ -217,6 +221,7 @@ public class JList : MonoBehaviour, IUEventListener {
                 if(go.transform.childCount == 0) {
                     var tmp = CreateRealItemAddUpdateItemInfo(i);
                     tmp.transform.SetParent(go.transform, false);
+                    _itemList[i] = tmp;
                 }
             } else {
                 if(go.transform.childCount != 0) {
@@ -225,6 +230,7 @@ public class JList : MonoBehaviour, IUEventListener {
                     // placeholder.
                     tmp.transform.SetParent(null, false);
                     _objectPool.ReleaseItem(tmp);
+                    _itemList.Remove(i);
                 }
             }
         }
@@ -256,12 +262,13 @@ public class JList : MonoBehaviour, IUEventListener {
     }
 
     /// <summary>
-    /// Pooled items are released first, then every placeholder under Root is destroyed together
-    /// with any item mounted on it.
+    /// Pooled items are unparented and released first, then every placeholder under Root is
+    /// destroyed.
     /// </summary>
     private void RemoveAllItems() {
         foreach(var i in _itemList.Keys) {
             var tmp = _itemList[i];
+            tmp.transform.SetParent(null, false);
             _objectPool.ReleaseItem(tmp);
         }
 
