@@ -56,8 +56,7 @@ public class ListDataRendererPelsavo : MonoBehaviour,IUEventListener {
     {
         get
         {
-            // Created lazily so RemoveAllChild and AddItem can reset the list by setting the field
-            // to null.
+            // Created lazily so RemoveAllChild can reset the list by setting the field to null.
             if (_itemList == null) { _itemList = new List<GameObject>(); }
             return _itemList;
         }
@@ -177,15 +176,14 @@ public class ListDataRendererPelsavo : MonoBehaviour,IUEventListener {
         GameObject itemObj = GameObject.Instantiate(itemClass) as GameObject;
         IData d = itemObj.GetComponent<IData>();
         d.data = data;
-        // While inactive, the item list is dropped and rebuilt empty on next access, so the new
-        // object is parented but not tracked in ItemList.
-        if (isActiveAndEnabled)
+        // The new object is tracked in ItemList at the same position as its data entry.
+        if (index == -1)
         {
             ItemList.Add(itemObj);
         }
         else
         {
-            _itemList = null;
+            ItemList.Insert(index, itemObj);
         }
         
         itemObj.transform.SetParent(this.gameObject.transform, false);
