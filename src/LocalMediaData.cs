@@ -193,9 +193,9 @@ public class LocalMediaData : DataModel, IVideoRequester, IVideoNotifier
         {
             itemNum = perPageItemNum;
         }
-        // Reads from LocalMediaTotalList, which GetTotalItemList must have filled with at least
-        // localMediaNum items.
-        for (int i = (index - 1) * perPageItemNum; i < (index - 1) * perPageItemNum + itemNum; i++)
+        // Reads from LocalMediaTotalList, which GetTotalItemList fills; positions past its end
+        // are skipped.
+        for (int i = (index - 1) * perPageItemNum; i < (index - 1) * perPageItemNum + itemNum && i < LocalMediaTotalList.Count; i++)
         {
             localMediaList.Add(LocalMediaTotalList[i]);
         }
