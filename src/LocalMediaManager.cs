@@ -110,7 +110,7 @@ public class LocalMediaManager : UITransitionView, ISlideHandler
     public override void OnExit(BaseContext context)
     {
         // Lets the local page exit before the base view closes.
-        EnterOrExitLocalMedia();
+        MediaPage.OnExit();
         base.OnExit(context);
         NotificationCenter.GetInstance().PostNotification(NotificationDefine.ACTIVE_LOCALMEDIA_TOOGLE, false);
     }
