@@ -32,6 +32,9 @@ public class LocalMediaPageManager : UITransitionView, CustomEvent.ISlideHandler
   public List<GameObject> Items = new List<GameObject>();
   public List<GameObject> Items2 = new List<GameObject>();
 
+  private bool listObserverRemoved;
+  private bool showSecondGrid;
+
   string localpath;
 
   void Awake() {
@@ -96,12 +99,21 @@ public class LocalMediaPageManager : UITransitionView, CustomEvent.ISlideHandler
   }
 
   /// <summary>
-  /// The list observer is removed on disable but added only in Awake, so after the object is
-  /// disabled and enabled again this view no longer receives list updates.
+  /// The list observer is removed on disable and added again in OnEnable when the object is
+  /// enabled again.
   /// </summary>
+  protected void OnEnable() {
+    if (listObserverRemoved) {
+      listObserverRemoved = false;
+      DataManager.Instance.LocalMedia.Notifiter.AddObsever(
+          NotificationDefine.LOCALMEDIA_LIST_SUCCESS, HandleItems);
+    }
+  }
+
   protected void OnDisable() {
     DataManager.Instance.LocalMedia.Notifiter.RemoveObsever(
         NotificationDefine.LOCALMEDIA_LIST_SUCCESS, HandleItems);
+    listObserverRemoved = true;
   }
 
   protected void RequestItems() {
@@ -142,7 +154,7 @@ public class LocalMediaPageManager : UITransitionView, CustomEvent.ISlideHandler
     // ignored, and unused slots are hidden. Example: with 4 briefs on page 2, Items2[0..3] are
     // shown and Items2[4..8] are hidden.
     for (int i = 0; i < Items.Count; ++i) {
-      if (pageIndex % 2 == 0) {
+      if (showSecondGrid) {
         if (i < briefs.Count) {
           var vm = Items2[i].GetComponent<LocalMediaItemManager>();
           vm.gameObject.SetActive(true);
@@ -224,6 +236,7 @@ public class LocalMediaPageManager : UITransitionView, CustomEvent.ISlideHandler
   /// animation starts, so the incoming grid is filled when the reply arrives.
   /// </summary>
   public void SetPageData(int index) { //由左侧pagelsider事件触发
+    showSecondGrid = ItemViewContent_1.gameObject.activeSelf;
     if (index > pageIndex) {
       pageIndex = index;
       this.RequestItems();
