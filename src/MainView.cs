@@ -58,6 +58,10 @@ public class MainView : UIView
     //初始化右侧面板
     private void InstantiateRightPanel()
     {
+        if (pageRightView != null)
+        {
+            GameObject.Destroy(pageRightView.transform.parent != null ? pageRightView.transform.parent.gameObject : pageRightView);
+        }
         pageRightView = GameObject.Instantiate(VRResourceManager.Instance.Load(AutoResourceDefine.HomePageRightView)) as GameObject;
         // The field is reassigned to the prefab's first child, so later lookups search only under
         // that child, not the instantiated root.
@@ -66,6 +70,7 @@ public class MainView : UIView
 
     private void InitSearchBtn()
     {
+        m_SearchBtn.onClick.RemoveListener(OpenSearchView);
         m_SearchBtn.onClick.AddListener(OpenSearchView);
     }
 
@@ -76,7 +81,7 @@ public class MainView : UIView
     }
 
     /// <summary>
-    /// Runs on each entry, so the right panel and the search listener are added again every time;
+    /// Runs on each entry, so the right panel and the search listener are replaced every time;
     /// listeners are removed in OnExit, the right panel is not.
     /// </summary>
     public override void OnEnter(BaseContext context)
