@@ -144,7 +144,8 @@ namespace Mivetix.Seldador
         public void GetSubscribeInfo(string cpCode, Action<JsonData> cb, Action<JsonData> error = null)
         {
             JSONObject param = new JSONObject();
-            param.AddField("userId", RallaLia.Data.PluginDataManager.GetInstance().userInfo.mwid);
+            if (RallaLia.Data.PluginDataManager.GetInstance().userInfo != null)
+                param.AddField("userId", RallaLia.Data.PluginDataManager.GetInstance().userInfo.mwid);
             param.AddField("code", cpCode);
             SmurfsHttpRequest.Instance.RequestOnGet(GetSubscribeInfoUrl, param, cb, error);
         }
@@ -182,7 +183,7 @@ namespace Mivetix.Seldador
         public static readonly string GetSubscribeUrl="/newVR-service/appservice/cprel/myfollow";   //获取订阅列表
         public static readonly string GetIsSubscribeUrl="/newVR-service/appservice/cprel/follow";   //是否订阅
         public static readonly string GetSubscribeItemListURl="/newVR-service/appservice/program/findByCpCode";   //cp列表
-        public static readonly string GetSubscribeInfoUrl="/newVR-service/appservice/cp/findByCode?code=cp3&userId=110";   //根据cp的code 获取Cp信息
+        public static readonly string GetSubscribeInfoUrl="/newVR-service/appservice/cp/findByCode";   //根据cp的code 获取Cp信息
 
         public static readonly string GetSearchInfoUrl="/newVR-service/appservice/search/bytitle";   //按标题搜索
         public static readonly string sendUserPayMsg = "/newVR-report-service/mivetixCurrency/sendUserPayMsg"; //VR众筹反馈发表
