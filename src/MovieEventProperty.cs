@@ -155,6 +155,7 @@ public class MovieEventProperty : EventProperty
                 eventProperty["duration"] = dd.ToString("0");
                 // Restarted so the next endplay measures from now.
                 MovieMgr.Instance.PanoStartTime = DateTime.Now;
+                MovieMgr.Instance.Interact_AddUpTime = 0;
             }
 
             // Reported as an error exit only when the no-error mask is missing and HasOtherMask
