@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -16,6 +17,7 @@ public class MovieItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandler
 
     private GameObject itemMark;
     private GameObject isOnliveTag;
+    private List<GameObject> payTags = new List<GameObject>();
 
     public Transform leftTagsRoot;          //左上角标签挂点
     public Transform rightTagsRoot;          //右上角标签挂点
@@ -51,6 +53,11 @@ public class MovieItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandler
                     }
                     itemMark.GetComponent<ItemMark>().swData = mData;
                 }
+                foreach (GameObject oldTag in payTags)
+                {
+                    Destroy(oldTag);
+                }
+                payTags.Clear();
                 if (mData.CType != null && mData.CType.Count > 0 && needPayTagPrefab != null)
                 {
                     for (int i = 0; i < mData.CType.Count; i++)
@@ -59,6 +66,7 @@ public class MovieItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandler
                         GameObject vipTag = Instantiate(needPayTagPrefab, leftTagsRoot, false);
 
                         vipTag.GetComponent<VideoPayTag>().VideoCornerType = mData.CType[i];
+                        payTags.Add(vipTag);
                     }
                 }
 
@@ -76,7 +84,12 @@ public class MovieItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandler
                         // grey.
                         isOnliveTag.GetComponentInChildren<Text>().text = (mData as ShowData).IsOnLiving != 0 ? "直播中" : "未开播";
                         isOnliveTag.GetComponentInChildren<Image>().color = (mData as ShowData).IsOnLiving != 0 ? new Color(25.0f/255.0f, 225.0f/255.0f, 141.0f/255.0f) :new Color(0.2f, 0.2f, 0.2f);
+                        isOnliveTag.SetActive(true);
                     } 
+                }
+                else if (isOnliveTag != null)
+                {
+                    isOnliveTag.SetActive(false);
                 }
 
                 //影片，电视剧，直播，演艺馆不显示个数
@@ -144,7 +157,10 @@ public class MovieItem : BaseDataItem, IPointerEnterHandler, IPointerExitHandler
         {
             selectedBg.SetActive(false);
         }
-        itemMark.GetComponent<ItemMark>().OnPointerExit();
+        if (itemMark != null)
+        {
+            itemMark.GetComponent<ItemMark>().OnPointerExit();
+        }
      }
 
     /// <summary>
