@@ -23,6 +23,7 @@ public class MovieSceneButtonEvent : MonoBehaviour, IPointerClickHandler, IPoint
     private DownState mDownState;
     public Text TxtSceneName;
     private ulong DownLoadSize = 0;
+    private bool mIsDownLoading = false;
 
 
     public string UrlPic;
@@ -257,9 +258,13 @@ public class MovieSceneButtonEvent : MonoBehaviour, IPointerClickHandler, IPoint
             TxtLoadPercent.gameObject.SetActive(true);
             shadowGame.SetActive(true);
             TxtLoadState.text = "下载中...";
-            // Starts the download coroutine. Calling Loading again starts another download, so the
-            // state must move to Downing only once.
-            new Task(DownLoad(), false, true);
+            // Starts the download coroutine. Calling Loading again while that download runs only
+            // refreshes the display.
+            if (!mIsDownLoading)
+            {
+                mIsDownLoading = true;
+                new Task(DownLoad(), false, true);
+            }
             Debug.LogWarning("xiazai");
             LoadTextRoot.SetActive(false);
         }
@@ -421,6 +426,7 @@ public class MovieSceneButtonEvent : MonoBehaviour, IPointerClickHandler, IPoint
             yield return loadRequest;
             // Runs once LoadAsync has finished, and the state becomes finished whatever the
             // outcome.
+            mIsDownLoading = false;
             mDownState = DownState.DownFinished;
             HandleDownLoadState();
             DownLoadSize = 0;
