@@ -125,8 +125,8 @@ public class MovieScreenMgr
 
         S_CurrentIndex = fm;
 
-        // If the same screen is chosen again, End hides it right after ActivateSelf.
-        if(S_CurrentScreen != null)
+        // If the same screen is chosen again, it stays active and is not ended.
+        if(S_CurrentScreen != null && S_CurrentScreen != screen)
         {
             S_CurrentScreen.End();
         }
