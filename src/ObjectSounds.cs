@@ -159,8 +159,8 @@ public class ObjectSounds : MonoBehaviour
 		{
 			Source.clip = clip;
 		}
-		// delay is rounded up to a whole number, so 0.3 becomes 1 and 0 stays 0.
-		Source.Play((ulong)Mathf.CeilToInt(delay));
+		// delay is in seconds, and 0 plays at once.
+		Source.PlayDelayed(delay);
 	}
 
 	public void ToggleCrossPlaySounds()
