@@ -115,7 +115,7 @@ public class OneLevelChannelModel
 
     private void AddTabItem(string key, JsonData child)
     {
-        JsonData chid = child["children"];
+        JsonData chid = child.ContainsKey("children") ? child["children"] : null;
         if (chid != null && chid.Count > 0)
         {
             for (int i = 0; i < chid.Count; i++)
