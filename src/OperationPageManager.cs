@@ -31,8 +31,10 @@ public class OperationPageManager : UITransitionView, CustomEvent.ISlideHandler 
   /// </summary>
   public int move_width = 1338; //相机没有动作时为1338偏移量!!!
   protected int pageIndex = 1;
+  private float contentStartX;
 
   public override void Start() { //第一次进入时的初始化
+    contentStartX = GridContent.gameObject.transform.localPosition.x;
 
     for (int i = 0; i < texList.Count; i++) {
       texList[i].gameObject.SetActive(true);
@@ -106,10 +108,9 @@ public class OperationPageManager : UITransitionView, CustomEvent.ISlideHandler 
     CheckBtnstatus();
     if (moving) {
       Vector3 vec = GridContent.gameObject.transform.localPosition;
-      // The target is worked out from the current position. If an earlier 0.3 s tween is still
-      // running, the new offset is added to a position part way through that tween. Example: 0 →
-      // -1338 → -2676 when the tweens do not overlap.
-      vec.x = vec.x + move;
+      // The target is worked out from the page index and the start position, so an earlier tween
+      // still running does not shift it. Example: 0 → -1338 → -2676.
+      vec.x = contentStartX - (pageIndex - 1) * move_width;
       var tweener = DOTween.To(() => {
                                  return GridContent.gameObject.transform.localPosition;
                                },
