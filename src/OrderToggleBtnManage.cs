@@ -30,6 +30,7 @@ public class OrderToggleBtnManage : MonoBehaviour {
     {
         TimeOrderBtn.isOn = ison;
         TimeOrderBtn.graphic.gameObject.SetActive(ison);
+        if (!ison) return;
         SubscribePageView.Instance.Sortcol = "publishTime";
         SubscribePageView.Instance.GetOrderTypeFun();
 
@@ -45,6 +46,7 @@ public class OrderToggleBtnManage : MonoBehaviour {
 
         PlayOrderBtn.isOn = ison;
         PlayOrderBtn.graphic.gameObject.SetActive(ison);
+        if (!ison) return;
         SubscribePageView.Instance.Sortcol = "playCount";
         SubscribePageView.Instance.GetOrderTypeFun();
     }
