@@ -237,6 +237,10 @@ public class PanelManager : MonoBehaviour, ISlideHandler
                 GlobalUI.HideWaiting(mStamp);
                 if (d.GetType() == typeof(BrandZoneData))
                 {
+                    if (!justRefresh)
+                    {
+                        LevelTwoEnterData = null;
+                    }
                     ActiveLevel2Panel(LevelTwoPanelType.CompilationPanel, justRefresh);
                     currentLevelTwoPanel.InitData(d).Open(pageNum, justRefresh);
                 }
@@ -557,7 +561,10 @@ public class PanelManager : MonoBehaviour, ISlideHandler
         mainView.pageSlider.gameObject.SetActive(false);
         ActiveLevel2Panel(type);
         currentLevelTwoPanel.InitData(wd).Open(pageNum, false);
-        OpenLevel2Panel(enterData, pageNum, true);
+        if (enterData != null)
+        {
+            OpenLevel2Panel(enterData, pageNum, true);
+        }
     }
 
     public void RefreshPanels()
@@ -571,7 +578,7 @@ public class PanelManager : MonoBehaviour, ISlideHandler
         else
         {
             OpenOneLevelPanel(this.LevelOneEnterCode, this.LevelOneEnterType, currentLevelOnePanel.CurrentPageNum, true);
-            if (currentLevelTwoPanel != null)
+            if (currentLevelTwoPanel != null && this.LevelTwoEnterData != null)
             {
                 // Uses the page number from before the level-one refresh was issued, because the
                 // level-one call returns at once and the data arrives later.
