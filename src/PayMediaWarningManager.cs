@@ -21,7 +21,7 @@ public class PayData {
 }
 /// <summary>
 /// Holds one PayData per showType. The confirm and cancel callbacks are each used once and cleared
-/// after they are called.
+/// when they are called.
 /// </summary>
 public class PayMediaWarningManager : Singleton<PayMediaWarningManager> {
   private bool PayMediaIsOpen;
@@ -169,14 +169,15 @@ public class PayMediaWarningManager : Singleton<PayMediaWarningManager> {
   }
 
   /// <summary>
-  /// Returns false when no callback is pending. The callback is cleared after it runs.
+  /// Returns false when no callback is pending. The callback is cleared before it runs.
   /// </summary>
   public bool ConfirmBtnCallback() {
     bool result = false;
     if(ConfirmFun != null) {
       result = true;
-      ConfirmFun();
+      FunCanleAndConfirm fun = ConfirmFun;
       ConfirmFun = null;
+      fun();
     }
     return result;
   }
