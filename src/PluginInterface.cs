@@ -540,17 +540,20 @@ public class PluginInterface : Singleton<PluginInterface> {
     }
 
     /// <summary>
-    /// Runs at most one pass: it warns if space is under 10 MB while recording and then waits 6
-    /// seconds. It does not loop and does not stop the recorder itself.
+    /// Repeats every 6 seconds while recording: if space is under 10 MB it warns and stops the
+    /// recorder.
     /// </summary>
     static IEnumerator CheckSDAvableSize()
     {
-        if (isRecording())
+        while (isRecording())
         {
             long sdSize = getSDAvailableSize();
             if (sdSize < 10*1024*1024)
             {
                 UIWarnning.Show("您的存储空间不足,录屏自动结束", null, 3f);
+                AndroidJavaClass PluginClass = getAndroidPlayer("MediaProjector");
+                PluginClass.CallStatic("stopRecord");
+                yield break;
             }
 
             yield return new WaitForSeconds(6f);
