@@ -24,6 +24,7 @@ namespace RallaLia.Http
         protected Hashtable m_sendHashData = new Hashtable();
         public bool bUsePostJosn;
         private bool m_bMd5Matched = true;
+        private string m_strDecodedData;
         
         protected string strEncryptKey="ENCRYPT_KEY_PLACEHOLDER";
         
@@ -107,6 +108,7 @@ namespace RallaLia.Http
                     OnMd5Failed();
                     return ;
                 }
+                m_strDecodedData = temp2;
             }
         }
  
@@ -168,6 +170,7 @@ namespace RallaLia.Http
         {
             string stringData=Encoding.UTF8.GetString(bytes);
             m_bMd5Matched = true;
+            m_strDecodedData = stringData;
             try
             {
                 Decode(stringData);
@@ -178,6 +181,18 @@ namespace RallaLia.Http
                 Debug.LogWarning(string.Format("[JsonDecodeFailed] {0}", stringData));
             
             }
+            catch (FormatException e)
+            {
+                Debug.LogException(e);
+                m_bMd5Matched = false;
+                OnMd5Failed();
+            }
+            catch (IndexOutOfRangeException e)
+            {
+                Debug.LogException(e);
+                m_bMd5Matched = false;
+                OnMd5Failed();
+            }
 
             if (!m_bMd5Matched)
             {
@@ -186,7 +201,7 @@ namespace RallaLia.Http
       
             if (StatusValid())
             {
-                OnRequestSuccess(stringData);
+                OnRequestSuccess(m_strDecodedData);
             }
             else
             {
@@ -218,6 +233,7 @@ namespace RallaLia.Http
 
         public virtual void OnNetError()
         {
+            HttpWaitting.Hide();
         }
 
 
