@@ -22,7 +22,7 @@ namespace RallaLia
 			UseTime = JsonDataExt.GetValue(jdata, "useTime",string.Empty);
 			stype = ShopWindowType.ContentPackage;
 			// Each entry of "program" becomes a SearchWData.
-			JsonData SearchJs = jdata["program"];
+			JsonData SearchJs = ((System.Collections.IDictionary)jdata).Contains("program") ? jdata["program"] : null;
 			Medias = new WData();
 			// An empty or missing program array leaves Medias empty and adds nothing to ListData.
 			if(SearchJs !=null && SearchJs.Count > 0){
