@@ -1,5 +1,6 @@
 using LitJson;
 using System;
+using System.Globalization;
 
 public class SceneData : WData {
 
@@ -29,9 +30,9 @@ public class SceneData : WData {
         resourceSize = jdata.GetValue("resourceSize", "0");
         // The server sends this as an integer flag.
         isNeedPay = Int32.Parse(jdata.GetValue("isNeedPay", "0"));
-        // Single.Parse uses the current culture, so a decimal separator different from the locale
-        // fails or parses wrongly.
-        price = Single.Parse(jdata.GetValue("price", "0"));
+        // Parsed with the invariant culture, so the decimal separator does not depend on the
+        // device locale.
+        price = Single.Parse(jdata.GetValue("price", "0"), CultureInfo.InvariantCulture);
         orderIndex = Int32.Parse(jdata.GetValue("orderIndex", "0"));
     }
 }
