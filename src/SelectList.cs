@@ -144,7 +144,7 @@ public class SelectList : MonoBehaviour
         end = end <= m_listData.Count ? end : m_listData.Count;       
         int size = end - start;
         m_initData = new WData();
-        if (size != 0)
+        if (size > 0)
         {
             m_initData.ListData.AddRange(m_listData.ListData.GetRange(start, size));
         }
