@@ -209,10 +209,10 @@ public class ArchEventLineWindow : MonoBehaviour
         Transform name2_trans = objTrans.FindChild("PlayerName2");
 
         Text name1_UI = name1_trans.GetComponent<Text>();
-        Text name2_UI = name1_trans.GetComponent<Text>();
+        Text name2_UI = name2_trans.GetComponent<Text>();
 
         name1_UI.text = info.Player;
-        name2_UI.text = info.Player;
+        name2_UI.text = info.Action["PlayerExchange"].ToString();
 
         Transform time_trans = objTrans.FindChild("Time");
         Text time = time_trans.GetComponent<Text>();
