@@ -328,7 +328,7 @@ public class ArchEventLineWindow : MonoBehaviour
     {
 
         var distance = eventData.pointerCurrentRaycast;
-        var test = (Camera.main.transform.forward * distance.distance);
+        var test = Camera.main.transform.position + Camera.main.transform.forward * distance.distance;
 
         //在固定帧下更新视野下的位置
         timeOfFrames += Time.smoothDeltaTime;

@@ -139,7 +139,7 @@ public class ArchLineHoverHandler : MonoBehaviour
 
     private void HandleEvent(ArchUIEventCondition condition, PointerEventData data)
     {
-        Vector3 test = transform.InverseTransformPoint(VRManager.Viewer.Head.transform.forward * data.pointerCurrentRaycast.distance);
+        Vector3 test = transform.InverseTransformPoint(VRManager.Viewer.Head.transform.position + VRManager.Viewer.Head.transform.forward * data.pointerCurrentRaycast.distance);
 
         // With the centre at -500, fraction 0 gives 450 + 500 = 950 and fraction 1 gives 705 + 500
         // = 1205.
