@@ -121,13 +121,13 @@ namespace SoccerVR
         /// <summary>
         /// SliderRate runs from 0 to 1. ArchOffset shifts it so that 0 maps to ArchOffset and 1
         /// stays 1. Example with FOV 90, Radius 500 and ArchOffset 0.1: rate 0 gives x =
-        /// 0.1*0.5*1000 - 250 = -200, and y = sqrt(250000 - 40000) - 353.6, about 104.7.
+        /// 0.1*0.7071*1000 - 353.6, about -282.8, and y = sqrt(250000 - 80000) - 353.6, about 58.8.
         /// </summary>
         public Vector3 GetPositionFromRate(float SliderRate)
         {
             float NewSliderRate = SliderRate * (1 - ArchOffset) + ArchOffset;
             Vector2 targetPoint = Vector2.zero;
-            float rate = AngleFOV / 180;
+            float rate = Mathf.Sin(AngleFOV * .5f * _RadRate);
 
             targetPoint.x = NewSliderRate * rate * Radius * 2;
             targetPoint.x -= rate * Radius;
@@ -147,7 +147,7 @@ namespace SoccerVR
             var fromCenter = point - circlePoint;
             var targetPointDir = fromCenter.normalized;
 
-            var dotValue = Vector3.Dot(targetPointDir, Vector3.left) / Vector3.Distance(targetPointDir, Vector3.left);
+            var dotValue = Vector3.Dot(targetPointDir, Vector3.left);
             // Maps the dot-based value onto 0..1 across the arc.
             var x = -dotValue * .5f + .5f; //convert to 0 - 1 float value
             return x;
@@ -170,7 +170,7 @@ namespace SoccerVR
         public void OnCalcuteEventPointOffset(Vector3 gazePosition, ArchEventPointData EventPoints)
         {
             float eventPointRate = CalculateRateFromPoint(EventPoints.ArchPosition);
-            float gazePointRate = CalculateRateFromPoint(gazePosition - this.transform.position);
+            float gazePointRate = CalculateRateFromPoint((gazePosition - this.transform.position) / this.transform.lossyScale.x);
 
             float globalOffsetRate = Mathf.Abs(eventPointRate - gazePointRate);
             if (globalOffsetRate < GazeOuterRadiusRate)
