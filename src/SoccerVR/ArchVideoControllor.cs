@@ -96,9 +96,8 @@ namespace SoccerVR
                 {   
                     VideoInstance.VideopPlayer.Resume(); 
                     PlayingUISetup();
-                    // Stops player-driven progress updates until EVENT_SEEKCOMPLETE clears the
-                    // flag.
-                    InControlProgress = true;
+                    // Lets player-driven progress updates run again.
+                    InControlProgress = false;
                 });
         }
 
@@ -107,6 +106,7 @@ namespace SoccerVR
             if (UIEventHandler && UIEventHandler.EventSender != null)
             {
                 this.UIEventHandler.EventSender.AddListener(HoverEventCondition, OnHover);
+                this.UIEventHandler.EventSender.AddListener(ClickEventCondition, OnPointerClick);
                 this.UIEventHandler.EventSender.AddListener(ExitCondition, OnPointerExit);
             }
         }
@@ -116,6 +116,7 @@ namespace SoccerVR
             if (UIEventHandler && UIEventHandler.EventSender != null)
             {
                 this.UIEventHandler.EventSender.RemoveListner(HoverEventCondition, OnHover);
+                this.UIEventHandler.EventSender.RemoveListner(ClickEventCondition, OnPointerClick);
                 this.UIEventHandler.EventSender.RemoveListner(ExitCondition, OnPointerExit);
             }
         }
@@ -337,8 +338,8 @@ namespace SoccerVR
         private float GetVideoSeekFromGaze(Vector3 value)
         {
             float arrow = ArchSliderCalculator.CalculateRateFromPoint(value);
-            arrow = arrow / (IndicatorRateRange.y - IndicatorRateRange.x) - IndicatorRateRange.x;
-            return arrow;
+            arrow = (arrow - IndicatorRateRange.x) / (IndicatorRateRange.y - IndicatorRateRange.x);
+            return Mathf.Clamp01(arrow);
         }
 
         protected override void OnHide()
