@@ -95,6 +95,19 @@ namespace SoccerVR
             {
                 HandleChangeCameraSlot();
             }
+
+            // SwitchScene and Shutdown may come inside "Action", as DirectorTest reads them.
+            JsonData action = jobj.Keys.Contains("Action") && jobj["Action"].IsObject ? jobj["Action"] : jobj;
+
+            if (action.Keys.Contains("SwitchScene"))
+            {
+                HandleSwitchScene(action.ToJson());
+            }
+
+            if (action.Keys.Contains("Shutdown"))
+            {
+                HandleShutdown(action.ToJson());
+            }
         }
         
     }
