@@ -49,8 +49,7 @@ namespace SoccerVR
             }
             // The template stays hidden so that only its clones are shown.
             prefab.SetActive(false);
-            // The pool is filled to preCreatedCount before the first draw. Items are only ever
-            // added, never removed.
+            // The pool is filled to preCreatedCount before the first draw; SetConfigFileName empties it.
             while (childs.Count < preCreatedCount)
             {
                 var newItem = CreateChildWidget(prefab, widgetMappingJson);
@@ -141,6 +140,13 @@ namespace SoccerVR
             // Removes the old listener first, so the registration in OnEnable does not add a
             // second one.
             VRSingleton<VRData>.Instance.UnregisterListener(elementRoot, OnEvent);
+            elementRoot = null;
+            refreshPath = null;
+            foreach (var child in childs)
+            {
+                Destroy(child.gameObject);
+            }
+            childs.Clear();
 
             OnEnable();
         }
