@@ -154,7 +154,8 @@ public class SettingWindow : UIWindow {
 
     protected override void OnShow()
     {
-        // Listener is added on every show but removed only on destroy.
+        // Removed first, so repeated shows keep one listener.
+        SoccerVR.PluginManager.Dispather.RemoveListner("SettingWindow_ReceiveNativeMessage", ReceiveNativeMessage);
         SoccerVR.PluginManager.Dispather.AddListener("SettingWindow_ReceiveNativeMessage", ReceiveNativeMessage);
         SetCurSettingType(curType);
     }

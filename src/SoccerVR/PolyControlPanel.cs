@@ -42,8 +42,8 @@ namespace SoccerVR
 
         #region MonoBehaviour Functions
         /// <summary>
-        /// The slider is set up only on first enable. Callbacks are added on each enable with no
-        /// removal, so repeated enables add duplicate listeners.
+        /// The slider is set up only on first enable. Callbacks are removed and added again on each
+        /// enable, so each trigger holds one listener per callback.
         /// </summary>
         private void OnEnable()
         {
@@ -54,22 +54,27 @@ namespace SoccerVR
             }
             if (Recenter != null)
             {
+                UIHandler<UIClickHandler>.Get(RecenterTrigger).OnClick.RemoveListener(Recenter);
                 UIHandler<UIClickHandler>.Get(RecenterTrigger).OnClick.AddListener(Recenter);
             }
             if (Return != null)
             {
+                UIHandler<UIClickHandler>.Get(ReturnTriger).OnClick.RemoveListener(Return);
                 UIHandler<UIClickHandler>.Get(ReturnTriger).OnClick.AddListener(Return);
             }
             if (ShowScene != null)
             {
+                UIHandler<UIClickHandler>.Get(ShowSceneTrigger).OnClick.RemoveListener(ShowScene);
                 UIHandler<UIClickHandler>.Get(ShowSceneTrigger).OnClick.AddListener(ShowScene);
             }
             if (ShowDetailPanel != null)
             {
+                UIHandler<UIClickHandler>.Get(ShowDetailPanelTrigger).OnClick.RemoveListener(ShowDetailPanel);
                 UIHandler<UIClickHandler>.Get(ShowDetailPanelTrigger).OnClick.AddListener(ShowDetailPanel);
             }
             if (ShowVirtualScreen != null)
             {
+                UIHandler<UIClickHandler>.Get(ShowVirtualScreenTrigger).OnClick.RemoveListener(ShowVirtualScreen);
                 UIHandler<UIClickHandler>.Get(ShowVirtualScreenTrigger).OnClick.AddListener(ShowVirtualScreen);
             }
         }
