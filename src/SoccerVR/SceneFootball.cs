@@ -193,6 +193,7 @@ namespace SoccerVR
             }
             catch (Exception e)
             {
+                ret = false;
                 errorDes = e.Message;
                 UnityEngine.Debug.LogException(e);
             }
