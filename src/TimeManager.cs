@@ -70,14 +70,12 @@ public class TimeManager : SynSingleton<TimeManager>
                 	 {
                 	     try
                 	     {
-                	         TimeOneInvokes[i].fun();
-                	         // The callback may have changed the list, so the index is checked
-                	         // before removal. If the callback throws, the entry stays and is
-                	         // tried again next frame.
-                	         if (i<TimeOneInvokes.Count && i>=0)
-                	         {
-                	             TimeOneInvokes.Remove(TimeOneInvokes[i]);
-                	         }
+                	         TimeStruct due = TimeOneInvokes[i];
+                	         due.fun();
+                	         // The callback may have changed the list, so the entry itself is
+                	         // removed rather than whatever now sits at the index. If the callback
+                	         // throws, the entry stays and is tried again next frame.
+                	         TimeOneInvokes.Remove(due);
                 	     }
                 	     catch (Exception e)
                 	     {
