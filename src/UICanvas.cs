@@ -69,12 +69,11 @@ public class UICanvas : MonoBehaviour
     {
         InitWinRoot();
         if (WinRoot == null) return;
-        // With hide, the current window is hidden and the new window is pushed; CloseCurrent later
-        // pops and re-shows it.
+        // With hide, the current window is hidden and pushed; CloseCurrent later pops and re-shows it.
         if (hide &&  _current != null)
         {
             _current.SetActive(false); 
-            _childs.Push(obj);
+            _childs.Push(_current);
         }
         
         _current = obj;
@@ -96,6 +95,7 @@ public class UICanvas : MonoBehaviour
             GameObject popobj = _childs.Pop();
             if (popobj != null)
             {
+                popobj.SetActive(true);
                 Show(popobj);
             }    
         }
