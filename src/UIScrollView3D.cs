@@ -180,9 +180,9 @@ public class UIScrollView3D : MonoBehaviour {
 
         if(_list != null)
         {
-            // Indexing throws when index equals the row count, so the null branch below never
-            // creates a row.
-            List<VR_UI_SYSTEM.UIItem> rows = _list[index];
+            // When index equals the row count there is no row yet, so the null branch below
+            // creates one.
+            List<VR_UI_SYSTEM.UIItem> rows = index < _list.Count ? _list[index] : null;
             if (rows == null)
             {
                 rows = new List<VR_UI_SYSTEM.UIItem>();
@@ -246,8 +246,8 @@ public class UIScrollView3D : MonoBehaviour {
             for (int j = 0; j < lists.Count; j++) {
                 // Rotating around this object moves the cell along the circle, and resetting
                 // rotation afterwards keeps the cell facing the viewer.
-                lists[j]._transform.RotateAround(transform.position, Vector3.right, _aSpeed);
-                lists[j]._transform.rotation = Quaternion.identity;
+                lists[j]._transform.RotateAround(transform.position, transform.right, _aSpeed);
+                lists[j]._transform.localRotation = Quaternion.identity;
 
                 float diff = Mathf.Abs((Vector3.forward * (Height + AlignHeight)).z - lists[j]._transform.localPosition.z);
                 VR_UI_SYSTEM.UIItem uiItem = lists[j];
@@ -306,10 +306,6 @@ public class UIScrollView3D : MonoBehaviour {
                                 if (ItemAppear != null)
                                 {
                                     ItemAppear(lists);
-                                }
-                                else if (ItemDisappear != null)
-                                {
-                                    ItemDisappear(lists);
                                 }
                             }
                         }
@@ -375,10 +371,6 @@ public class UIScrollView3D : MonoBehaviour {
                                 if (ItemAppear != null)
                                 {
                                     ItemAppear(lists);
-                                }
-                                else if (ItemDisappear != null)
-                                {
-                                    ItemDisappear(lists);
                                 }
                             }
                         }
