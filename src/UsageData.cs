@@ -236,7 +236,7 @@ public class MovieHelper
 		else if (specifier.Contains ("180_"))
 		{
 			sm = SpaceMode.SM_SEMISPHERE;
-		}else if(specifier.Contains ("OTC_3D"))
+		}else if(specifier.Contains ("OTC_3D") || specifier.Contains ("OCT_3D"))
 		{
 			sm = SpaceMode.SM_Pano;
 		}
@@ -353,6 +353,10 @@ public class MovieHelper
 		// resolved later in GetDetailCB.
 		if (ps.VideoPlayList == null || ps.VideoPlayList.Count <= 1)//没有播放列表信息时
 		{
+			if (ud.CurrentVideoDetail == null)
+			{
+				return;
+			}
 			ps.VideoPlayList = new List<WData>();
 			switch (ud.CurrentVideoDetail.ContainerStype)
 			{
