@@ -42,6 +42,8 @@ public class TeamLogoHandler : MonoBehaviour
 
     void LoadTexture(string url)
     {
+        // An earlier load still running is stopped, so its logo cannot replace this one.
+        StopAllCoroutines();
         // A cache hit applies synchronously. Otherwise the load is asynchronous at native size
         // (-1) with a default icon fallback.
         var tex = SoccerVR.VRSingleton<SoccerVR.TextureManager>.Instance.FindInMemory(url, 256, 256);

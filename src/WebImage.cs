@@ -47,6 +47,11 @@ public class WebImage : MonoBehaviour, ICanvasElement {
 	{
 		get{ return mUrl;}
 		set{
+			if (loadCoroutine != null)
+			{
+				Singleton<TextureManager>.Instance.StopCoroutine(loadCoroutine);
+				loadCoroutine = null;
+			}
 			mUrl = value;
 			if (mUrl!=null)
 			{
@@ -134,7 +139,7 @@ public class WebImage : MonoBehaviour, ICanvasElement {
 	{
 		if (loadCoroutine != null)
 		{
-			StopCoroutine(loadCoroutine);
+			Singleton<TextureManager>.Instance.StopCoroutine(loadCoroutine);
 		}
 	}
 
