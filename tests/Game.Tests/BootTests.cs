@@ -297,6 +297,14 @@ namespace Game.Tests
                 session.Execute("wait 0.2");
                 Assert.True(fired);
 
+                bool zFired = false;
+                FunCanleAndConfirm x = () => { };
+                SynSingleton<TimeManager>.Instance.SetTime(5f, x);
+                SynSingleton<TimeManager>.Instance.SetTime(0.1f, () => SynSingleton<TimeManager>.Instance.DetachOneFun(x));
+                SynSingleton<TimeManager>.Instance.SetTime(0.5f, () => zFired = true);
+                session.Execute("wait 0.7");
+                Assert.True(zFired);
+
                 session.Execute("add Splash/Btn SoundButton");
                 session.Execute("enter Splash/Btn");
                 session.Execute("click Splash/Btn");

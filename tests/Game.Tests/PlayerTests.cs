@@ -181,6 +181,10 @@ namespace Game.Tests
                 session.Execute("click " + Settings + "/movieBrightness/Brightness/Step05");
                 Assert.Equal(128, LauncherApp.Brightness);
                 Assert.Equal("50%", EngineLoop.FindPath(Settings + "/movieBrightness/Brightness/Text-Percent").GetComponent<Text>().text);
+                NotificationCenter.GetInstance().PostNotification(NotificationDefine.GLOBAL_NOTIFY_VOLUMN, (object)1);
+                session.Execute("frames 3");
+                Assert.Equal(128, LauncherApp.Brightness);
+                Assert.Equal((int)System.Math.Round(0.4 * LauncherApp.MaxVolume), LauncherApp.Volume);
             }
         }
 
