@@ -90,8 +90,12 @@ namespace Game.Tests
                 Assert.Equal("a09", page.Items[8].GetComponent<LocalMediaItemManager>().MediaAppName.RealText);
                 Assert.NotNull(page.Items[8].GetComponent<LocalMediaItemManager>().MediaAppImge.texture);
 
+                page.gameObject.SetActive(false);
+                page.gameObject.SetActive(true);
+                File.Copy(Path.Combine(AndroidHost.LauncherApp.MediaFolder, "a01.mp4"), Path.Combine(AndroidHost.LauncherApp.MediaFolder, "zoo.mp4"));
                 session.Execute("call VRPlayer/LocalMediaPage LocalMediaPageManager.SetPageData 2");
                 session.Execute("wait 1");
+                Assert.Empty(EngineLoop.Exceptions);
                 Assert.True(page.ItemViewContent_2.gameObject.activeSelf && !page.ItemViewContent_1.gameObject.activeSelf);
                 Assert.Equal(new[] { true, true, false }, new[] { page.Items2[0].activeSelf, page.Items2[1].activeSelf, page.Items2[2].activeSelf });
                 Assert.Equal("beach_3DUD", page.Items2[0].GetComponent<LocalMediaItemManager>().item.Title);
@@ -147,6 +151,7 @@ namespace Game.Tests
                 page.OnCanclebtnFun();
 
                 session.Execute("frames 2");
+                Assert.True(first.ItemPrefab.GetComponent<UnityEngine.UI.Button>().interactable);
                 first.OnItemClick();
                 session.Execute("wait 1");
                 Assert.Equal(manager.StorePath + "/p01.mp4", MovieMgr.Instance.CurrentUserData.CurrentVideoDetail.LocalPath);
@@ -168,6 +173,7 @@ namespace Game.Tests
 
                 var heard = new System.Collections.Generic.List<string>();
                 DownloadData first = manager.DownLoad(real, "film.mp4", "", "2D", "360_2D", "film0001");
+                manager.DeleteListItem(new System.Collections.Generic.List<DownloadData> { manager.DownLoad(real.Replace("film_90min", "clip_30s"), "dropped.mp4", "", "2D", "360_2D", "film0005") });
                 DownloadData second = manager.DownLoad(real.Replace("film_90min", "clip_30s"), "clip.mp4", "", "2D", "360_2D", "film0002");
                 Assert.Same(first, manager.DownLoad(url, "film.mp4", "", "2D", "360_2D", "film0001"));
                 first.AddStatuListener(s => heard.Add("first " + s));
@@ -178,6 +184,7 @@ namespace Game.Tests
                 Assert.True(heard.IndexOf("first Loading") < heard.IndexOf("second Loading"));
                 Assert.Equal(256 + 5400 * 100, new FileInfo(manager.StorePath + "/film.mp4").Length);
                 Assert.False(File.Exists(manager.Temporarypath + "/film.mp4"));
+                Assert.False(File.Exists(manager.StorePath + "/dropped.mp4"));
 
                 DownloadData third = manager.DownLoad(url, "film2.mp4", "", "2D", "360_2D", "film0003");
                 DownloadData fourth = manager.DownLoad(url, "film3.mp4", "", "2D", "360_2D", "film0004");
