@@ -143,6 +143,13 @@ namespace Game.Tests
                 while (scene.CameraSlot.CurVisualBackground != VisualBackgroundType.Public && watch.Elapsed.TotalSeconds < 5) EngineLoop.RunFrame();
                 Assert.Equal(VisualBackgroundType.Public, scene.CameraSlot.CurVisualBackground);
                 Assert.Equal(new Vector3(0, -2, 6), nav.localPosition);
+                Assert.True(EngineLoop.RunUntil(() => scene.CameraSlot.GetSlotByName("轨道") != null, 5));
+                session.Execute("send PluginManager ReceiveNativeMessage VRData_ReceivePush^{\"Path\":\"Data/GameInformation/RealTime/Push/Director\",\"Data\":{\"Action\":{\"SwitchScene\":\"轨道\"}}}");
+                EngineLoop.RunFrames(2);
+                Assert.Equal(VisualBackgroundType.SlideCamera, scene.CameraSlot.CurVisualBackground);
+                session.Execute("send PluginManager ReceiveNativeMessage VRData_ReceivePush^{\"Path\":\"Data/GameInformation/RealTime/Push/Director\",\"Data\":{\"Shutdown\":true}}");
+                EngineLoop.RunFrames(2);
+                Assert.Equal(Localization.Get(R.Lang.EndMatch), DialogText());
                 VRData.Instance.StopPush();
             }
         }
@@ -243,6 +250,9 @@ namespace Game.Tests
                 VRData.Instance.StopPush();
                 Assert.Equal("1-1", arch.Find("ShowStage/Score/ScoreWindow/Score").GetComponent<Text>().text);
                 Assert.Equal(3, arch.Find("HiddenStage/EventWindows/VistorArchEventLine/UpdateAnchor").childCount);
+                Transform exchange = arch.Find("HiddenStage/EventWindows/VistorArchEventLine/UpdateAnchor/ExchangeEventPoint(Clone) 2/Info");
+                Assert.Equal("冯潇霆", exchange.Find("PlayerName1").GetComponent<Text>().text);
+                Assert.Equal("黄博文", exchange.Find("PlayerName2").GetComponent<Text>().text);
                 Assert.Equal(Localization.Get(R.Lang.EndMatch), DialogText());
                 session.Execute("click GlobalUIManager/GlobalDialog/OK");
                 Assert.True(EngineLoop.RunUntil(() => SceneManager.CurScene is SceneWelcome && !SceneManager.IsLoading, 20));
@@ -272,6 +282,10 @@ namespace Game.Tests
                 session.Execute("click " + arch + "/ShowStage/ArchVideoControllor/Pause");
                 Assert.Equal(VideoPlayer.PlayState.PAUSED, scene.Player.VideoInterface.VideopPlayer.CurState());
                 Assert.True(controls.Play.gameObject.activeSelf);
+                session.Execute("click " + arch + "/ShowStage/ArchVideoControllor/Play");
+                float resumed = bar.fillAmount;
+                EngineLoop.RunSeconds(120);
+                Assert.True(bar.fillAmount > resumed, "bar " + bar.fillAmount + " after play " + resumed);
                 session.Execute("exit " + arch + "/BackgroundHover");
                 Assert.Same(root.Find("ShowStage"), root.GetComponent<ArchSliderController>().ScoreWindow.transform.parent);
                 // Leaving destroys the player before the controls, which then have nothing to unhook.
