@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using AndroidHost;
 using GamesMedia.Host;
+using GamesMedia.Server;
 using RallaLia.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,6 +48,15 @@ namespace Game.Tests
                 Assert.Equal("深海探秘", One<FilmDetailUIView>().panel.filmTitle.text);
                 s.Execute("key Escape");
                 ContextDefine.page_FilmDetail.AddBundle("Data", new ShopWindowData { stype = ShopWindowType.Film, linkArrangeValue = "film0002" });
+                ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
+                s.Execute("wait 1");
+                Assert.Equal("长城往事", One<FilmDetailUIView>().panel.filmTitle.text);
+
+                s.Execute("key Escape");
+                ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
+                ContextManager.Instance.ReplaceView(ContextDefine.page_OperationGuide);
+                s.Execute("wait 1");
+                ContextManager.Instance.OnBack();
                 ContextManager.Instance.Show(ContextDefine.page_FilmDetail);
                 s.Execute("wait 1");
                 Assert.Equal("长城往事", One<FilmDetailUIView>().panel.filmTitle.text);
@@ -115,6 +126,32 @@ namespace Game.Tests
                 Assert.Equal(0, left);
                 Assert.False(JBrowseHistoryPanel.SelectStatu);
             }
+            using (HostSession s = Home(true))
+            {
+                foreach (string code in new[] { "film0001", "film0002", "film0003", "film0004", "film0005", "film0006", "film0007", "film0008", "film0009" })
+                    BrowsHistoryModel.Instance.Cache(code, 1, "program", 10, 5400);
+                BrowsHistoryModel.Instance.Cache("tv0001", 1, "moretv", 10, 2700);
+                BrowsHistoryModel.Instance.Cache("tv0002", 1, "moretv", 10, 2700);
+                s.Execute("wait 1");
+                s.Execute("call HomePageRightView(Clone)/HomePageRightView HomePageRightView.OnBrowseHistory");
+                s.Execute("wait 1");
+                JBrowseHistoryPanel page = One<JBrowseHistoryPanel>();
+                s.Execute("call VRPlayer/ViewRoot/MainView/pageSlider PageSlider.OnClickRightBtn");
+                page.EditorBtn.onClick.Invoke();
+                page.HistoryList.Renderer.SetSelectedItem(page.HistoryList.Renderer.ItemList[0]);
+                page.SWD.ConfirmButton.onClick.Invoke();
+                Assert.True(PayMediaWarningManager.Instance.ConfirmBtnCallback());
+                s.Execute("wait 1");
+                Assert.Equal(10, page.HistoryList.ListData.Count);
+                Assert.Equal("2/2", One<PageSlider>().currentPageNumText.text);
+                page.EditorBtn.onClick.Invoke();
+                page.SWD.SelectAllButton.onClick.Invoke();
+                page.SWD.ConfirmButton.onClick.Invoke();
+                Assert.True(PayMediaWarningManager.Instance.ConfirmBtnCallback());
+                s.Execute("wait 1");
+                Assert.Empty(EngineLoop.Exceptions);
+                Assert.Equal(0, page.HistoryList.ListData.Count);
+            }
         }
 
         [Fact]
@@ -142,6 +179,24 @@ namespace Game.Tests
                 s.Execute("wait 4");
                 Assert.Contains(LauncherApp.Sent, l => l.Contains("requireToken"));
             }
+            new PlayerPref("LoginToken").DeleteAll();
+            using (HostSession s = HostSession.Start())
+            {
+                UserRecord user = s.Server.State.FindUserById(10001);
+                try
+                {
+                    user.Coins = 40000;
+                    s.Execute(Login);
+                    s.Execute("msg StartScene^startScene");
+                    s.Execute("wait 6");
+                    HomePageRightView right = One<HomePageRightView>();
+                    Assert.Equal("鲸币(余额40000)", right.WhalyeCoinText.text);
+                    s.Execute(Logout);
+                    Assert.True(right.Login_Btn.gameObject.activeSelf);
+                    Assert.False(right.Username.activeSelf);
+                }
+                finally { user.Coins = 120; }
+            }
         }
 
         [Fact]
@@ -150,9 +205,18 @@ namespace Game.Tests
             using (HostSession s = Home(true))
             {
                 s.Execute("call HomePageRightView(Clone)/HomePageRightView HomePageRightView.OnOperationGuide");
+                OperationPageManager guide = One<OperationPageManager>();
+                float startX = guide.GridContent.transform.localPosition.x;
                 s.Execute("call VRPlayer/ViewRoot/OperationGuidePage OperationPageManager.OnNextPage");
                 s.Execute("wait 1");
                 Assert.Equal("2", One<OperationPageManager>().Page_text.text);
+                s.Execute("call VRPlayer/ViewRoot/OperationGuidePage OperationPageManager.OnLastPage");
+                s.Execute("wait 1");
+                s.Execute("call VRPlayer/ViewRoot/OperationGuidePage OperationPageManager.OnNextPage");
+                s.Execute("call VRPlayer/ViewRoot/OperationGuidePage OperationPageManager.OnNextPage");
+                s.Execute("wait 1");
+                Assert.Equal("3", guide.Page_text.text);
+                Assert.Equal(startX - 2 * guide.move_width, guide.GridContent.transform.localPosition.x, 1);
 
                 s.Execute("call HomePageRightView(Clone)/HomePageRightView HomePageRightView.OnSubscribe");
                 s.Execute("wait 1");
@@ -172,6 +236,14 @@ namespace Game.Tests
                 One<OrderToggleBtnManage>().OnClickplayBtn(true);
                 s.Execute("wait 1");
                 Assert.Equal(new[] { "2.5万", "860" }, Object.FindObjectsOfType<SubscribeItemManager>().Select(c => c.Playcount.text));
+                OrderToggleBtnManage order = One<OrderToggleBtnManage>();
+                var shown = new List<object>();
+                NotificationCenter.GetInstance().AddObsever(NotificationDefine.INIT_PAGESLIDER_EVENT, shown.Add);
+                order.TimeOrderBtn.isOn = true;
+                s.Execute("wait 1");
+                Assert.Single(shown);
+                Assert.Equal(new[] { "860", "2.5万" }, Object.FindObjectsOfType<SubscribeItemManager>().Select(c => c.Playcount.text));
+                Assert.Equal(new[] { true, false }, new[] { order.TimeOrderBtn.isOn, order.PlayOrderBtn.isOn });
             }
         }
 
