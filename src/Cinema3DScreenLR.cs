@@ -5,7 +5,8 @@ using RallaLia;
 using RallaLia.UI;
 /// <summary>
 /// Side-by-side 3D screen: the left half of each frame goes to the left-eye mesh and the right half
-/// to the right-eye mesh, and each eye's camera later hides the other eye's layer.
+/// to the right-eye mesh, and each eye's camera later hides its own mesh's layer, as VRApplication
+/// masks the cameras in landscape-left.
 /// </summary>
 public class Cinema3DScreenLR : MonoBehaviour,IScreenInterface
 {
@@ -114,8 +115,8 @@ public class Cinema3DScreenLR : MonoBehaviour,IScreenInterface
 
 	public virtual void BindMediaPlayer(CinemaPlayer moviePlayer)
 	{
-		NotificationCenter.GetInstance().PostNotification(19, leftScreen.gameObject);
-		NotificationCenter.GetInstance().PostNotification (16, null);
+		NotificationCenter.GetInstance().PostNotification(NotificationKey.MOVIESTART, leftScreen.gameObject);
+		NotificationCenter.GetInstance().PostNotification(NotificationKey.CUTSCENE_ENDED, null);
 		if (moviePlayer != null)
 		{
 			CinemaPlayer ScreenMoviePlayer = moviePlayer;

@@ -5,7 +5,8 @@ using RallaLia;
 using RallaLia.UI;
 /// <summary>
 /// Top-bottom 3D screen: the lower half of each frame goes to the left-eye mesh and the upper half
-/// to the right-eye mesh, and each eye's camera hides the other eye's layer.
+/// to the right-eye mesh, and each eye's camera hides its own mesh's layer, as VRApplication masks
+/// the cameras in landscape-left.
 /// </summary>
 public class Cinema3DScreenUD : MonoBehaviour, IScreenInterface
 {
@@ -113,8 +114,8 @@ public class Cinema3DScreenUD : MonoBehaviour, IScreenInterface
 
     public void BindMediaPlayer(CinemaPlayer moviePlayer)
     {
-        NotificationCenter.GetInstance().PostNotification(19, leftScreen.gameObject);
-        NotificationCenter.GetInstance().PostNotification(16, null);
+        NotificationCenter.GetInstance().PostNotification(NotificationKey.MOVIESTART, leftScreen.gameObject);
+        NotificationCenter.GetInstance().PostNotification(NotificationKey.CUTSCENE_ENDED, null);
         if (moviePlayer != null)
         {
             CinemaPlayer ScreenMoviePlayer = moviePlayer;

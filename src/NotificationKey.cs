@@ -1,7 +1,7 @@
 /// <summary>
 /// Notification keys of the movie player core (screens, mesh mode, app exit).
-/// The stereo screens post the same two notices as CinemaScreen as the bare numbers 19 and 16,
-/// so MOVIESTART is 19 and CUTSCENE_ENDED is 16. The others are small numbers clear of every
+/// MOVIESTART (19) and CUTSCENE_ENDED (16) are the numbers the stereo screens gave the two notices
+/// that CinemaScreen posts too. The others are small numbers clear of every
 /// literal key posted in code (16, 19, 51, 52, 53, 56, 57, 71, 72, 76, 77).
 /// </summary>
 public static class NotificationKey
