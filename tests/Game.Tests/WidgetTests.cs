@@ -25,7 +25,7 @@ namespace Game.Tests
 
         static bool Shown(Component c, string child) { return c.transform.Find(child).gameObject.activeSelf; }
 
-        // Job 3: UIOperation hands a drag (what CameraOperation does with a touch move) to the 3D
+        // UIOperation hands a drag (what CameraOperation does with a touch move) to the 3D
         // scroll list, which turns its rows about its X axis.
         [Fact]
         public void ScrollView3DTurnsItsRowsOnADragFromUIOperation() => Run(s =>
