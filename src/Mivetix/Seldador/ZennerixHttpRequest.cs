@@ -43,7 +43,7 @@ namespace Mivetix.Seldador
             string sign = getMD5Hash(sData);
 
             data.AddField("sign", sign);
-            string url = GetSmurfsHostByEnvironment() + route;
+            string url = GetHostByEnvironment() + route;
             HttpRequest.Instance.RequestOnPost(url, data, callback, null);
         }
 
@@ -54,7 +54,7 @@ namespace Mivetix.Seldador
         {
             string sData = data.ToWWWGetString();
             string sign = getMD5Hash(sData);
-            string url = GetSmurfsHostByEnvironment() + route;
+            string url = GetHostByEnvironment() + route;
             string jdUrlParam = data.ToWWWGetEscapeString();
             string tempParam = string.Format("{0}{1}sign={2}", jdUrlParam, !string.IsNullOrEmpty(jdUrlParam) ? "&" : string.Empty, sign);
             string reqUrl = !string.IsNullOrEmpty(tempParam) ? string.Format("{0}?{1}", url, tempParam) : url;
@@ -77,7 +77,7 @@ namespace Mivetix.Seldador
         }
 
         // 获取host地址
-        private string GetSmurfsHostByEnvironment()
+        private string GetHostByEnvironment()
         {
             if (Singleton<ApplicationSetting>.Instance.HttpDebug)
                 return _testHost;
