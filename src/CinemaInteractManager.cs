@@ -378,7 +378,7 @@ public class CinemaInteractManager : MonoBehaviour
             Debug.Log("videoDetail.Url = " + videoDetail.Url);
         }
         // Selects the last media added. With no mediaDtos this is -1.
-        videoDetail.playMediaIndex = (int)videoDetail.Medias.Count - 1;
+        videoDetail.playMediaIndex = videoDetail.Medias.Count - 1;
     }
 
     /// <summary>

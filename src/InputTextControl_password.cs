@@ -57,7 +57,7 @@ public class InputTextControl_password : MonoBehaviour , IPointerClickHandler {
 		bool LightFlag = false;
 		// The login button needs both fields: a password of at least 6 characters and a user name
 		// of exactly 11 characters. The length cap is 20, but only the keyboard enforces it.
-		if (inputField.text.Length >= LegalMinPasswordLength && InputTextControl_userName._instance.inputField.text.Length == 11) {
+		if (inputField.text.Length >= LegalMinPasswordLength && InputTextControl_userName._instance.inputField.text.Length == InputTextControl_userName.LegalUserLength) {
 			LightFlag = true;
 		}
 		UserLoginView._instance.LightButtons (LightFlag);

@@ -26,7 +26,7 @@ public class UINavigation : Singleton<UINavigation>
     public void Start()
     {
         resetButtonObject = GameObject.Instantiate((GameObject)Singleton<VRResourceManager>.
-            Instance.Load(ResourceDefine.UI_NAVIGATION)) as GameObject;
+            Instance.Load(ResourceDefine.UI_NAVIGATION));
         // Parents the button to this canvas so it follows and draws with the main UI.
         resetButtonObject.transform.SetParent(transform);
         resetButton = resetButtonObject.GetComponentInChildren<Button>();
