@@ -91,6 +91,9 @@ public class CacheMediaItemManager : MonoBehaviour, IPointerEnterHandler, IPoint
 
     public void UpdateItemData(DownloadData _data)
     {
+        // The item shown before stops driving this slot, unless a slot filled earlier already
+        // listens to it.
+        if (data != null && data.DownLoadStaus == (System.Action<DownloadStatu>)CallBackStatus) data.AddStatuListener(null);
         data = _data;
         MediaName.RealText = data.Name;
         // The size uses integer division by 1048576 (2^20) when TotalSize is an integer type, so
@@ -98,8 +101,7 @@ public class CacheMediaItemManager : MonoBehaviour, IPointerEnterHandler, IPoint
         MediaSize.text = (data.TotalSize / 1048576).ToString() + "M";
         ItemTexture.ImageUrl = _data.PicUrl;
         CallBackStatus(_data.DType);
-        // This adds a listener on each call. Reusing the slot for another page's data adds another
-        // listener, and none is removed here.
+        // The item keeps one listener, so this slot replaces any earlier one.
         data.AddStatuListener(CallBackStatus);
         Debug.Log("loadStatus==>" + _data.DType);
         Debug.Log("dataseize==>" + (_data.TotalSize / 1048576));

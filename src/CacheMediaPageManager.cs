@@ -63,8 +63,11 @@ public class CacheMediaPageManager:UITransitionView
     void OnEnable()
     {
         // Every enable adds another 9 slot objects to Items, but only the first 9 slots are
-        // filled. Any slots beyond those stay hidden.
+        // filled. Any slots beyond those stay hidden. The reload clears every selection, so the
+        // delete list and count start empty too.
         PageIndex = 1;
+        SelectNum = 0;
+        DeleteList.Clear();
         GetTotalData();
         CreatItems();
         RequestData(PageIndex);
@@ -263,9 +266,10 @@ public class CacheMediaPageManager:UITransitionView
         Debug.Log("isSelectAll==>" + isSelectAll);
         if (isSelectAll)
         {
-            // SelectNum jumps to the total, and every item is appended to DeleteList. Items
-            // already selected by hand are added a second time.
+            // SelectNum jumps to the total, and DeleteList holds every item once, including those
+            // already selected by hand.
             SelectNum = MediaTotalNum;
+            DeleteList.Clear();
             for (int i = 0; i < ReciveCacheList.Count; i++)
             {
                 DeleteList.Add(ReciveCacheList[i]);

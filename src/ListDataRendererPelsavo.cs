@@ -205,9 +205,11 @@ public class ListDataRendererPelsavo : MonoBehaviour,IUEventListener {
     public void DeleteItem(int Index) {
         GameObject tg = GetItem(Index);
         if (tg == null) return;
-        // Removes the object only; m_data and SelectedIndexs keep their entries, so later indexes
-        // can differ from data indexes.
+        // The data entry goes too, and selections behind it move up one with their items.
         ItemList.RemoveAt(Index);
+        m_data.ListData.RemoveAt(Index);
+        SelectedIndexs.Remove(Index);
+        for (int i = 0; i < SelectedIndexs.Count; i++) { if (SelectedIndexs[i] > Index) SelectedIndexs[i]--; }
         tg.transform.SetParent(null);
         Destroy(tg);
     }

@@ -256,6 +256,9 @@ public class LocalMediaPage : MonoBehaviour
                 // page that no longer exists.
                 List.Reset();
                 List.SetListData(datas);
+                // Already Normal after a cancelled import: ChangeStatu returns at once, so the list's
+                // page and the slider follow the reloaded list here.
+                if (m_statu == CurrentStatu.Normal) { this.List.ChangePage(this.currentPage); OnEnter(); }
                 this.ChangeStatu(CurrentStatu.Normal);
             }
         });
@@ -412,8 +415,8 @@ public class LocalMediaPage : MonoBehaviour
 
     void OnInputCancelBtnClick()
     {
-        // The mode has to change first, because EnterLocal does nothing when it is already Normal,
-        // and Normal is needed before reloading.
+        // The mode changes first, so an empty reload still leaves the Normal mode; a reload with
+        // videos then sets the page and slider for the imported list.
         ChangeStatu(CurrentStatu.Normal);
         EnterLocal();
     }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GamesMedia.Host;
 using UnityEngine;
 using Xunit;
@@ -56,6 +58,22 @@ namespace Game.Tests
                 session.Execute("click " + L + "/ImportStatus/InputVideo");
                 session.Execute("frames 2");
                 Assert.Equal(2, LocalDataCache.GetInstance.GetTotalCache().Count);
+                Assert.True(page.NormalStatus.activeSelf && !page.ImportStatus.activeSelf);
+
+                // Ten more device videos give a two-page import list; a row the renderer deletes takes
+                // its data along, and a cancel gives the slider the imported list's one page.
+                MediaFiles("beach_3DLR", "city", "b01", "b02", "b03", "b04", "b05", "b06", "b07", "b08", "b09", "b10");
+                var sliders = new List<object>();
+                NotificationCenter.GetInstance().AddObsever(NotificationDefine.INIT_PAGESLIDER_EVENT, sliders.Add);
+                session.Execute("click " + L + "/NormalStatus/NormalInputBtn");
+                Assert.Equal(2, ((PageSliderInitData)sliders.Last()).maxPageNum);
+                ListDataRendererPelsavo renderer = page.List.Renderer;
+                renderer.DeleteItem(0);
+                renderer.setData((WData)renderer.getData());
+                Assert.Equal(8, renderer.ItemList.Count);
+                session.Execute("click " + L + "/ImportStatus/InputCancel");
+                session.Execute("frames 2");
+                Assert.Equal(1, ((PageSliderInitData)sliders.Last()).maxPageNum);
                 Assert.True(page.NormalStatus.activeSelf && !page.ImportStatus.activeSelf);
 
                 session.Execute("click " + L + "/NormalStatus/NormalEditorBtn");
@@ -140,7 +158,24 @@ namespace Game.Tests
                 Assert.True(Until(() => AndroidHost.LauncherApp.Sent.Exists(l => l.Contains("缓存错误，无法继续下载"))));
                 Assert.True(first.ErrorBtn.gameObject.activeSelf);
 
+                // The slot now shows another item: the first page's item no longer drives it.
+                ((DownloadData)manager.GetDownloadingList()[0]).Start();
+                Assert.True(first.ErrorBtn.gameObject.activeSelf);
+
                 page.OnEditBtnFun();
+                session.Execute("frames 2");
+                // Selected by hand, then all, then unselected: that item is no longer to be deleted.
+                first.OnSelectBtnFun();
+                page.OnSelectAllBtnFun();
+                session.Execute("frames 2");
+                first.OnSelectBtnFun();
+                Assert.DoesNotContain(first.data, page.DeleteList);
+                // Leaving the page and coming back clears every selection, the delete list too.
+                page.gameObject.SetActive(false);
+                page.gameObject.SetActive(true);
+                session.Execute("frames 2");
+                Assert.Empty(page.DeleteList);
+                page.SetPageInfo(2);
                 session.Execute("frames 2");
                 first.OnSelectBtnFun();
                 page.OnDeleteBtnFun();
