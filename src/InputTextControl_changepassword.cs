@@ -58,6 +58,8 @@ public class InputTextControl_changepassword : MonoBehaviour, IPointerClickHandl
             KeyboardManager_new._instance.keyboardInputField = inputField;
         }
         KeyboardManager_new._instance.TransformKeyboardShape(KeyBoardType.Normal);
+        // A field that had the keyboard before may have left a shorter cap.
+        KeyboardManager_new._instance.MaxInputLength = InputTextControl_password.LegalMaxPasswordLength;
         KeyboardManager_new._instance.HideKeyboardANDSetCenter(false, 41);
         TextMark._instance.SetMark(this.transform.localPosition.y, inputField.textComponent);
     }

@@ -63,7 +63,9 @@ public class InputTextControl_exchangeCode : MonoBehaviour , IPointerClickHandle
 	}
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		
+		// Points the shared keyboard at this field and its cap, as the other fields do on focus.
+		KeyboardManager_new._instance.keyboardInputField = inputField;
+		KeyboardManager_new._instance.MaxInputLength = LegalLength;
 		KeyboardManager_new._instance.HideKeyboardANDSetCenter(false, 41);
 		// Makes the keyboard visible and clickable again, as it may have been faded out or left
 		// unable to take clicks.

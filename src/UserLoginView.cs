@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using RallaLia.UI;
 using UnityEngine.EventSystems;
@@ -208,7 +209,7 @@ public class UserLoginView : UITransitionView_enableRightpart
         DateTime recordDay = now;
         // With no stored date, recordDay stays today, so the failure counts as same-day.
         if (currentDate !=string.Empty || currentDate.Length >8)
-            recordDay = DateTime.Parse(currentDate);
+            recordDay = DateTime.Parse(currentDate, CultureInfo.InvariantCulture);
 
         // Only the calendar day is compared, not a 24-hour window.
         if (now.Year == recordDay.Year && now.Month == recordDay.Month && now.Day == recordDay.Day)
@@ -217,9 +218,8 @@ public class UserLoginView : UITransitionView_enableRightpart
             {
                 loginFailCount.SetInt(username.text, loginFailCountNumber + 1);
                 loginFailCount.Save();
-                // Read back with DateTime.Parse, so the format must stay parseable under the
-                // device culture.
-                loginFailCount.SetString(username.text + "time", DateTime.Now.ToString("MM/ dd / yyyy HH: mm:ss"));
+                // Written and read back in the invariant culture, so any device culture parses it.
+                loginFailCount.SetString(username.text + "time", DateTime.Now.ToString("MM/ dd / yyyy HH: mm:ss", CultureInfo.InvariantCulture));
             }
             else
             {
@@ -243,7 +243,7 @@ public class UserLoginView : UITransitionView_enableRightpart
             loginFailIndex = 0;
             loginFailIndex++;
             loginFailCount.SetInt(username.text, loginFailIndex);
-            loginFailCount.SetString(username.text + "time", DateTime.Now.ToString("MM / dd / yyyy HH: mm:ss"));
+            loginFailCount.SetString(username.text + "time", DateTime.Now.ToString("MM / dd / yyyy HH: mm:ss", CultureInfo.InvariantCulture));
         }
         
     }

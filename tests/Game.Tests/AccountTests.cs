@@ -100,6 +100,9 @@ namespace Game.Tests
         [Fact]
         public void TenFailuresOfOneNameInADayLockTheButtonFor600SecondsAcrossReopenings()
         {
+            // On a device whose dates are day-first.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             using (var r = new Run())
             {
                 r.Do(OpenLogin, "wait 1");
@@ -117,6 +120,7 @@ namespace Game.Tests
                 r.Do("wait 600", "click " + Login + "/loginBtn", "wait 1");
                 Assert.Equal("登录成功", Find<Text>(Login + "/stateshow").text);
             }
+            System.Globalization.CultureInfo.CurrentCulture = culture;
         }
 
         [Fact]
@@ -150,6 +154,10 @@ namespace Game.Tests
                 Assert.Equal("安全码验证失败", Find<Text>(sms + "/stateshow").text);
 
                 r.Do("type " + sms + "/password " + r.Code("13900000002"), "click " + sms + "/loginBtn", "wait 1");
+                // The shared keyboard as the safe-code field left it: the password field lifts the cap.
+                Find<ChangePasswordView>(reset).keyboard.MaxInputLength = InputTextControl_safeWord.LegalSafeWordLength;
+                r.Do("click " + reset + "/passwordUP");
+                Assert.Equal(20, Find<ChangePasswordView>(reset).keyboard.MaxInputLength);
                 foreach (string[] bad in new[] { new[] { "abc12", "abc13", "两次输入密码不一致" }, new[] { "", "", "输入为空" },
                     new[] { "ab1", "ab1", "输入密码不合法！" }, new[] { "abcdef", "abcdef", "输入密码不合法！" } })
                 {

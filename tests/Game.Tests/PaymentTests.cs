@@ -131,6 +131,11 @@ namespace Game.Tests
             {
                 Singleton<ContextManager>.Instance.Show(new BaseContext(RallaLia.AutoResourceDefine.ExchangeCodeInput));
                 session.Execute("frames 2");
+                // The keyboard goes to the code field when it is tapped, with its cap of six.
+                session.Execute("click VRPlayer/ViewRoot/ExchangeCodeInput/Input");
+                KeyboardManager_new keyboard = EngineLoop.FindPath("VRPlayer/ViewRoot/ExchangeCodeInput").GetComponent<ExchangeCodeInputView>().keyboard;
+                Assert.Same(InputTextControl_exchangeCode._instance.inputField, keyboard.keyboardInputField);
+                Assert.Equal(6, keyboard.MaxInputLength);
                 session.Execute("type VRPlayer/ViewRoot/ExchangeCodeInput/Input FILM0");
                 session.Execute("click VRPlayer/ViewRoot/ExchangeCodeInput/keyboard/enterKeyobj");
                 Assert.False(EngineLoop.FindPath("VRPlayer/ViewRoot/ExchangeCodeInput/loginBtn").GetComponent<Button>().enabled);
