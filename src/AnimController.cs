@@ -9,15 +9,12 @@ public class AnimController : MonoBehaviour
 
     /// <summary>
     /// Describes one tween. f is the target alpha and pos the target position, Euler angles or
-    /// scale, depending on anim. Both are hidden in the Inspector, so they keep the 0 and
-    /// zero-vector defaults from Reset.
+    /// scale, depending on anim; both are set in the Inspector.
     /// </summary>
     [System.Serializable]
     public class AnimControlItem
     {
-        [HideInInspector]
         public float f;
-        [HideInInspector]
         public Vector3 pos;
         public float duration;//持续时间
         public float delay;//延迟播放

@@ -21,13 +21,25 @@ public class AudioManager : Singleton<AudioManager>
     public float Volume
     {
         get { return volume; }
-        set { volume = value; }
+        set { volume = value; ApplyVolume(); }
     }
 
     public bool Mute
     {
         get { return mute; }
-        set { mute = value; }
+        set { mute = value; ApplyVolume(); }
+    }
+
+    /// <summary>
+    /// Every source this manager makes is its child, and plays at Volume, silent while Mute.
+    /// </summary>
+    void ApplyVolume()
+    {
+        foreach (AudioSource source in GetComponentsInChildren<AudioSource>(true))
+        {
+            source.volume = volume;
+            source.mute = mute;
+        }
     }
 
     public bool IsPlaying(AudioResource audio)
@@ -42,8 +54,8 @@ public class AudioManager : Singleton<AudioManager>
             musicPlayer = CreateAudioObject("Music");
         }
         musicPlayer.clip = Singleton<VRResourceManager>.Instance.Load(audio) as AudioClip;
-        // DOFade tweens the volume up to 1 over fadeTime; with 0 it jumps at once.
-        musicPlayer.DOFade(1, fadeTime);
+        // DOFade tweens the volume up to Volume over fadeTime; with 0 it jumps at once.
+        musicPlayer.DOFade(volume, fadeTime);
         musicPlayer.loop = loop;
         musicPlayer.Play();
     }
@@ -168,7 +180,10 @@ public class AudioManager : Singleton<AudioManager>
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(transform, false);
-        return go.AddComponent<AudioSource>();
+        AudioSource source = go.AddComponent<AudioSource>();
+        source.volume = volume;
+        source.mute = mute;
+        return source;
     }
 
     protected AudioSource GetOrCreateFreeAudioObject()

@@ -10,6 +10,7 @@ using UnityEngine.UI;
         float baseZ;
         string picURL;
         float zDist;
+        Texture2D loadedTexture;
 
         void Start()
         {
@@ -101,6 +102,9 @@ using UnityEngine.UI;
                     // LoadImage replaces the 256x256 placeholder size with the decoded image size.
                     var tx = new Texture2D(256, 256, TextureFormat.ARGB32, false);
                     tx.LoadImage(result.bytes);                   
+                    // The picture of the load before is no longer shown, so it is freed.
+                    if (loadedTexture != null) Destroy(loadedTexture);
+                    loadedTexture = tx;
                     SetLogo(tx, zDist);
                 }
             }

@@ -308,7 +308,13 @@ namespace Game.Tests
                 session.Execute("add Splash/Btn SoundButton");
                 session.Execute("enter Splash/Btn");
                 session.Execute("click Splash/Btn");
-                Assert.NotNull(EngineLoop.FindPath("AudioManager/SoundPlayer").GetComponent<AudioSource>());
+                AudioSource sound = EngineLoop.FindPath("AudioManager/SoundPlayer").GetComponent<AudioSource>();
+                Assert.NotNull(sound);
+                // The manager's volume and mute reach its sources.
+                Singleton<AudioManager>.Instance.Volume = 0.5f;
+                Singleton<AudioManager>.Instance.Mute = true;
+                Assert.True(sound.mute);
+                Assert.Equal(0.5f, sound.volume);
                 Assert.Empty(EngineLoop.Exceptions);
             }
         }

@@ -243,8 +243,11 @@ namespace Game.Tests
                 Assert.EndsWith("/img/logo_film0001.png", (string)((object[])updates.Single())[0]);
                 Assert.Equal(4, logo.GetComponent<RawImage>().texture.width);
                 Assert.Equal(-1.5f, logo.transform.localPosition.z, 3);
+                Texture first = logo.GetComponent<RawImage>().texture;
                 session.Execute("wait 100");
                 Assert.Equal(2, updates.Count);
+                // The picture before is freed once the next one shows.
+                Assert.True(first == null && logo.GetComponent<RawImage>().texture != null);
                 Assert.Equal(-1.5f, logo.transform.localPosition.z, 3);
                 session.Execute("call BottomBar CinemaBottomBarEx.OnReturn");
                 session.Execute("wait 101");
