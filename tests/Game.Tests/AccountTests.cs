@@ -103,24 +103,30 @@ namespace Game.Tests
             // On a device whose dates are day-first.
             System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-            using (var r = new Run())
+            try
             {
-                r.Do(OpenLogin, "wait 1");
-                for (int i = 0; i < 10; i++)
+                using (var r = new Run())
                 {
-                    // The count is the name's stored one: reopening the view half way keeps it.
-                    if (i == 5) r.Do("call " + Login + " UserLoginView.OnBackBtnClick", "wait 1", OpenLogin, "wait 1");
-                    r.Do("type " + Login + "/username 13900000002", "type " + Login + "/password wrong1",
-                        "click " + Login + "/loginBtn", "wait 0.5");
-                }
-                r.Do("type " + Login + "/password vr_2024", "click " + Login + "/loginBtn", "wait 1");
-                Assert.Equal("登录次数过于频繁，请10分钟后再试", Find<Text>(Login + "/stateshow").text);
-                Assert.Equal(10, r.Count("POST /unify/login/direct.do"));
+                    r.Do(OpenLogin, "wait 1");
+                    for (int i = 0; i < 10; i++)
+                    {
+                        // The count is the name's stored one: reopening the view half way keeps it.
+                        if (i == 5) r.Do("call " + Login + " UserLoginView.OnBackBtnClick", "wait 1", OpenLogin, "wait 1");
+                        r.Do("type " + Login + "/username 13900000002", "type " + Login + "/password wrong1",
+                            "click " + Login + "/loginBtn", "wait 0.5");
+                    }
+                    r.Do("type " + Login + "/password vr_2024", "click " + Login + "/loginBtn", "wait 1");
+                    Assert.Equal("登录次数过于频繁，请10分钟后再试", Find<Text>(Login + "/stateshow").text);
+                    Assert.Equal(10, r.Count("POST /unify/login/direct.do"));
 
-                r.Do("wait 600", "click " + Login + "/loginBtn", "wait 1");
-                Assert.Equal("登录成功", Find<Text>(Login + "/stateshow").text);
+                    r.Do("wait 600", "click " + Login + "/loginBtn", "wait 1");
+                    Assert.Equal("登录成功", Find<Text>(Login + "/stateshow").text);
+                }
             }
-            System.Globalization.CultureInfo.CurrentCulture = culture;
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
